@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using ChatApp.Shared;
-using LitJson;
 /// <summary>
 /// One tab toggle of the event panel; type picks the event page and which notice dot this tab
 /// shows.

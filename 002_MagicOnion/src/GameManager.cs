@@ -2671,9 +2671,9 @@ public class GameManager : MonoBehaviour
             Debug.Log("登录成功");
             Debug.Log(phone == 1 ? "已绑定手机" : "未绑定手机");
             // 验证登陆
-            if (await NetManager.Instance.GatewayService.LeChenVerify(userId, timestamp, sign))
+            if (await NetManager.Instance.GatewayService.TalleTiaVerify(userId, timestamp, sign))
             {
-                var res = await NetManager.Instance.GatewayService.LeChenLoginRegisterAsync(userId, Instance.ContextId);
+                var res = await NetManager.Instance.GatewayService.TalleTiaLoginRegisterAsync(userId, Instance.ContextId);
                 // -3 and -4 are refusals that show a message and reopen the clouds. Any other
                 // result logs the player in. Every branch cancels the LongTimeSave timeout.
                 switch (res.Result)
@@ -2744,7 +2744,7 @@ public class GameManager : MonoBehaviour
         // This runs once per second from LeChenPay and stops on the first non-null answer. After
         // 120 attempts (about two minutes) it reports failure and stops.
         verifyTimes++;
-        var res = await NetManager.Instance.GameService.LeChenFinalizeTxn(DF.ExInfo);
+        var res = await NetManager.Instance.GameService.TalleTiaFinalizeTxn(DF.ExInfo);
         if (res != null)
         {
             // Resetting the counter lets the next payment start a fresh 120-attempt window.

@@ -289,7 +289,7 @@ public class LoginUI : MonoBehaviour {
 
         switch ((PlayerStatus) tdClient.AccountData.PlayerStatus) {
 
-            case PlayerStatus.OK:
+            case PlayerStatus.Normal:
 
                 NetManager.Instance.Connect ();
 
@@ -303,7 +303,7 @@ public class LoginUI : MonoBehaviour {
                 });
                 break;
 
-            case PlayerStatus.LOCKED:
+            case PlayerStatus.Freeze:
                 GameManager.Instance.白云开幕式 (1.5f);
                 GameManager.Instance.OpenMessageBox (Singleton<TextDataManger>.Instance.LocalLanguageDesc (284) + DF.QQGroup, 35, 1f, "普通弹窗", null);
                 break;

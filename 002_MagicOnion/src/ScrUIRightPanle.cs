@@ -1,6 +1,5 @@
 using System;
 using ZendaNix;
-using TowerDefence.Fight;
 using UnityEngine;
 using UnityEngine.UI;
 

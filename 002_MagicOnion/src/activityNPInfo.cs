@@ -52,7 +52,7 @@ public class activityNPInfo : MonoBehaviour
                 case 1:
                     DF._MoeSinRewardedList.Add(type);
                     GameManager.Instance.BackPackAddIteamList(response.ItemDic);
-                    GameManager.Instance.AwardIteam((int)ItemSources.萌新, 0, 0, response.ItemDic);
+                    GameManager.Instance.AwardIteam((int)ItemSources.萌新, 0, 0, response.ItemDic, false);
                     break;
             }
 

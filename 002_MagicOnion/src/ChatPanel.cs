@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Chat window: world lines (players' chat, server broadcasts) and system lines, the latest
+/// maxLines of each. chatPanelBtn opens it; the button is hidden while a scene is loading.
+/// </summary>
+public class ChatPanel : MonoBehaviour
+{
+    public static ChatPanel Instance;
+
+    public Button chatPanelBtn;
+    public Transform chatNode;
+    public Button closeBtn;
+    public Text worldText;
+    public Text systemText;
+    public int maxLines = 30;
+
+    private readonly List<string> worldLines = new List<string>();
+    private readonly List<string> systemLines = new List<string>();
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void Start()
+    {
+        chatPanelBtn.onClick.AddListener(() => { chatNode.gameObject.SetActive(true); });
+        closeBtn.onClick.AddListener(HideAll);
+        HideAll();
+    }
+
+    void Update()
+    {
+        chatPanelBtn.transform.localScale = GameManager.Instance.加载场景中阀 ? Vector3.zero : Vector3.one;
+    }
+
+    public void HideAll()
+    {
+        chatNode.gameObject.SetActive(false);
+    }
+
+    public void WorldMessageHandle(string str)
+    {
+        AddLine(worldLines, worldText, str);
+    }
+
+    public void SystemMessageHandle(string str)
+    {
+        AddLine(systemLines, systemText, str);
+    }
+
+    private void AddLine(List<string> lines, Text text, string str)
+    {
+        lines.Add(str);
+        if (lines.Count > maxLines)
+        {
+            lines.RemoveAt(0);
+        }
+        text.text = string.Join("\n", lines);
+    }
+}

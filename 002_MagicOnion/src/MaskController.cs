@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>The mask beside the right panel: its width follows the notch offset (RightController).</summary>
+public class MaskController : MonoBehaviour
+{
+    public static MaskController instance;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public void UpdateWight(float wight)
+    {
+        RectTransform rect = GetComponent<RectTransform>();
+        rect.sizeDelta = new Vector2(wight, rect.sizeDelta.y);
+    }
+}

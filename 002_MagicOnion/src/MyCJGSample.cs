@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>One book set of the 藏经阁; its button asks through the "藏经阁" box, then GetBuyBookLibrary buys it.</summary>
+public class MyCJGSample : MonoBehaviour
+{
+    public Text booksText;
+    public Button buyBtn;
+    public int[] books = new int[0];
+
+    void Start()
+    {
+        buyBtn.onClick.AddListener(() =>
+        {
+            GameManager.Instance.OpenMessageBox(booksText.text + " ?", 40, 1f, "藏经阁", transform.GetSiblingIndex());
+        });
+    }
+
+    public void UpdateInfo(int[] bookIds)
+    {
+        books = bookIds;
+        var names = new List<string>();
+        foreach (int id in books)
+        {
+            names.Add(GameData.GetIteamName(id));
+        }
+        booksText.text = string.Join(" ", names);
+    }
+
+    /// <summary>A negative reply is refused; otherwise the books go to the backpack.</summary>
+    public async void GetBuyBookLibrary()
+    {
+        int res = await NetManager.Instance.GameService.BuyBookLibrary(books);
+        if (res < 0)
+        {
+            GameManager.Instance.ShowHUD("购买失败");
+            return;
+        }
+        var list = new List<int>(books);
+        GameManager.Instance.BackPackAddIteamList(list);
+        GameManager.Instance.AwardIteam(5, 0, 0, list, false);
+        GameManager.Instance.GetcjgLeftNum();
+    }
+}
