@@ -182,7 +182,10 @@ namespace UnityEngine
             catch (Exception e) { Report(e is TargetInvocationException t && t.InnerException != null ? t.InnerException : e); }
         }
 
-        static void Report(Exception e) { Exceptions.Add(e); Console.WriteLine(e); }
+        static readonly HashSet<string> reported = new HashSet<string>();
+
+        // Logged as Unity's console does, but each distinct error once, not every frame.
+        static void Report(Exception e) { Exceptions.Add(e); if (reported.Add(e.ToString())) Console.WriteLine(e); }
 
         static void ForLive(Func<Component, bool> when, Action<Component> act)
         {
@@ -238,7 +241,7 @@ namespace UnityEngine
             // As Unity's serializer does: arrays and lists are never null, nor [Serializable] classes.
             if (ft.IsArray) return Array.CreateInstance(ft.GetElementType(), 0);
             if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(ft);
-            if (ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !(ft.Namespace ?? "").StartsWith("System") && ft.GetConstructor(Type.EmptyTypes) != null) return Activator.CreateInstance(ft);
+            if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(ft) && !(ft.Namespace ?? "").StartsWith("System") && ft.GetConstructor(Type.EmptyTypes) != null) return Activator.CreateInstance(ft);
             if (!IsEngine(ft) || !typeof(Object).IsAssignableFrom(ft) || ft.IsAbstract) return null;
             if (ft == typeof(GameObject)) return new GameObject(name, owner.transform);
             if (typeof(Component).IsAssignableFrom(ft)) return new GameObject(name, owner.transform).GetComponent(ft);

@@ -1,0 +1,103 @@
+// Starts the game as the engine would and carries out the typed commands that stand in for the
+// screen, the mouse and the native SDK's messages.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static class Game
+    {
+        public const float Step = 0.05f;
+        public static TFGame.Server.GameServer Server;
+
+        /// <summary>Server at NetManager's address, scenes registered, the first scene up.</summary>
+        public static void Start(string address = "localhost:5000")
+        {
+            Engine.Reset();
+            MagicOnion.Server.MagicOnionServer.Unregister(address);
+            Server = new TFGame.Server.GameServer();
+            Server.Start(address);
+            Scenes.Register();
+            SceneManager.LoadScene("Start_ATM_local");
+            Wait(1f);
+        }
+
+        public static void Wait(float seconds)
+        {
+            for (float t = 0; t < seconds - 1e-4f; t += Step) Engine.Frame(Step);
+        }
+
+        public static string Run(string line)
+        {
+            var parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            string arg = parts.Length > 1 ? parts[1] : "", rest = parts.Length > 2 ? parts[2] : "";
+            switch (parts[0])
+            {
+                case "type": ((InputField)Member(arg)).text = rest; break;
+                case "click":
+                    var target = Member(arg);
+                    if (target is Toggle toggle) toggle.isOn = !toggle.isOn;
+                    else ((Button)target).onClick.Invoke();
+                    break;
+                case "call": Call(arg, rest); break;
+                case "key": Input.PressKey(Enum.Parse<KeyCode>(arg)); break;
+                case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); return "";
+                case "show": return Show(parts.Length > 1 ? line.Trim().Substring(5) : "");
+                default: throw new ArgumentException("unknown command " + parts[0]);
+            }
+            Wait(0.2f);
+            return "";
+        }
+
+        /// <summary>Every active Text: its object's path and its text.</summary>
+        public static string Show(string filter = "")
+        {
+            var sb = new StringBuilder();
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>())
+            {
+                string path = Path(text.transform), line = path + ": " + text.text;
+                if (!string.IsNullOrEmpty(text.text) && (filter.Length == 0 || line.Contains(filter))) sb.AppendLine(line);
+            }
+            return sb.ToString();
+        }
+
+        static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+
+        /// <summary>The active component whose type has this name.</summary>
+        public static Component Component(string typeName) =>
+            UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == typeName)
+            ?? throw new ArgumentException("no active " + typeName);
+
+        /// <summary>"Component.field": the field's value.</summary>
+        static object Member(string spec)
+        {
+            var (component, name) = Split(spec);
+            var field = component.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                ?? throw new ArgumentException("no field " + spec);
+            return field.GetValue(component);
+        }
+
+        static void Call(string spec, string args)
+        {
+            var (component, name) = Split(spec);
+            var given = args.Length == 0 ? new string[0] : args.Split(' ');
+            var method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == given.Length)
+                ?? throw new ArgumentException("no method " + spec + " taking " + given.Length);
+            var values = method.GetParameters().Select((p, i) => Convert.ChangeType(given[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+            method.Invoke(component, values);
+        }
+
+        static (Component, string) Split(string spec)
+        {
+            int dot = spec.IndexOf('.');
+            return (Component(spec.Substring(0, dot)), spec.Substring(dot + 1));
+        }
+    }
+}
