@@ -224,10 +224,9 @@ public class ScrUIRightPanle : MonoBehaviour
         加点press阀 = true;
         加速度CD = 1;
         加点加速度 = 1;
+        加点累计加了多少点 = 0;
         加点_按住(TrID, 加点类型press);
         刷新塔的各项属性();
-        // This is set after the first add, so the running total for this press starts at one.
-        加点累计加了多少点 = 1;
     }
     public void 松手_加点press阀()
     {

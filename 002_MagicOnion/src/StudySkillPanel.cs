@@ -21,7 +21,6 @@ public class StudySkillPanel : MonoBehaviour
     public GameObject autoOnMark; // shown while auto study runs
 
     private int selectID;
-    private int studyID;
 
     void Awake()
     {
@@ -30,11 +29,7 @@ public class StudySkillPanel : MonoBehaviour
 
     void Start()
     {
-        studyBtn.onClick.AddListener(() =>
-        {
-            studyID = selectID;
-            GameManager.Instance.SendTakeSkillBookMessage(trID, selectID, true);
-        });
+        studyBtn.onClick.AddListener(() => GameManager.Instance.SendTakeSkillBookMessage(trID, selectID, true));
         autoBtn.onClick.AddListener(() =>
         {
             DF.isAutoStudy = !DF.isAutoStudy;
@@ -51,7 +46,7 @@ public class StudySkillPanel : MonoBehaviour
         CheckAutoBtn();
     }
 
-    /// <summary>The reply of a study: a longer skill list means a new skill was learnt.</summary>
+    /// <summary>The reply of a study (here or from the backpack): a longer skill list means a new skill, the last, was learnt.</summary>
     public void IsStudy(List<int> sks, int trID)
     {
         if (DF.playerData.skills[trID].skills.Count == sks.Count)
@@ -60,7 +55,7 @@ public class StudySkillPanel : MonoBehaviour
         }
         else if (DF.playerData.skills[trID].skills.Count < sks.Count)
         {
-            GameManager.Instance.OpenMessageBox(Singleton<TextDataManger>.Instance.LocalLanguageDesc(358) + 1 + Singleton<TextDataManger>.Instance.LocalLanguageDesc(357) + " <color=orange> " + sks.Count + "</color> " + Singleton<TextDataManger>.Instance.LocalLanguageDesc(359) + "  <color=#9B30FFff>" + GameData.GetIteamName(studyID) + "</color> ", 40, 1, "普通弹窗");
+            GameManager.Instance.OpenMessageBox(Singleton<TextDataManger>.Instance.LocalLanguageDesc(358) + 1 + Singleton<TextDataManger>.Instance.LocalLanguageDesc(357) + " <color=orange> " + sks.Count + "</color> " + Singleton<TextDataManger>.Instance.LocalLanguageDesc(359) + "  <color=#9B30FFff>" + GameData.GetIteamName(sks[sks.Count - 1]) + "</color> ", 40, 1, "普通弹窗");
         }
         DF.playerData.skills[trID].skills = sks;
         DF.pDt = GameData.LoadingPDtByTCP(DF.playerData);

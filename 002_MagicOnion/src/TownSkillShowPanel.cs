@@ -26,7 +26,8 @@ public class TownSkillShowPanel : MonoBehaviour
         backPacPanel.gameObject.SetActive(value);
     }
 
-    /// <summary>Empties every slot of the tower; each shows its lock until a skill fills it.</summary>
+    /// <summary>Empties every slot of the tower; the three slots of a tower, and a fourth once it has
+    /// mutated, are open, the others show their lock.</summary>
     public void UpdateTowerSkillSolt(int trID)
     {
         for (int i = 0; i < soltNode.childCount; i++)
@@ -34,7 +35,7 @@ public class TownSkillShowPanel : MonoBehaviour
             PanelSkill solt = soltNode.GetChild(i).GetComponent<PanelSkill>();
             solt.skillTgl.isOn = false;
             solt.skillTgl.gameObject.SetActive(false);
-            solt.suoBtn.gameObject.SetActive(true);
+            solt.suoBtn.gameObject.SetActive(i >= 3 + DF.playerData.isvariation[trID]);
         }
     }
 

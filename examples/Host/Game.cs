@@ -69,9 +69,10 @@ namespace Host
 
         static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 
-        /// <summary>The active component whose type has this name.</summary>
+        /// <summary>The active component whose type has this name, else the one on the object of this name.</summary>
         public static Component Component(string typeName) =>
             UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == typeName)
+            ?? UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.name == typeName)
             ?? throw new ArgumentException("no active " + typeName);
 
         /// <summary>"Component.field": the field's value.</summary>
@@ -90,9 +91,15 @@ namespace Host
             var method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == given.Length)
                 ?? throw new ArgumentException("no method " + spec + " taking " + given.Length);
-            var values = method.GetParameters().Select((p, i) => Convert.ChangeType(given[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+            var values = method.GetParameters().Select((p, i) => Arg(given[i], p.ParameterType)).ToArray();
             method.Invoke(component, values);
         }
+
+        /// <summary>An argument as a scene's listener holds it: an enum by name, a component by its object's name.</summary>
+        static object Arg(string text, Type type) =>
+            type.IsEnum ? Enum.Parse(type, text)
+            : typeof(Component).IsAssignableFrom(type) ? GameObject.Find(text).GetComponent(type)
+            : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 
         static (Component, string) Split(string spec)
         {

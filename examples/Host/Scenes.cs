@@ -63,6 +63,7 @@ namespace Host
                 root.AddComponent<AudioManager>();
                 root.AddComponent<TimerTotalManger>();
                 root.AddComponent<AdsManager>();
+                root.AddComponent<ResManger>();
                 Add<ChatPanel>("ChatPanel", root.transform);
                 var game = root.AddComponent<GameManager>();
                 game.hud = Resources.Load<GameObject>("hud");
@@ -75,6 +76,8 @@ namespace Host
                 Nest(game.黑屏文字Obj.transform, game.黑屏Text, game.黑屏文字Btn, game.黑屏文字Ant);
                 Hide(game.noticeboard, game.awardIteampanel, game.victoryPanel.transform, game.waitingPanel, game.netTip,
                     game.whiteCloudsAnimator, game.黑屏文字Obj.transform);
+                Nest(game.BY_Animation, root.GetComponent<GameMangerText>().BY);
+                Hide(game.BY_Animation);
             }
             var login = Add<LoginUI>("LoginUI");
             Nest(login.registerPanel, login.register_userID, login.register_password, login.register_userName, login.okNameBtn, login.quiteBtn);
@@ -118,6 +121,34 @@ namespace Host
             Add<ScrUILeftPanle>("ScrUILeftPanle", canvas.transform);
             Add<ScrUIRightPanle>("ScrUIRightPanle", canvas.transform);
             Add<NewShopPanel>("NewShopPanel", canvas.transform);
+            TowerPanels(ScrUIRightPanle.Instance, canvas.transform);
+        }
+
+        /// <summary>Beside the right panel: the skill slots (a fourth opens on mutation), the aptitude panel
+        /// its button opens, auto study, and the tip, study and backpack panels UIManager opens.</summary>
+        static void TowerPanels(ScrUIRightPanle right, Transform canvas)
+        {
+            var skills = right.TownSkillShowPanel.GetComponent<TownSkillShowPanel>();
+            for (int i = 0; i < 4; i++) Add<PanelSkill>("PanelSkill" + i, skills.soltNode);
+            Hide(skills.backPacPanel);
+            right.AptitudePanel.GetComponent<AptitudePanel>();
+            right.AptitudePanelBtn.onClick.AddListener(() => right.ShowAptitudePanel(true));
+            Hide(right.AptitudePanel);
+            Add<AutoStudySkill>("AutoStudySkill", canvas);
+            Engine.RegisterPrefab("UIPrefab/ApTipPanel", () => Make("ApTipPanel").AddComponent<APTipPanel>().gameObject);
+            Engine.RegisterPrefab("UIPrefab/StudySkillPanel", () =>
+            {
+                var study = Make("StudySkillPanel").AddComponent<StudySkillPanel>();
+                study.bookItem.transform.SetParent(null); // a prefab of its own: one book, a Button with a Text
+                Add<Text>("Text", study.bookItem.transform);
+                return study.gameObject;
+            });
+            Engine.RegisterPrefab("UIPrefab/BackPackSys", () =>
+            {
+                var bag = Make("BackPackSys").AddComponent<BackpackSysteam>();
+                bag.iteamObj.transform.SetParent(null); // one item: a Button with an Image "Icon" and a Text "Text"
+                return bag.gameObject;
+            });
         }
     }
 }

@@ -281,13 +281,15 @@ namespace TFGame.Server
 
         #region 塔
 
-        /// <summary>电力核心: teaches 电能·二阶 (11162, what the client adds for each core). -2 no core,
-        /// -1 the tower cannot take it (has it, or no free slot).</summary>
+        /// <summary>电力核心: adds 电能·二阶 (11162, what the client adds for each core). -2 no core,
+        /// -1 the tower cannot take it (has 电能 at any level, as the client adds and never raises it, or no free slot).</summary>
         public UnaryResult<int> TakePowerGrid(int towerId, int itemId) => Do(a =>
         {
+            var t = a.Player.TowersData[towerId];
             if (!a.Player.PlayerData.ItemDic.ContainsKey(itemId)) return -2;
-            if (!Learn(a.Player.TowersData[towerId], 11162)) return -1;
+            if (t.Skills.Any(s => s / 10 == 1116) || t.Skills.Count >= t.SlotNum) return -1;
             Take(a, itemId);
+            t.Skills.Add(11162);
             return 1;
         });
 
