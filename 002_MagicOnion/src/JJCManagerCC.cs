@@ -100,7 +100,7 @@ public class JJCManagerCC : MonoBehaviour {
     }
 
     public void OnFalse(ChatApp.Shared.BattleResponse content) {
-        if (DF.jjcScore > content.RankPoints) {
+        if (DF.jjcScore >= content.RankPoints) {
             GameManager.Instance.OpenMessageBox(TextDataManger.Instance.LocalLanguageDesc(318) + (DF.jjcScore - content.RankPoints) + TextDataManger.Instance.LocalLanguageDesc(385) + TextDataManger.Instance.LocalLanguageDesc(20) + content.GetGold + TextDataManger.Instance.LocalLanguageDesc(94), 60, 1f, "挑战失败", null);
             DF.jjcScore = content.RankPoints;
             DF.PVPOver = true;

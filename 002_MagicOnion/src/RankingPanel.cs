@@ -294,9 +294,7 @@ public class RankingPanel : MonoBehaviour {
         {           
 
             rankInfo.GetChild(i).gameObject.SetActive(true);
-            // Rank assumes every page but the last holds exactly five players. Page 3 with 5 rows
-            // gives 11 to 15. Page 3 with 2 rows gives 14 and 15.
-            rankInfo.GetChild(i).GetComponent<RankingPanel_PlayerInfo>().rank.text = (5 * page - info.Count + i + 1).ToString();
+            rankInfo.GetChild(i).GetComponent<RankingPanel_PlayerInfo>().rank.text = (5 * (page - 1) + i + 1).ToString();
             rankInfo.GetChild(i).GetComponent<RankingPanel_PlayerInfo>().UpdateInfo(info[i]);
         }
     }

@@ -18,10 +18,52 @@ namespace Host
             Engine.RegisterPrefab("hud", () => Make("hud").AddComponent<HudComponent>().gameObject);
             Engine.RegisterPrefab("FloatingText", () => Make("FloatingText").AddComponent<FloatingText>().gameObject);
             Engine.RegisterPrefab("eff_jian_re", () => Make("eff_jian_re").AddComponent<ScrEffjianCC>().gameObject);
+            Engine.RegisterScene("JJC", ArenaScene);
+            Engine.RegisterPrefab("UIPrefab/RankingPanel", RankingPanel);
+            Engine.RegisterPrefab("UIPrefab/JJCPanel", JJCPanel);
             for (int i = 0; i < 3; i++)
             {
                 int kind = i;
                 Engine.RegisterPrefab("enemy" + kind, () => Enemy("enemy" + kind));
+            }
+        }
+
+        /// <summary>The leaderboard: two tabs in one group, five rows, the player's own row.</summary>
+        static GameObject RankingPanel()
+        {
+            var panel = Add<RankingPanel>("RankingPanel");
+            panel.jjc_Tog.isOn = true;
+            panel.jjc_Tog.group = panel.layer_Tog.group = panel.gameObject.AddComponent<ToggleGroup>();
+            Nest(panel.jjc_Tog, panel.jjcLabel);
+            Nest(panel.layer_Tog, panel.layerLabelText);
+            for (int i = 0; i < 5; i++) Add<RankingPanel_PlayerInfo>("RankingPanel_PlayerInfo" + i, panel.rankInfo);
+            panel.userInfo.gameObject.AddComponent<RankingPanel_userfulInfo>();
+            return panel.gameObject;
+        }
+
+        /// <summary>The arena panel: its title texts and five opponent rows, row i's button calls OnBattle(i).</summary>
+        static GameObject JJCPanel()
+        {
+            var panel = Add<JJCPanel>("JJCPanel");
+            panel.gameObject.AddComponent<PvpText>();
+            for (int i = 0; i < 5; i++) Add<Button>("row" + i, panel.rankInfo).gameObject.AddComponent<Text>();
+            return panel.gameObject;
+        }
+
+        /// <summary>The arena: the player's four towers facing the opponent's, the tower HP texts, the hit numbers.</summary>
+        static void ArenaScene()
+        {
+            var camera = Make("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            Add<ScrPoolManger>("ScrPoolManger");
+            Add<JJCUIManagerCC>("JJCUIManagerCC");
+            var arena = Add<JJCManagerCC>("JJCManagerCC");
+            for (int i = 0; i < 8; i++)
+            {
+                var tower = Add<ScrTower2CC>(TowerNames[i % 4] + i / 4, arena.transform);
+                tower.transform.position = new Vector3(2 * (i % 4) - 3, 0, i < 4 ? -4 : 4);
+                (i < 4 ? arena.pTr_z : arena.eTr_z).Add(tower);
             }
         }
 
