@@ -184,12 +184,11 @@ public class ActivityPanel : MonoBehaviour
                 npTimeACNode.gameObject.SetActive(false);
                 onlineACNode.gameObject.SetActive(true);
                 giftACNode.gameObject.SetActive(false);
-                // Each call creates a fresh row per entry under npTimeACSP, the container the shop
-                // rows also use.
+                // Each call creates a fresh row per entry under onlineACSP.
                 foreach (var item in DF.actOnlineTimeList)
                 {
-                    GameObject Node = Instantiate(actInfo_time, npTimeACSP.transform.position, Quaternion.identity);
-                    Node.transform.SetParent(npTimeACSP);
+                    GameObject Node = Instantiate(actInfo_time, onlineACSP.transform.position, Quaternion.identity);
+                    Node.transform.SetParent(onlineACSP);
                     Node.transform.localScale = Vector3.one;
                     Node.GetComponent<ActivityOnlineTimeInfo>().UpdateActivityInfo(item);
                 }
@@ -245,7 +244,7 @@ public class ActivityPanel : MonoBehaviour
             case 3:
                 for (int i = 0; i < DF.actOnlineTimeList.Count; i++)
                 {
-                    npTimeACSP.GetChild(i).GetComponent<ActivityOnlineTimeInfo>().UpdateActivityInfo(DF.actOnlineTimeList[i]);
+                    onlineACSP.GetChild(i).GetComponent<ActivityOnlineTimeInfo>().UpdateActivityInfo(DF.actOnlineTimeList[i]);
                 }
                 break;
             case 4:

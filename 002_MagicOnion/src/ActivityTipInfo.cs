@@ -72,7 +72,7 @@ public class ActivityTipInfo : MonoBehaviour
                         // 在线活动
 
                         Debug.Log("SendOnlineStateMessage");
-                          
+                        ActivityPanel.Instance.UpdateActivityInfo();
                         break;
                     case 4:
                         // 新人活动
@@ -85,6 +85,9 @@ public class ActivityTipInfo : MonoBehaviour
                                 {
                                     RedPotManger.activityBtnNum++;
                                 }
+                        break;
+                    case 5:
+                        ActivityPanel.Instance.UpdateActivityInfo();
                         break;
                 }
              // This check runs after the switch, so when the list empties inside a case,

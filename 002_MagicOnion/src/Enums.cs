@@ -8,6 +8,7 @@ public enum EnumUIType
     BackPackSys,
     CJGPanel,
     MarketPanel,
+    NickNamePanel,
     RankingPanel,
     ShopPanel,
     StudySkillPanel,

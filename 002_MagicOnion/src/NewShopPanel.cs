@@ -703,7 +703,7 @@ public class NewShopPanel : MonoBehaviour
     public void CheckVIPPanelPageBtn(VipSample vipSample)
     {
         // Paging covers the player's level up to three levels above it. The first page is level 0,
-        // or the entry three below DF.VipLv. The middle pages are strictly between DF.VipLv and
+        // or the entry three below DF.VipLv. The middle pages are strictly between DF.VipLv - 3 and
         // DF.VipLv + 3, as long as a next entry exists. The last page is DF.VipLv + 3 or level 17.
         if ((DF.VipLv >= vipSample.lv && vipSample.lv == 0) || DF.VipLv - 3 == vipSample.lv)//确定处于第一页
         {
@@ -711,14 +711,12 @@ public class NewShopPanel : MonoBehaviour
             backVIP.interactable = false;
             return;
         }
-        if (DF.VipLv < vipSample.lv && DF.VipLv + 3 > vipSample.lv && DF.vipInfo.Length > vipSample.lv + 1)//确定处于中间页
+        if (DF.VipLv - 3 < vipSample.lv && DF.VipLv + 3 > vipSample.lv && DF.vipInfo.Length > vipSample.lv + 1)//确定处于中间页
         {
             nextVIP.interactable = true;
             backVIP.interactable = true;
             return;
         }
-        // If none of the three page cases match, the buttons keep their previous interactable
-        // state.
         if ((DF.VipLv < vipSample.lv && DF.VipLv + 3 == vipSample.lv) || vipSample.lv == 17)//确定处于最后一页
         {
             nextVIP.interactable = false;

@@ -69,10 +69,14 @@ namespace Host
 
         static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 
-        /// <summary>The active component whose type has this name.</summary>
-        public static Component Component(string typeName) =>
-            UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == typeName)
-            ?? throw new ArgumentException("no active " + typeName);
+        /// <summary>The active component whose type has this name; "Type#n" the n-th of them (rows, tabs).</summary>
+        public static Component Component(string typeName)
+        {
+            var parts = typeName.Split('#');
+            return UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c.GetType().Name == parts[0])
+                .Skip(parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0).FirstOrDefault()
+                ?? throw new ArgumentException("no active " + typeName);
+        }
 
         /// <summary>"Component.field": the field's value.</summary>
         static object Member(string spec)
@@ -90,7 +94,8 @@ namespace Host
             var method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == given.Length)
                 ?? throw new ArgumentException("no method " + spec + " taking " + given.Length);
-            var values = method.GetParameters().Select((p, i) => Convert.ChangeType(given[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+            var values = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, given[i])
+                : Convert.ChangeType(given[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
             method.Invoke(component, values);
         }
 

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 namespace Host
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         static readonly string[] TowerNames = { "SunTower_", "MagicTower_", "ArrowTower_", "CannonTower_" };
 
@@ -18,6 +18,7 @@ namespace Host
             Engine.RegisterPrefab("hud", () => Make("hud").AddComponent<HudComponent>().gameObject);
             Engine.RegisterPrefab("FloatingText", () => Make("FloatingText").AddComponent<FloatingText>().gameObject);
             Engine.RegisterPrefab("eff_jian_re", () => Make("eff_jian_re").AddComponent<ScrEffjianCC>().gameObject);
+            RegisterShopAndEvents();
             for (int i = 0; i < 3; i++)
             {
                 int kind = i;
@@ -117,7 +118,7 @@ namespace Host
             Add<UIManager>("UIManager", canvas.transform);
             Add<ScrUILeftPanle>("ScrUILeftPanle", canvas.transform);
             Add<ScrUIRightPanle>("ScrUIRightPanle", canvas.transform);
-            Add<NewShopPanel>("NewShopPanel", canvas.transform);
+            MainScreenAds(canvas.transform);
         }
     }
 }

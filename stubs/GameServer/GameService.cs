@@ -15,11 +15,11 @@ namespace TFGame.Server
 
         public UnaryResult<FinalizeTxnResponse> TalleTiaFinalizeTxn(string exInfo) => FinalizeTxn(exInfo);
 
-        /// <summary>Result 1 delivers the paid 海棠币 (Voucher = 2, the currency); Result 0 when nothing is paid.</summary>
+        /// <summary>Result 1 delivers the paid 海棠币 (Voucher = 2, the currency); no order (null) while nothing is paid.</summary>
         public UnaryResult<FinalizeTxnResponse> FinalizeTxn(string orderId) => Do(a =>
         {
             var d = a.Player.PlayerData;
-            if (!paid.Remove(orderId ?? "", out int voucher)) return new FinalizeTxnResponse { Result = 0 };
+            if (!paid.Remove(orderId ?? "", out int voucher)) return null;
             orders.Remove(orderId);
             d.Voucher += voucher;
             return new FinalizeTxnResponse { Result = 1, Voucher = 2, AllCostVoucher = d.AllCostVoucher, TotalScore = d.TotalScore };
