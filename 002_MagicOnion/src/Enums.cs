@@ -9,6 +9,7 @@ public enum EnumUIType
     CJGPanel,
     JJCPanel,
     MarketPanel,
+    NickNamePanel,
     RankingPanel,
     ShopPanel,
     StudySkillPanel,

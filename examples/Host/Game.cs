@@ -69,11 +69,16 @@ namespace Host
 
         static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 
-        /// <summary>The active component whose type has this name, else the one on the object of this name.</summary>
-        public static Component Component(string typeName) =>
-            UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == typeName)
-            ?? UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.name == typeName)
-            ?? throw new ArgumentException("no active " + typeName);
+        /// <summary>The active component whose type has this name ("Type#n": the n-th of them, for rows
+        /// and tabs), else the one on the object of this name.</summary>
+        public static Component Component(string typeName)
+        {
+            var parts = typeName.Split('#');
+            var all = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>();
+            return all.Where(c => c.GetType().Name == parts[0]).Skip(parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0).FirstOrDefault()
+                ?? all.FirstOrDefault(c => c.name == typeName)
+                ?? throw new ArgumentException("no active " + typeName);
+        }
 
         /// <summary>"Component.field": the field's value.</summary>
         static object Member(string spec)

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 namespace Host
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         static readonly string[] TowerNames = { "SunTower_", "MagicTower_", "ArrowTower_", "CannonTower_" };
 
@@ -21,6 +21,7 @@ namespace Host
             Engine.RegisterScene("JJC", ArenaScene);
             Engine.RegisterPrefab("UIPrefab/RankingPanel", RankingPanel);
             Engine.RegisterPrefab("UIPrefab/JJCPanel", JJCPanel);
+            RegisterShopAndEvents();
             for (int i = 0; i < 3; i++)
             {
                 int kind = i;
@@ -162,8 +163,8 @@ namespace Host
             Add<UIManager>("UIManager", canvas.transform);
             Add<ScrUILeftPanle>("ScrUILeftPanle", canvas.transform);
             Add<ScrUIRightPanle>("ScrUIRightPanle", canvas.transform);
-            Add<NewShopPanel>("NewShopPanel", canvas.transform);
             TowerPanels(ScrUIRightPanle.Instance, canvas.transform);
+            MainScreenAds(canvas.transform);
         }
 
         /// <summary>Beside the right panel: the skill slots (a fourth opens on mutation), the aptitude panel
