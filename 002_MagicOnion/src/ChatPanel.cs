@@ -5,6 +5,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Chat window: world lines (players' chat, server broadcasts) and system lines, the latest
 /// maxLines of each. chatPanelBtn opens it; the button is hidden while a scene is loading.
+/// A GM mutes the player named in forbiddenInput through the "禁言面板" box.
 /// </summary>
 public class ChatPanel : MonoBehaviour
 {
@@ -15,6 +16,8 @@ public class ChatPanel : MonoBehaviour
     public Button closeBtn;
     public Text worldText;
     public Text systemText;
+    public InputField forbiddenInput;
+    public Button forbiddenBtn;
     public int maxLines = 30;
 
     private readonly List<string> worldLines = new List<string>();
@@ -29,6 +32,10 @@ public class ChatPanel : MonoBehaviour
     {
         chatPanelBtn.onClick.AddListener(() => { chatNode.gameObject.SetActive(true); });
         closeBtn.onClick.AddListener(HideAll);
+        forbiddenBtn.onClick.AddListener(() =>
+        {
+            GameManager.Instance.OpenMessageBox("禁言 " + forbiddenInput.text + " ?", 40, 1f, "禁言面板", forbiddenInput.text);
+        });
         HideAll();
     }
 

@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 交易行: one page of the trading bank. Picking an item shows it; buy/sell ask through the
-/// "交易行" box. In a group sale (批量出售) picking an item offers its whole stack for sale.
+/// 交易行: one page of the trading bank, a row per item named by its id. Picking an item shows its
+/// current price (SinglePrice); buy/sell ask through the "交易行" box. In a group sale (批量出售) picking an item offers its whole stack for sale.
 /// </summary>
 public class MarketPanelPageVersion : MonoBehaviour
 {
@@ -65,6 +65,7 @@ public class MarketPanelPageVersion : MonoBehaviour
         foreach (var data in list)
         {
             GameObject row = Instantiate(tradeItem, content);
+            row.name = data.ItemId.ToString();
             row.GetComponentInChildren<Text>().text = GameData.GetIteamName(data.ItemId) + "  " + data.CurPrice.ToString("F1");
             row.GetComponent<Button>().onClick.AddListener(() => OnSelect(data));
         }
@@ -73,14 +74,14 @@ public class MarketPanelPageVersion : MonoBehaviour
         UpdateButtonIsUseful();
     }
 
-    void OnSelect(TradeData data)
+    async void OnSelect(TradeData data)
     {
         if (isStartGroupSale)
         {
             AskTrade(data, 2, Owned(data.ItemId));
             return;
         }
-        select = data;
+        select = await NetManager.Instance.GameService.SinglePrice(data.ItemId) ?? data;
         IntInfoPanel();
         UpdateButtonIsUseful();
     }
@@ -123,12 +124,14 @@ public class MarketPanelPageVersion : MonoBehaviour
         sellBtn.interactable = select != null && count > 0 && Owned(select.ItemId) >= count;
     }
 
-    /// <summary>Type 1 bought, 2 sold count of itemId; Result 1 is done, and Gold is the new balance.</summary>
+    /// <summary>Type 1 bought, 2 sold count of itemId; Result 1 is done, and Gold is the new balance;
+    /// -2 too little gold (buy) or too few items (sell).</summary>
     public void OnTrade(int type, int itemId, PriceModel res, int count)
     {
         if (res == null || res.Result != 1)
         {
-            GameManager.Instance.ShowHUD("交易失败");
+            GameManager.Instance.ShowHUD(res == null || res.Result != -2 ? "交易失败"
+                : type == 1 ? "金币不足" : Singleton<TextDataManger>.Instance.LocalLanguageDesc(342));
             return;
         }
         DF.playerData.DataGold = res.Gold;

@@ -16,10 +16,11 @@ namespace Host
         public const float Step = 0.05f;
         public static TFGame.Server.GameServer Server;
 
-        /// <summary>Server at NetManager's address, scenes registered, the first scene up.</summary>
-        public static void Start(string address = "localhost:5000")
+        /// <summary>Server at NetManager's address, scenes registered, the first scene up; keepPrefs
+        /// starts again on the same device, its PlayerPrefs kept.</summary>
+        public static void Start(string address = "localhost:5000", bool keepPrefs = false)
         {
-            Engine.Reset();
+            Engine.Reset(keepPrefs);
             MagicOnion.Server.MagicOnionServer.Unregister(address);
             Server = new TFGame.Server.GameServer();
             Server.Start(address);
@@ -39,9 +40,12 @@ namespace Host
             string arg = parts.Length > 1 ? parts[1] : "", rest = parts.Length > 2 ? parts[2] : "";
             switch (parts[0])
             {
-                case "type": ((InputField)Member(arg)).text = rest; break;
+                case "type": // an InputField, or the Text an input field shows
+                    if (Member(arg) is Text shown) shown.text = rest;
+                    else ((InputField)Member(arg)).text = rest;
+                    break;
                 case "click":
-                    var target = Member(arg);
+                    object target = arg.Contains('/') ? Pressable(arg) : Member(arg);
                     if (target is Toggle toggle) toggle.isOn = !toggle.isOn;
                     else ((Button)target).onClick.Invoke();
                     break;
@@ -83,6 +87,10 @@ namespace Host
             return field.GetValue(component);
         }
 
+        /// <summary>"a/b/c": the Button of the active object at that path (a row the code made).</summary>
+        static Button Pressable(string path) =>
+            (GameObject.Find(path) ?? throw new ArgumentException("no object " + path)).GetComponent<Button>();
+
         static void Call(string spec, string args)
         {
             var (component, name) = Split(spec);
@@ -90,7 +98,8 @@ namespace Host
             var method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == given.Length)
                 ?? throw new ArgumentException("no method " + spec + " taking " + given.Length);
-            var values = method.GetParameters().Select((p, i) => Convert.ChangeType(given[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+            var values = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, given[i])
+                : Convert.ChangeType(given[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
             method.Invoke(component, values);
         }
 

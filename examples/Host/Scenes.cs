@@ -2,6 +2,7 @@
 // which are not here. Each builder adds the objects and components of its scene; fields the
 // builders do not set are filled in by the engine stand-in with blank objects.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -18,6 +19,9 @@ namespace Host
             Engine.RegisterPrefab("hud", () => Make("hud").AddComponent<HudComponent>().gameObject);
             Engine.RegisterPrefab("FloatingText", () => Make("FloatingText").AddComponent<FloatingText>().gameObject);
             Engine.RegisterPrefab("eff_jian_re", () => Make("eff_jian_re").AddComponent<ScrEffjianCC>().gameObject);
+            Engine.RegisterPrefab("UIPrefab/MarketPanel", MarketPanel);
+            Engine.RegisterPrefab("UIPrefab/ApTipPanel", () => Make("ApTipPanel").AddComponent<APTipPanel>().gameObject);
+            Engine.RegisterScene("AdOut", () => Add<AdOut>("AdOut")); // the full-screen own-ad scene; no code here loads it
             for (int i = 0; i < 3; i++)
             {
                 int kind = i;
@@ -63,10 +67,18 @@ namespace Host
                 root.AddComponent<AudioManager>();
                 root.AddComponent<TimerTotalManger>();
                 root.AddComponent<AdsManager>();
-                Add<ChatPanel>("ChatPanel", root.transform);
+                var chat = Add<ChatPanel>("ChatPanel", root.transform);
+                Nest(chat.chatNode, chat.closeBtn, chat.worldText, chat.systemText, chat.forbiddenInput, chat.forbiddenBtn);
                 var game = root.AddComponent<GameManager>();
                 game.hud = Resources.Load<GameObject>("hud");
-                root.AddComponent<GameMangerText>();
+                var texts = root.AddComponent<GameMangerText>();
+                Nest(game.BY_Animation, texts.BY);
+                Nest(game.victoryPanel.transform, texts.胜利结算PanelTitle, texts.vectoryText);
+                Nest(game.结算界面, texts.结算PanelTitle);
+                Nest(game.结算界面_retryBtn, texts.结算PanelAgainBtnText);
+                Nest(game.结算界面_nextBtn, texts.结算PanelNextBtnText);
+                Nest(game.adsX2Btn, texts.adsX2BtnText);
+                Nest(game.waitingPanel, texts.loadingText);
                 Nest(game.noticeboard, game.noticeboardText_smo.transform, game.noticeboardText_big.transform, game.closeBtn, game.oKBtn, game.noBtn);
                 Nest(game.awardIteampanel, game.coinsNum, game.diamondsNum, game.showViewPoint, game.okBtn_awardIteampanel, game.adsX2Btn);
                 Nest(game.victoryPanel.transform, game.victoryText);
@@ -74,7 +86,7 @@ namespace Host
                 Nest(game.结算界面, game.结算界面_retryBtn, game.结算界面_nextBtn, game.结算界面_内容);
                 Nest(game.黑屏文字Obj.transform, game.黑屏Text, game.黑屏文字Btn, game.黑屏文字Ant);
                 Hide(game.noticeboard, game.awardIteampanel, game.victoryPanel.transform, game.waitingPanel, game.netTip,
-                    game.whiteCloudsAnimator, game.黑屏文字Obj.transform);
+                    game.whiteCloudsAnimator, game.黑屏文字Obj.transform, game.BY_Animation);
             }
             var login = Add<LoginUI>("LoginUI");
             Nest(login.registerPanel, login.register_userID, login.register_password, login.register_userName, login.okNameBtn, login.quiteBtn);
@@ -118,6 +130,50 @@ namespace Host
             Add<ScrUILeftPanle>("ScrUILeftPanle", canvas.transform);
             Add<ScrUIRightPanle>("ScrUIRightPanle", canvas.transform);
             Add<NewShopPanel>("NewShopPanel", canvas.transform);
+            Settings(game);
+            SmallScreens(canvas.transform);
+        }
+
+        /// <summary>交易行 (UIManager opens it): a page of rows made from tradeItem, a Button with its Text.</summary>
+        static GameObject MarketPanel()
+        {
+            var market = Make("MarketPanel").AddComponent<MarketPanelPageVersion>();
+            market.tradeItem.transform.SetParent(null, false);
+            market.tradeItem.AddComponent<Button>();
+            Add<Text>("Text", market.tradeItem.transform);
+            return market.gameObject;
+        }
+
+        /// <summary>The graphics settings and the scene's light, fog and tuning panel (hidden; its switch shows it).</summary>
+        static void Settings(GameController game)
+        {
+            Add<QualityAndChartletManger>("QualityAndChartletManger");
+            var scene = Add<YouHuaXingNeng_Cemetery_Scene>("YouHuaXingNeng_Cemetery_Scene");
+            var panel = scene.调节层_.transform;
+            Slider[] Sliders(string name) => Enumerable.Range(0, 4).Select(i => Add<Slider>(name + i, panel)).ToArray();
+            scene.零碎 = new[] { Make("零碎", scene.transform) };
+            (scene.灯光4项, scene.环境4项, scene.雾霾4项) = (Sliders("灯光"), Sliders("环境"), Sliders("雾霾"));
+            (scene.血量4塔, scene.攻击4塔, scene.攻速4塔, scene.范围4塔) = (Sliders("血量"), Sliders("攻击"), Sliders("攻速"), Sliders("范围"));
+            scene.摄像机_ = game.camera_Main.transform;
+            Nest(panel, scene.录视频组建.transform, scene.全场自杀, scene.小兵血量, scene.摄像机左右, scene.摄像机上下,
+                scene.迷幻, scene.黑夜, scene.清晨, scene.白天, scene.下午, scene.黄昏);
+            scene.调节层摆动阀 = true;
+            Hide(panel);
+        }
+
+        /// <summary>The main screen's small parts: players online, the arena's text, the right panel's titles, notch
+        /// offset and skill slots (a locked one opens ApTipPanel), a press counter.</summary>
+        static void SmallScreens(Transform canvas)
+        {
+            Add<OnLineUI>("OnLineUI", canvas);
+            Add<PvpText>("PvpText", canvas);
+            Add<MaskController>("MaskController", canvas);
+            var right = ScrUIRightPanle.Instance.transform;
+            right.gameObject.AddComponent<RightController>();
+            Add<GamePanelImageSelect>("GamePanelImageSelect", right);
+            var slots = ScrUIRightPanle.Instance.TownSkillShowPanel.GetComponent<TownSkillShowPanel>().soltNode;
+            for (int i = 0; i < 4; i++) Add<PanelSkill>("PanelSkill" + i, slots);
+            Add<TestPoint>("TestPoint", canvas);
         }
     }
 }

@@ -105,7 +105,8 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
         public static void RegisterPrefab(string path, Func<GameObject> make) => prefabMakers[path] = make;
 
-        public static void Reset()
+        /// <summary>A fresh engine; keepPrefs keeps PlayerPrefs, as a restart on the same device does.</summary>
+        public static void Reset(bool keepPrefs = false)
         {
             foreach (GameObject g in objects) { g.destroyed = g.transform.destroyed = true; g.comps.ForEach(c => c.destroyed = true); }
             objects.Clear(); invokes.Clear(); coroutines.Clear(); doomed.Clear(); loads.Clear();
@@ -117,7 +118,7 @@ namespace UnityEngine
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = 0;
             Time.frameCount = 0;
             Time.timeScale = 1;
-            PlayerPrefs.DeleteAll();
+            if (!keepPrefs) PlayerPrefs.DeleteAll();
             Input.Clear();
             EventSystems.EventSystem.current = null;
             SynchronizationContext.SetSynchronizationContext(context);
