@@ -5,7 +5,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// 交易行: one page of the trading bank, a row per item named by its id. Picking an item shows its
-/// current price (SinglePrice); buy/sell ask through the "交易行" box. In a group sale (批量出售) picking an item offers its whole stack for sale.
+/// current price (SinglePrice); buy/sell ask through the "交易行" box. In a group sale (批量出售)
+/// picking an item offers its whole stack for sale.
 /// </summary>
 public class MarketPanelPageVersion : MonoBehaviour
 {
