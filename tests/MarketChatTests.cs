@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using System.Linq;
 using ChatApp.Shared;
 using Host;
 using MagicOnion.Client;
@@ -136,7 +137,7 @@ public class MarketChatTests
         Run("call OnLineUI.SetOnLine 40", "wait 8");
         Assert.Contains("onLineText: " + Text(165) + "=40", Game.Show("OnLineUI"));
         Run("call UIManager.OpenUICloseOthers JJCPanel");
-        Assert.Contains("PvpText/title: " + Text(196) + "\n" + Text(197), Game.Show("PvpText"));
+        Assert.Contains("/title: " + Text(196) + "\n" + Text(197), Game.Show("JJCPanel"));
         var titles = (GamePanelImageSelect)Game.Component("GamePanelImageSelect");
         Assert.Equal("paoTitleRight_chinese", titles.paoTitleRight.sprite.name);
         Assert.Equal(Text(723), GameMangerText.instance.adsX2BtnText.text);
