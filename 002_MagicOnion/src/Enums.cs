@@ -7,6 +7,7 @@ public enum EnumUIType
     ApTipPanel,
     BackPackSys,
     CJGPanel,
+    FubenPanel,
     MarketPanel,
     RankingPanel,
     ShopPanel,

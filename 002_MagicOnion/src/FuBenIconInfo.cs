@@ -205,9 +205,8 @@ public class FuBenIconInfo : MonoBehaviour
                         DF.DataTrAttValue[i] = 0;
                         DF.DataTrDeathEnemy[i] = 0;
                     }
-                    // The coroutine runs on this icon, so it stops if the icon is destroyed before
-                    // it ends.
-                    StartCoroutine(Go副本());
+                    // The coroutine runs on the left panel: this icon is closed with its panel next.
+                    ScrUILeftPanle.Instance.StartCoroutine(Go副本());
                     UIManager.Instance.CloseUIAll();
 
                 });

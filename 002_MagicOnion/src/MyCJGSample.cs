@@ -28,15 +28,16 @@ public class MyCJGSample : MonoBehaviour
         booksText.text = string.Join(" ", names);
     }
 
-    /// <summary>A negative reply is refused; otherwise the books go to the backpack.</summary>
+    /// <summary>The reply is the 魔石 left, -2 too few 魔石, -1 refused; the books go to the backpack.</summary>
     public async void GetBuyBookLibrary()
     {
         int res = await NetManager.Instance.GameService.BuyBookLibrary(books);
         if (res < 0)
         {
-            GameManager.Instance.ShowHUD("购买失败");
+            GameManager.Instance.ShowHUD(Singleton<TextDataManger>.Instance.LocalLanguageDesc(res == -2 ? 354 : 243));
             return;
         }
+        DF.playerData.Diamond = res;
         var list = new List<int>(books);
         GameManager.Instance.BackPackAddIteamList(list);
         GameManager.Instance.AwardIteam(5, 0, 0, list, false);

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using ZendaNix;
 
 /// <summary>
-/// 循环圈的信息面板: 多怪开关, 场上敌人数, 伤害飘字.
+/// 循环圈的信息面板: 多怪开关, 场上敌人数, 伤害飘字, 塔的资质和技能.
 /// </summary>
 public class XHQDataInfoManger : MonoBehaviour
 {
@@ -21,6 +21,17 @@ public class XHQDataInfoManger : MonoBehaviour
     private void Awake()
     {
         Instance = this;
+    }
+
+    /// <summary>
+    /// 塔的按钮 (场景里每座塔一个, 参数是 TrType): 资质面板和技能槽显示这座塔.
+    /// </summary>
+    public void 显示塔信息(int cTrType)
+    {
+        XHQTower tower = System.Array.Find(FindObjectsOfType<XHQTower>(), t => t.TrType == cTrType);
+        AptitudePanelXHQ.instance.gameObject.SetActive(true);
+        AptitudePanelXHQ.instance.UpdateAptitudePanel(tower.PlayerDataXhq);
+        TownSkillShowPanelXHQ.instance.UpdatePanelInfo(tower.pDtXhq.Sklist);
     }
 
     public void ModXHQRankInfo(XHQRankInfotype cType, int cNum)

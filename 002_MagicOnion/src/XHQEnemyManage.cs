@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// 循环圈的发波: 上一波出完且过了 每波间隔 秒就出下一波, 每第10波再出一个特殊敌人 (金币怪/技能怪轮流).
-/// 场上敌人达到 最多敌人数量 时本局结束, 弹结算界面 (按钮里按 boNum 结算).
+/// 场上敌人达到 最多敌人数量 时本局结束, 弹结算界面 (按钮里按 boNum 结算); 心魔之路里弹积分兑换魔石的框.
 /// boNum_yg 总是 boNum + boNum_yg_suiji, 用来发现被改过的 boNum.
 /// </summary>
 public class XHQEnemyManage : MonoBehaviour
@@ -48,7 +48,14 @@ public class XHQEnemyManage : MonoBehaviour
         if (AllEnemys.Count >= 最多敌人数量)
         {
             DF.XHQ游戏可执行阀 = false;
-            GameManager.Instance.结算界面ShowText(boNum + "");
+            if (SceneManager.GetActiveScene().name == "心魔之路")
+            {
+                GameManager.Instance.OpenMessageBox(Singleton<TextDataManger>.Instance.LocalLanguageDesc(612) + " " + DF.playerData.TotalScore, 40, 1f, "心魔之路特殊兑换退出");
+            }
+            else
+            {
+                GameManager.Instance.结算界面ShowText(boNum + "");
+            }
             return;
         }
         if (正在生产小兵中 || Time.time < 下一波时间)

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 循环圈里的一座塔 (TrType 0 太阳, 1 魔法, 2 弓箭, 3 大炮). 按攻速打射程内的 XHQEnemy:
 /// 太阳塔打射程内所有敌人, 其它塔打最先进入名单的一个. 攻击, 攻速, 射程取玩家这座塔的战斗数据
-/// (DF.pDt), 本局的加点 (PlayerDataXhq, 击杀时增加) 每点再加 1%.
+/// (DF.pDt), 本局的加点 (PlayerDataXhq, 击杀时增加) 每点再加 1%; 资质和品质是玩家这座塔的.
 /// </summary>
 public class XHQTower : MonoBehaviour
 {
@@ -30,6 +30,8 @@ public class XHQTower : MonoBehaviour
     private void Start()
     {
         pDtXhq.Sklist = DF.pDt.Sklist[TrType];
+        PlayerDataXhq.ZzTr = DF.playerData.ZzTrList[TrType];
+        PlayerDataXhq.PH = DF.playerData.PH[TrType];
     }
 
     private void Update()

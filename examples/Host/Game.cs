@@ -69,9 +69,10 @@ namespace Host
 
         static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 
-        /// <summary>The active component whose type has this name.</summary>
+        /// <summary>The active component whose type has this name, else the first one on the object of this name.</summary>
         public static Component Component(string typeName) =>
             UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == typeName)
+            ?? UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.name == typeName)
             ?? throw new ArgumentException("no active " + typeName);
 
         /// <summary>"Component.field": the field's value.</summary>
@@ -90,7 +91,8 @@ namespace Host
             var method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == given.Length)
                 ?? throw new ArgumentException("no method " + spec + " taking " + given.Length);
-            var values = method.GetParameters().Select((p, i) => Convert.ChangeType(given[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+            var values = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, given[i])
+                : Convert.ChangeType(given[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
             method.Invoke(component, values);
         }
 

@@ -23,6 +23,16 @@ namespace Host
                 int kind = i;
                 Engine.RegisterPrefab("enemy" + kind, () => Enemy("enemy" + kind));
             }
+            Engine.RegisterScene("FB_xunhuanquancc", GreenCircleScene);
+            Engine.RegisterScene("FB_xunhuanquanLocal", GreenCircleScene);
+            Engine.RegisterScene("心魔之路", GreenCircleScene);
+            Engine.RegisterPrefab("UIPrefab/FubenPanel", FubenPanelPrefab);
+            Engine.RegisterPrefab("UIPrefab/CJGPanel", CJGPanelPrefab);
+            for (int i = 0; i < 4; i++)
+            {
+                int kind = i;
+                Engine.RegisterPrefab("xhq_enemy" + kind, () => XHQEnemy("xhq_enemy" + kind));
+            }
         }
 
         static GameObject Enemy(string name)
@@ -63,6 +73,7 @@ namespace Host
                 root.AddComponent<AudioManager>();
                 root.AddComponent<TimerTotalManger>();
                 root.AddComponent<AdsManager>();
+                root.AddComponent<ResManger>();
                 Add<ChatPanel>("ChatPanel", root.transform);
                 var game = root.AddComponent<GameManager>();
                 game.hud = Resources.Load<GameObject>("hud");
@@ -118,6 +129,91 @@ namespace Host
             Add<ScrUILeftPanle>("ScrUILeftPanle", canvas.transform);
             Add<ScrUIRightPanle>("ScrUIRightPanle", canvas.transform);
             Add<NewShopPanel>("NewShopPanel", canvas.transform);
+        }
+
+        /// <summary>The stage list: one template per stage (FuBenIconInfo with its _type), the mask tip inside the mask.</summary>
+        static GameObject FubenPanelPrefab()
+        {
+            var panel = Add<FubenPanel>("FubenPanel");
+            GameObject Stage(FubenIcon type)
+            {
+                var icon = Add<FuBenIconInfo>(type.ToString());
+                icon._type = type;
+                Nest(icon.遮罩Node, icon.遮罩TipText);
+                Nest(icon.SureBtn, icon.SureBtnText);
+                return icon.gameObject;
+            }
+            panel.muo = Stage(FubenIcon.心魔之路);
+            panel.cjg = Stage(FubenIcon.藏经阁);
+            panel.xhq = Stage(FubenIcon.绿圈);
+            panel.luMaster = Stage(FubenIcon.鹿大师);
+            return panel.gameObject;
+        }
+
+        /// <summary>The library: a row template (MyCJGSample) cloned under playerCPNode for each book set.</summary>
+        static GameObject CJGPanelPrefab()
+        {
+            var panel = Add<CJGPanel>("CJGPanel");
+            var row = Add<MyCJGSample>("MyCJGSample");
+            Nest(row.buyBtn, row.booksText);
+            panel.cjgSample = row.gameObject;
+            return panel.gameObject;
+        }
+
+        /// <summary>An enemy of the green circle: each gear slot has its nine parts, hidden until picked.</summary>
+        static GameObject XHQEnemy(string name)
+        {
+            var enemy = Add<XHQEnemy>(name);
+            enemy.Textures = new Texture2D[9];
+            foreach (var slot in new[] { "左手", "右手", "头甲", "肩甲", "胸甲", "手臂", "腿甲" })
+            {
+                var parts = (System.Collections.Generic.List<GameObject>)typeof(XHQEnemy)
+                    .GetField(slot, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(enemy);
+                for (int i = 0; i < 9; i++)
+                {
+                    var part = Make(slot + i, enemy.transform);
+                    part.SetActive(false);
+                    parts.Add(part);
+                }
+            }
+            Nest(enemy.HpGroup_, enemy.Hp_);
+            enemy.HpGroup_.gameObject.SetActive(false);
+            return enemy.gameObject;
+        }
+
+        /// <summary>
+        /// The green circle (also its local twin and the demon road): waypoints on a circle, the four
+        /// towers inside it, the spawner, and the info, aptitude and skill panels of this mode.
+        /// </summary>
+        static void GreenCircleScene()
+        {
+            var camera = Make("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            var path = Add<XHQPosManage>("XHQPosManage");
+            path.LuJing = new Transform[8];
+            for (int i = 0; i < 8; i++)
+            {
+                path.LuJing[i] = Make("LuJing" + i, path.transform).transform;
+                path.LuJing[i].position = new Vector3(6 * Mathf.Cos(i * Mathf.PI / 4), 0, 6 * Mathf.Sin(i * Mathf.PI / 4));
+            }
+            Add<XHQManage>("XHQManage");
+            var create = Add<XHQEnemyCreateCC>("XHQEnemyCreateCC");
+            for (int i = 0; i < 4; i++) create.EnemyObj_list.Add(Resources.Load<GameObject>("xhq_enemy" + i));
+            Add<XHQEnemyManage>("XHQEnemyManage");
+            for (int i = 0; i < 4; i++)
+            {
+                var tower = Add<XHQTower>(TowerNames[i]);
+                tower.TrType = i;
+                tower.transform.position = new Vector3(4.5f * Mathf.Cos((i * 2 + 1) * Mathf.PI / 4), 0, 4.5f * Mathf.Sin((i * 2 + 1) * Mathf.PI / 4));
+            }
+            Add<ScrPoolManger>("ScrPoolManger");
+            var canvas = Make("Canvas");
+            Add<UIManager>("UIManager", canvas.transform);
+            Add<XHQDataInfoManger>("XHQDataInfoManger", canvas.transform).CanvasGameo = canvas;
+            Add<AptitudePanelXHQ>("AptitudePanelXHQ", canvas.transform);
+            var skills = Add<TownSkillShowPanelXHQ>("TownSkillShowPanelXHQ", canvas.transform);
+            for (int i = 0; i < 4; i++) Add<PanelSkillXHQ>("PanelSkillXHQ" + i, skills.soltNode);
         }
     }
 }

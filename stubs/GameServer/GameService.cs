@@ -57,17 +57,18 @@ namespace TFGame.Server
             }).ToList(),
         });
 
-        /// <summary>Buys the set holding these books for its price in 魔石: the times left, or -1.</summary>
+        /// <summary>Buys the set holding these books for its price in 魔石: the 魔石 left; -1 no such set, bought or no times left, -2 too few 魔石.</summary>
         public UnaryResult<int> BuyBookLibrary(int[] books) => Do(a =>
         {
             var d = a.Player.PlayerData;
             int i = Array.FindIndex(Catalogue.Library, s => books != null && s.Books.SequenceEqual(books));
-            if (i < 0 || a.Library.ContainsKey(i) || a.LibraryTimes <= 0 || d.Diamond < Catalogue.Library[i].Price) return -1;
+            if (i < 0 || a.Library.ContainsKey(i) || a.LibraryTimes <= 0) return -1;
+            if (d.Diamond < Catalogue.Library[i].Price) return -2;
             d.Diamond -= Catalogue.Library[i].Price;
             a.LibraryTimes--;
             a.Library[i] = 1;
             foreach (int book in books) Give(a, book, 1);
-            return a.LibraryTimes;
+            return (int)d.Diamond;
         });
 
         /// <summary>One draw on a bought set (PurchaseHistory.Index): 1-10 海棠币.</summary>
