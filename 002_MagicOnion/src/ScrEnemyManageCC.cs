@@ -35,6 +35,8 @@ public class ScrEnemyManageCC : MonoBehaviour
     private void Awake()
     {
         Instance = this;
+        // 战斗数据重建, 塔 Start 之前: 上一局倒下的塔锁死的攻速 (0.001) 不带进新局.
+        DF.pDt = GameData.LoadingPDtByTCP(DF.playerData);
     }
 
     /// <summary>
@@ -113,7 +115,6 @@ public class ScrEnemyManageCC : MonoBehaviour
         }
         else if (当前刷波类型 == 1)
         {
-            DF.GoBoos结算请求 = true;
             OnBossOver();
         }
         else
@@ -138,15 +139,16 @@ public class ScrEnemyManageCC : MonoBehaviour
         if (res.Result == 2)
         {
             DF.GoBoos时期_准备阀 = true;
-            // 1 buff 弹窗, 2 道具弹窗
-            int 弹窗 = await NetManager.Instance.GameService.BossStart(0);
+            // 有复活币 (500031) 时用它 (2), 否则 1; 回 1 buff 弹窗, 2 道具弹窗 (用掉一个复活币)
+            int 弹窗 = await NetManager.Instance.GameService.BossStart(DF.bpItemDataDic.ContainsKey(500031) ? 2 : 1);
             if (弹窗 == 1)
             {
                 GameManager.Instance.ShowHUD("Boss Buff");
             }
             else if (弹窗 == 2)
             {
-                GameManager.Instance.ShowHUD(GameData.GetIteamName(500031));
+                GameManager.Instance.UseIteam(500031);
+                GameManager.Instance.ShowHUD(GameData.GetIteamName(500031) + " -1");
             }
             DF.GoBoos时期_准备阀 = false;
             DF.GoBoos时期阀 = true;
@@ -157,11 +159,20 @@ public class ScrEnemyManageCC : MonoBehaviour
     }
 
     /// <summary>
-    /// Boss 波打完: 服务器升层, 弹胜利面板, 面板按钮再弹奖励 (AwardIteam).
+    /// Boss 期结束 (Boss 波打完, 或 GoBoss激活码 弹窗): 只在 Boss 期里结算一次 (GoBoos结算请求),
+    /// 不再出兵, 场上的敌人退场, 服务器升层, 弹胜利面板, 面板按钮再弹奖励 (AwardIteam).
     /// </summary>
     public async void OnBossOver()
     {
+        if (!DF.GoBoos时期阀 || DF.GoBoos结算请求)
+        {
+            return;
+        }
+        DF.GoBoos结算请求 = true;
+        DF.GoBoos时期阀 = false;
         等待服务器 = true;
+        ScrEnemyCreateCC.Instance.StopAllCoroutines();
+        使场上所有敌人自杀();
         var res = await NetManager.Instance.GameService.BossEnd();
         if (res == null)
         {

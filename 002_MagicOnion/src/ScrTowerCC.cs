@@ -527,8 +527,6 @@ public class ScrTowerCC : MonoBehaviour
 
                 if (Vector3.Distance(clsAbleAtkEnemy_list[tmp_maxId].transform.position, enemyManager.AllEnemys[i].transform.position) <= 大炮_BombRG)
                 {
-                    // Damage is logged once per enemy hit.
-                    DF.DataTrAttValue[3] = DF.DataTrAttValue[3] + (long)DF.pDt.DataTrAtt[TrID];//记录数据
                     enemyManager.AllEnemys[i].SetHp(TrID, 1);
 
                 }

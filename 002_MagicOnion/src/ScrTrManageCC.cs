@@ -20,4 +20,12 @@ public class ScrTrManageCC : MonoBehaviour
     {
         Instance = this;
     }
+
+    /// <summary>
+    /// 右侧面板上四座塔的血条跟着血量 (受伤, 回血, 复活).
+    /// </summary>
+    private void Update()
+    {
+        ScrUIRightPanle.Instance.Set4个塔的HPCurUI(GameData.GetTrHpBl_z());
+    }
 }

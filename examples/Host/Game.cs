@@ -20,6 +20,7 @@ namespace Host
         public static void Start(string address = "localhost:5000")
         {
             Engine.Reset();
+            ZendaNix.Utils.TimeDic.Clear(); // the client's timers count on Time.time, which starts again at 0
             MagicOnion.Server.MagicOnionServer.Unregister(address);
             Server = new TFGame.Server.GameServer();
             Server.Start(address);
@@ -28,9 +29,20 @@ namespace Host
             Wait(1f);
         }
 
+        /// <summary>Game seconds run per real second at most: the battle scripts space their attacks by
+        /// real time (Environment.TickCount: 100 ms a tower, 250 ms an enemy), which faster frames
+        /// would turn into a few attacks a minute.</summary>
+        public static float Speed = 20f;
+
         public static void Wait(float seconds)
         {
-            for (float t = 0; t < seconds - 1e-4f; t += Step) Engine.Frame(Step);
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            for (float t = 0; t < seconds - 1e-4f; t += Step)
+            {
+                Engine.Frame(Step);
+                int ahead = (int)((t + Step) * 1000 / Speed - clock.ElapsedMilliseconds);
+                if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+            }
         }
 
         public static string Run(string line)
@@ -74,13 +86,18 @@ namespace Host
             UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == typeName)
             ?? throw new ArgumentException("no active " + typeName);
 
-        /// <summary>"Component.field": the field's value.</summary>
+        /// <summary>"Component.field": the field's value; "Component.field/child": the control the code
+        /// finds under the field's object (Transform.Find).</summary>
         static object Member(string spec)
         {
             var (component, name) = Split(spec);
-            var field = component.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            var path = name.Split('/', 2);
+            var field = component.GetType().GetField(path[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 ?? throw new ArgumentException("no field " + spec);
-            return field.GetValue(component);
+            var value = field.GetValue(component);
+            if (path.Length == 1) return value;
+            var owner = value is GameObject go ? go.transform : ((Component)value).transform;
+            return owner.Find(path[1]).GetComponent<Selectable>();
         }
 
         static void Call(string spec, string args)

@@ -30,8 +30,17 @@ namespace Host
             var enemy = Make(name).AddComponent<ScrEnemy_1CC>();
             enemy.hit_eff = new GameObject[4];
             enemy.hit_eff_死亡 = new GameObject[4];
+            // Effect prefabs the enemy instantiates: assets, not parts of each enemy.
+            foreach (var field in new[] { "eff_mofa_atk_1", "eff_mofa_Line_1", "eff_mofa_hit_1", "eff_dapao_bullet", "eff_dapao_Fire" })
+            {
+                enemy.transform.Find(field).SetParent(null);
+                typeof(ScrEnemy_1CC).GetField(field).SetValue(enemy, Effect(field));
+            }
             return enemy.gameObject;
         }
+
+        /// <summary>A blank effect prefab (the art is not here).</summary>
+        static GameObject Effect(string name) => Resources.Load<GameObject>("Effects/" + name);
 
         static GameObject Make(string name, Transform parent = null)
         {
@@ -95,11 +104,19 @@ namespace Host
             for (int i = 0; i < 4; i++)
             {
                 var tower = Make(TowerNames[i], towers.transform);
-                tower.transform.position = new Vector3(i % 2 == 0 ? -2 : 2, 0, i < 2 ? -2 : 2);
+                // Each tower in the quarter ScrEnemy_1CC.Start takes for it: 0 (-x,+z), 1 (+x,-z), 2 (+,+), 3 (-,-).
+                tower.transform.position = new Vector3(i == 0 || i == 3 ? -2 : 2, 0, i == 1 || i == 3 ? -2 : 2);
                 towers.塔的周围兵点[i] = tower.transform;
                 charge[i] = Add<Image>("XuLi_image" + i, tower.transform);
                 var script = tower.AddComponent<ScrTowerCC>();
                 script.TrID = i;
+                script.attr = new TempTowerAttr { Type = (TowerType)i, BombRG = 2 };
+                script.eff_Bubllet = script.eff_Bubllet_low = Effect("eff_Bubllet");
+                script.eff_魔法塔_atk = Effect("eff_魔法塔_atk");
+                script.eff_魔法塔_hit = Effect("eff_魔法塔_hit");
+                script.eff_大炮的atk = Effect("eff_大炮的atk");
+                script.eff_大炮hit = script.eff_大炮hit_low = Effect("eff_大炮hit");
+                script.eff_半藏_atk = Effect("eff_半藏_atk");
                 script.XuLi_image = charge;
                 towers.Tr_z[i] = script;
             }

@@ -187,6 +187,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(IEnumerator routine) => Engine.coroutines.ForEach(c => { if (c.owner == (object)this && c.root == routine) c.done = true; });
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
+        public void StopAllCoroutines() => Engine.coroutines.ForEach(c => { if (c.owner == (object)this) c.done = true; });
 
         public static void print(object message) => Debug.Log(message);
     }
