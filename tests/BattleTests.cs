@@ -67,6 +67,7 @@ public class BattleTests
         Assert.Contains("GoBoos_Text_不满足: 15/4", Game.Show("GoBoos"));
         Until(() => Manage.当前刷波类型 == 1, 120);
         Assert.True(DF.GoBoos时期阀);
+        Assert.Contains("Boss Buff", Game.Show("hud"));
         Until(() => GameManager.Instance.victoryPanel.activeSelf, 150);
         Assert.Equal((2, 2), (player.Layer, DF.playerData.DataBoNum));
         Assert.Contains("victoryText: 2", Game.Show("victoryPanel"));

@@ -106,7 +106,9 @@ namespace Host
                 var tower = Make(TowerNames[i], towers.transform);
                 // Each tower in the quarter ScrEnemy_1CC.Start takes for it: 0 (-x,+z), 1 (+x,-z), 2 (+,+), 3 (-,-).
                 tower.transform.position = new Vector3(i == 0 || i == 3 ? -2 : 2, 0, i == 1 || i == 3 ? -2 : 2);
-                towers.塔的周围兵点[i] = tower.transform;
+                // Where enemies re-enter beside a living tower when theirs is down: outside it, away from the centre.
+                towers.塔的周围兵点[i] = Make("塔的周围兵点" + i, towers.transform).transform;
+                towers.塔的周围兵点[i].position = tower.transform.position * 2;
                 charge[i] = Add<Image>("XuLi_image" + i, tower.transform);
                 var script = tower.AddComponent<ScrTowerCC>();
                 script.TrID = i;
