@@ -71,9 +71,9 @@ public class LoginTests
     [Fact]
     public void LogIn_BringsThePlayerToTheMainScreen()
     {
-        LogIn("tester03");
+        LogIn("tester0312345678"); // the longest ID registration takes
         Assert.Equal("GameMainPanel", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-        Assert.Equal(("tester03", "塔主"), (DF.playerData.UserID, DF.playerData.Name));
+        Assert.Equal(("tester0312345678", "塔主"), (DF.playerData.UserID, DF.playerData.Name));
         Assert.True(NetManager.Instance.IsConnected);
         Assert.Contains("Group_2_LvVl_Text: LV:1", Game.Show("ScrUIRightPanle"));
     }
@@ -90,6 +90,10 @@ public class LoginTests
         Run("type LoginUI.login_userID nobody01", "click LoginUI.SignInBtn", "wait 3");
         Assert.Contains(Text(293), Box());
         Assert.Equal("Start_ATM_local", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+
+        Run("click LoginUI.agreeXY"); // unticked again: the next start keeps it so
+        Game.Start(keepPrefs: true);
+        Assert.False(((LoginUI)Game.Component("LoginUI")).agreeXY.isOn);
     }
 
     [Fact]

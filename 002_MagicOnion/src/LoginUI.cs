@@ -77,6 +77,8 @@ public class LoginUI : MonoBehaviour {
                 PlayerPrefs.SetInt ("agreeXY", 1);
 
             }
+            else
+                PlayerPrefs.SetInt ("agreeXY", 0);
         });
 
     }
@@ -162,7 +164,7 @@ public class LoginUI : MonoBehaviour {
 
     void OnLoginBtnClick () {
 
-        if (Utils.IsMatchName (login_userID.text) == false) { //非法ID
+        if (Utils.IsMatchID (login_userID.text) == false) { //非法ID
             Debug.LogWarning ("登陆失败");
             GameManager.Instance.OpenMessageBox ("<color=#EE2C2Cff> <size=60>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc (101) + "!</size></color> \n\r\n\r <color=#C0FF3Eff>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc (102) + " </color>\n\r\n\r " + Singleton<TextDataManger>.Instance.LocalLanguageDesc (97), 45, 1f, "普通弹窗", null);
             return;
