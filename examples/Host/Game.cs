@@ -53,8 +53,9 @@ namespace Host
             switch (parts[0])
             {
                 case "type": // an InputField, or the Text an input field shows
-                    if (Member(arg) is Text shown) shown.text = rest;
-                    else ((InputField)Member(arg)).text = rest;
+                    var field = Member(arg);
+                    if (field is Text shown) shown.text = rest;
+                    else ((InputField)field).text = rest;
                     break;
                 case "click":
                     int dot = arg.IndexOf('.'), slash = arg.IndexOf('/');
