@@ -121,6 +121,17 @@ public class DungeonTests
     }
 
     [Fact]
+    public void AStageBehindItsMaskOrWithItsButtonOffDoesNotAnswer()
+    {
+        LogIn("dungeon07", 1, voucher: 30);
+        OpenPanel();
+        Assert.Equal("绿圈(Clone).SureBtn is disabled\n", Game.Run("click 绿圈(Clone).SureBtn")); // 通过第10层开启
+        Assert.Equal("心魔之路(Clone).SureBtn is disabled\n", Game.Run("click 心魔之路(Clone).SureBtn")); // VIP2, no score
+        Run("wait 5");
+        Assert.Equal("GameMainPanel", Scene());
+    }
+
+    [Fact]
     public void LockedStagesStayMaskedAndAStageWithNoRunsLeftIsOff()
     {
         LogIn("dungeon06", 15);

@@ -44,11 +44,10 @@ public class MarketChatTests
     public void Market_RefusesTooLittleGoldAndTooFewItems()
     {
         LoginTests.LogIn("market02");
-        Run("call UIManager.OpenUICloseOthers MarketPanel");
-        Trade(500001, "buyBtn", 10);
-        Assert.Contains("金币不足", Game.Show("hud"));
-        Trade(500011, "sellBtn", 1);
-        Assert.Contains(Text(342), Game.Show("hud"));
+        Run("call UIManager.OpenUICloseOthers MarketPanel", "click MarketPanel/content/500001", "type MarketPanelPageVersion.countInput 10");
+        Assert.Contains("disabled", Game.Run("click MarketPanelPageVersion.buyBtn")); // 10 x 20000 > 100000
+        Run("click MarketPanel/content/500011", "type MarketPanelPageVersion.countInput 1");
+        Assert.Contains("disabled", Game.Run("click MarketPanelPageVersion.sellBtn")); // none owned
         Assert.InRange(DF.playerData.DataGold, 100000, 100100);
         Assert.Contains("content/500001/Text: 六六丹(小)  20000.0", Game.Show("MarketPanel"));
         Assert.Empty(Engine.Exceptions);
@@ -142,7 +141,7 @@ public class MarketChatTests
         Assert.Equal("paoTitleRight_chinese", titles.paoTitleRight.sprite.name);
         Assert.Equal(Text(723), GameMangerText.instance.adsX2BtnText.text);
         Assert.Equal(Vector2.zero, ScrUIRightPanle.Instance.GetComponent<RectTransform>().anchoredPosition); // 16:9, no notch
-        Run("click PanelSkill.suoBtn");
+        Run("click PanelSkill3.suoBtn");
         Assert.Contains("ApTipPanel/tip: " + Text(899), Game.Show("ApTipPanel"));
         Run("click APTipPanel.closeBtn");
         Assert.Empty(Game.Show("ApTipPanel"));

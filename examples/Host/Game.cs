@@ -60,6 +60,9 @@ namespace Host
                 case "click":
                     int dot = arg.IndexOf('.'), slash = arg.IndexOf('/');
                     object target = slash >= 0 && (dot < 0 || dot > slash) ? Pressable(arg) : Member(arg);
+                    // As in the engine, a control not interactable, not active or under a mask does not answer the pointer.
+                    if (target is Selectable s && !(s.interactable && s.isActiveAndEnabled) || Covered(((Component)target).transform))
+                        return arg + " is disabled\n";
                     if (target is Toggle toggle) toggle.isOn = !toggle.isOn;
                     else ((Button)target).onClick.Invoke();
                     break;
@@ -84,6 +87,10 @@ namespace Host
             }
             return sb.ToString();
         }
+
+        /// <summary>An active Cover (a mask the scene lays over its entry) beside the object or one of its parents.</summary>
+        static bool Covered(Transform t) => t.parent != null
+            && (UnityEngine.Object.FindObjectsOfType<Cover>().Any(c => c.transform != t && c.transform.parent == t.parent) || Covered(t.parent));
 
         static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 

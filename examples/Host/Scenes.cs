@@ -272,7 +272,8 @@ namespace Host
             });
         }
 
-        /// <summary>The stage list: one template per stage (FuBenIconInfo with its _type), the mask tip inside the mask.</summary>
+        /// <summary>The stage list: one template per stage (FuBenIconInfo with its _type), the mask tip inside the mask,
+        /// the mask over the entry (a Cover: while shown, the entry's button does not answer).</summary>
         static GameObject FubenPanelPrefab()
         {
             var panel = Add<FubenPanel>("FubenPanel");
@@ -281,6 +282,7 @@ namespace Host
                 var icon = Add<FuBenIconInfo>(type.ToString());
                 icon._type = type;
                 Nest(icon.遮罩Node, icon.遮罩TipText);
+                icon.遮罩Node.gameObject.AddComponent<Cover>();
                 Nest(icon.SureBtn, icon.SureBtnText);
                 return icon.gameObject;
             }
@@ -357,4 +359,7 @@ namespace Host
             for (int i = 0; i < 4; i++) Add<PanelSkillXHQ>("PanelSkillXHQ" + i, skills.soltNode);
         }
     }
+
+    /// <summary>Marks a mask laid over its parent's area: while it is shown, nothing beside it answers a click.</summary>
+    public class Cover : MonoBehaviour { }
 }
