@@ -2,6 +2,8 @@
 // animation and audio components.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -12,10 +14,19 @@ namespace UnityEngine
         public static void LogError(object message) => Console.WriteLine("Error: " + (message?.ToString() ?? "Null"));
     }
 
-    // Kept in memory for the life of the process.
+    // Kept in memory; the host loads them from a file at its start and saves them there at its end.
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+
+        public static void Load(string path)
+        {
+            if (!File.Exists(path)) return;
+            foreach (var (key, v) in JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(path)))
+                prefs[key] = v.ValueKind == JsonValueKind.Number ? v.GetInt32() : v.GetString();
+        }
+
+        public static void Save(string path) => File.WriteAllText(path, JsonSerializer.Serialize(prefs));
         public static int GetInt(string key, int defaultValue = 0) => prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         public static void SetInt(string key, int value) => prefs[key] = value;
         public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
