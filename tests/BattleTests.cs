@@ -63,7 +63,8 @@ public class BattleTests
     {
         LoginTests.LogIn("battle02");
         var player = Game.Server.Find("battle02");
-        Run("call UIManager.OpenUICloseOthers ShopPanel", "call UIManager.CloseUIAll"); // the shop loads the ad (NewShopPanel.Start)
+        // Only the shop loads the rewarded ad (NewShopPanel.Start); the ×2 button shows while one is ready.
+        Run("call UIManager.OpenUICloseOthers ShopPanel", "call UIManager.CloseUIAll");
         LevelSun(15);
         Assert.Contains("GoBoos_Text_不满足: 15/4", Game.Show("GoBoos"));
         Until(() => Manage.当前刷波类型 == 1, 120);

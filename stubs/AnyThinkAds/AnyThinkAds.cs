@@ -1,6 +1,6 @@
-// Stand-in for the AnyThink ad SDK (a native SDK; no ad network here). Init succeeds; an ad is
-// ready at once (loading reports it loaded); showing it calls the listener's start, reward and
-// close callbacks in that order. Only the members the client calls.
+// Stand-in for the AnyThink ad SDK (a native SDK; no ad network here). Init succeeds; loading a
+// placement reports it loaded, and it is ready from then until it is shown; showing it calls the
+// listener's start, reward and close callbacks in that order. Only the members the client calls.
 using System.Collections.Generic;
 
 namespace AnyThinkAds.Api
@@ -22,29 +22,31 @@ namespace AnyThinkAds.Api
     public static class ATSDKAPI
     {
         internal static bool Inited;
-        public static void initSDK(string appId, string appKey) { Inited = true; }
+        // A start of the SDK: nothing is loaded yet.
+        public static void initSDK(string appId, string appKey) { Inited = true; ATRewardedVideo.Instance.loaded.Clear(); }
     }
 
     public class ATRewardedVideo
     {
         public static readonly ATRewardedVideo Instance = new ATRewardedVideo();
         ATRewardedVideoListener listener;
-        readonly Dictionary<string, Dictionary<string, object>> settings = new Dictionary<string, Dictionary<string, object>>();
+        internal readonly HashSet<string> loaded = new HashSet<string>();
 
-        public bool hasAdReady(string placementId) => ATSDKAPI.Inited;
+        public bool hasAdReady(string placementId) => loaded.Contains(placementId);
         public void setListener(ATRewardedVideoListener listener) { this.listener = listener; }
-        public void addsetting(string placementId, Dictionary<string, object> setting) { settings[placementId] = setting; }
+        public void addsetting(string placementId, Dictionary<string, object> setting) { }
 
         public void loadVideoAd(string placementId, Dictionary<string, string> localInfo)
         {
-            if (ATSDKAPI.Inited) listener?.onRewardedVideoAdLoaded(placementId);
-            else listener?.onRewardedVideoAdLoadFail(placementId, "-1", "SDK not initialised");
+            if (!ATSDKAPI.Inited) { listener?.onRewardedVideoAdLoadFail(placementId, "-1", "SDK not initialised"); return; }
+            loaded.Add(placementId);
+            listener?.onRewardedVideoAdLoaded(placementId);
         }
 
         public void showAd(string placementId)
         {
             if (listener == null) return;
-            if (!hasAdReady(placementId)) { listener.onRewardedVideoAdPlayFail(placementId, "-1", "no ad ready"); return; }
+            if (!loaded.Remove(placementId)) { listener.onRewardedVideoAdPlayFail(placementId, "-1", "no ad ready"); return; }
             var info = new ATCallbackInfo();
             listener.onRewardedVideoAdPlayStart(placementId, info);
             listener.onReward(placementId, info);
