@@ -160,7 +160,7 @@ public class ShopTests
         Assert.Equal((4, 3), (panel.onlineACSP.childCount, panel.npTimeACSP.childCount));
         Assert.Contains("onlineACSP/actInfo_time(Clone)/text: 在线10分钟", Game.Show("onlineACNode/"));
         Assert.False(panel.onlineACSP.GetChild(0).GetComponent<ActivityOnlineTimeInfo>().btn.interactable);
-        Run("click ActivityTipInfo#3.toggle", "click ActivityTipInfo#4.toggle", "click activityNPInfo.getBtn", "wait 0.3");
+        Run("click ActivityTipInfo#4.toggle", "click activityNPInfo.getBtn", "wait 0.3");
         Assert.Contains("showViewPoint/skillBook(Clone)/nameText: 挑战券(小)", Game.Show("awardIteampanel/"));
         Assert.Contains("day1/getBtn/btnText: " + Text(238), Game.Show("npDataACSP/"));
         Assert.Contains("day2/getBtn/btnText: 1 / 2", Game.Show("npDataACSP/"));
@@ -176,7 +176,8 @@ public class ShopTests
             "click activityNPInfo.getBtn", "wait 2");
         // The buttons of a claimed or later day are off; the server refuses them where the client's view is behind it.
         Assert.Contains("disabled", Game.Run("click activityNPInfo#2.getBtn"));
-        (DF._MoeSinRewardedList, DF._MoeSinIndex) = (new System.Collections.Generic.List<int>(), 2);
+        DF._MoeSinRewardedList.Clear();
+        DF._MoeSinIndex = 2;
         Run("click ActivityTipInfo#3.toggle", "click ActivityTipInfo#4.toggle", "click activityNPInfo.getBtn", "wait 0.3");
         Assert.Contains(Text(428), Game.Show("hud"));
         Run("wait 2", "click activityNPInfo#2.getBtn", "wait 0.3");
