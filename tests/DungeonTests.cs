@@ -104,6 +104,9 @@ public class DungeonTests
         Assert.Contains("skillBook(Clone)/nameText: 吸收·一阶", Game.Show("awardIteampanel"));
         Assert.True(DF.bpItemDataDic.ContainsKey(11061));
         Assert.Equal((150L, 0), (DF.playerData.Diamond, DF.cjgNum));
+        Run("click GameManager.okBtn_awardIteampanel", "wait 1");
+        OpenPanel();
+        Assert.DoesNotContain("藏经阁(Clone)/numOrTip: 1", Game.Show("numOrTip"));
     }
 
     [Fact]

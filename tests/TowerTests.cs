@@ -107,10 +107,9 @@ public class TowerTests
     public void UseItem_EachFamilyReachesItsCallAndTheReplyIsApplied()
     {
         var p = LogIn("tower06", p => Give(p, 11011, 500011, 500011, 500021, 500041, 500051, 600021, 500001));
-        Run("call UIManager.OpenUICloseOthers StudySkillPanel", "call UIManager.OpenUICloseOthers BackPackSys");
-        Run("call GameManager.CheckSkillBookNetType 11011 1");
+        Run("call UIManager.OpenUICloseOthers StudySkillPanel", "call GameManager.CheckSkillBookNetType 11011 1");
         Assert.Contains("领悟了  <color=#9B30FFff>暴击·一阶", Game.Show("noticeboard/"));
-        Run("click GameManager.closeBtn", "call GameManager.CheckSkillBookNetType 500011 1", "click ScrUIRightPanle.AptitudePanelBtn");
+        Run("click GameManager.closeBtn", "call UIManager.OpenUICloseOthers BackPackSys", "call GameManager.CheckSkillBookNetType 500011 1", "click ScrUIRightPanle.AptitudePanelBtn");
         Assert.Contains("HpPoint_Text: 202", Panel());
         Assert.Contains("hp_text: 1010.0 / 1500.0", Game.Show("AptitudePanel/"));
         Run("call GameManager.CheckSkillBookNetType 500021 1");

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Opens each panel from its prefab "UIPrefab/&lt;EnumUIType&gt;" under the canvas the first time, and
-/// shows or hides it afterwards; a panel is open while it is shown.
+/// Opens each panel anew from its prefab "UIPrefab/&lt;EnumUIType&gt;" under the canvas, and destroys it
+/// when it is closed; a panel is open while it is shown.
 /// </summary>
 public class UIManager : MonoBehaviour
 {
@@ -25,11 +25,7 @@ public class UIManager : MonoBehaviour
 
     private void OpenUI(EnumUIType type)
     {
-        if (panels.ContainsKey(type))
-        {
-            panels[type].SetActive(true);
-            return;
-        }
+        CloseUI(type);
         GameObject panel = Instantiate(Resources.Load<GameObject>("UIPrefab/" + type), canvas);
         panel.name = type.ToString();
         panels.Add(type, panel);
@@ -38,11 +34,11 @@ public class UIManager : MonoBehaviour
 
     public void OpenUICloseOthers(EnumUIType type)
     {
-        foreach (var item in panels)
+        foreach (var item in new List<EnumUIType>(panels.Keys))
         {
-            if (item.Key != type)
+            if (item != type)
             {
-                item.Value.SetActive(false);
+                CloseUI(item);
             }
         }
         OpenUI(type);
@@ -52,7 +48,8 @@ public class UIManager : MonoBehaviour
     {
         if (panels.ContainsKey(type))
         {
-            panels[type].SetActive(false);
+            Destroy(panels[type]);
+            panels.Remove(type);
         }
     }
 
@@ -60,7 +57,8 @@ public class UIManager : MonoBehaviour
     {
         foreach (var item in panels.Values)
         {
-            item.SetActive(false);
+            Destroy(item);
         }
+        panels.Clear();
     }
 }
