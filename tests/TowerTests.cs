@@ -63,6 +63,15 @@ public class TowerTests
     }
 
     [Fact]
+    public void Mutation_AfterASecondLoginItsBroadcastArrivesOnce()
+    {
+        LogIn("tower07", p => Give(p, 500041));
+        Run("call GameManager.BackStartPanel", "wait 5", "click LoginUI.SignInBtn", "wait 8");
+        Run("call GameManager.CheckSkillBookNetType 500041 1", "wait 0.5", "click ChatPanel.chatPanelBtn");
+        Assert.Equal(1, Game.Show("ChatPanel/chatNode/systemText").Split(Text(340)).Length - 1);
+    }
+
+    [Fact]
     public void StatPoints_PressHoldAndReleaseMoveThePointsIntoTheStat()
     {
         var p = LogIn("tower03");

@@ -50,6 +50,11 @@ public class NetManager : MonoBehaviour, IChatHubReceiver
         GameService = MagicOnionClient.Create<IGameService>(channel);
         try
         {
+            if (chatHub != null)
+            {
+                await chatHub.LeaveAsync();
+                await chatHub.DisposeAsync();
+            }
             chatHub = await StreamingHubClient.ConnectAsync<IChatHub, IChatHubReceiver>(channel, this);
             await chatHub.JoinAsync(DF.playerData.Name);
             IsConnected = true;
