@@ -89,7 +89,7 @@ public class MarketChatTests
         hub.SendBroadcast(11, 1);
         Run("wait 0.5", "click ChatPanel.chatPanelBtn");
         Assert.Contains("塔友：</color>你好", Game.Show("ChatPanel/chatNode/worldText"));
-        Assert.Contains("塔友" + Text(860) + "<color=#FFFC00>魔法塔" + Text(340), Game.Show("ChatPanel/chatNode/systemText"));
+        Assert.Contains("塔友 的<color=#FFFC00>魔法塔" + Text(340), Game.Show("ChatPanel/chatNode/systemText"));
         Run("type ChatPanel.forbiddenInput 塔友", "click ChatPanel.forbiddenBtn", "click GameManager.oKBtn", "wait 0.5");
         Assert.Contains(Text(374), Game.Show("hud"));
         Assert.Empty(Engine.Exceptions);

@@ -113,7 +113,7 @@ public class NetManager : MonoBehaviour, IChatHubReceiver
     /// </summary>
     public void OnBroadcast(BroadcastResponse response)
     {
-        string title;
+        string title, verb = Singleton<TextDataManger>.Instance.LocalLanguageDesc(860), end = Singleton<TextDataManger>.Instance.LocalLanguageDesc(861);
         switch (response.Type)
         {
             case 1:
@@ -124,12 +124,13 @@ public class NetManager : MonoBehaviour, IChatHubReceiver
                 break;
             default:
                 title = (TowerType)response.Sub + Singleton<TextDataManger>.Instance.LocalLanguageDesc(340);
+                verb = " 的";
+                end = "";
                 break;
         }
         var tmpStrName = "<color=#FFB90F>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc(493) + "：</color>";
         var tmpStr = "<color=#76EE00>" + tmpStrName + "</color>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc(859) +
-                     response.Nickname + Singleton<TextDataManger>.Instance.LocalLanguageDesc(860) + "<color=#FFFC00>" +
-                     title + "</color>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc(861);
+                     response.Nickname + verb + "<color=#FFFC00>" + title + "</color>" + end;
         ChatPanel.Instance.WorldMessageHandle(tmpStr);
         ChatPanel.Instance.SystemMessageHandle(tmpStr);
     }
