@@ -32,7 +32,7 @@ public class ArenaTests
     /// JJCManagerCC looks at them once per 100 ms of real time. Returns the HUD seen when the result came.</summary>
     static string Fight()
     {
-        Run("call UIManager.OpenUICloseOthers JJCPanel", "call JJCPanel.OnBattle 0", "wait 2");
+        Run("call UIManager.OpenUICloseOthers JJCPanel", "click JJCPanel.rankInfo/row0", "wait 2");
         var jjc = JJCManagerCC.Instance;
         for (int i = 0; i < 400 && jjc.pTr_z.Exists(t => t.Trdf.HpCur > 0) && jjc.eTr_z.Exists(t => t.Trdf.HpCur > 0); i++) Game.Wait(1);
         Thread.Sleep(150);

@@ -1,10 +1,9 @@
-using System.Linq;
 using ChatApp.Shared;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 竞技场面板: 剩余挑战次数和对手 (ArenaOpponents), rankInfo 下一行一个; 第 i 行的按钮调 OnBattle(i),
+/// 竞技场面板: 剩余挑战次数和对手 (ArenaOpponents), rankInfo 下一行一个; 第 i 行的按钮调 OnBattle(第 i 个对手),
 /// 在竞技场场景 "JJC" 里由 JJCManagerCC 打.
 /// </summary>
 public class JJCPanel : MonoBehaviour
@@ -25,6 +24,11 @@ public class JJCPanel : MonoBehaviour
     void Start()
     {
         quiteBtn.onClick.AddListener(() => UIManager.Instance.CloseUI(EnumUIType.JJCPanel));
+        for (int i = 0; i < rankInfo.childCount; i++)
+        {
+            int index = i;
+            rankInfo.GetChild(i).GetComponent<Button>().onClick.AddListener(() => OnBattle(_players[index]));
+        }
     }
 
     void OnEnable()
@@ -42,15 +46,20 @@ public class JJCPanel : MonoBehaviour
             rankInfo.GetChild(i).gameObject.SetActive(has);
             if (has)
             {
+                string levels = "";
+                for (int j = 0; j < 4 && j < _players[i].TowersData.Count; j++)
+                {
+                    levels += (j > 0 ? "/" : "") + _players[i].TowersData[j].Level;
+                }
                 rankInfo.GetChild(i).GetComponent<Text>().text = _players[i].Nickname + "  " + _players[i].RankPoint + TextDataManger.Instance.LocalLanguageDesc(385)
-                    + "  LV " + string.Join("/", _players[i].TowersData.Take(4).Select(t => t.Level));
+                    + "  LV " + levels;
             }
         }
     }
 
-    public void OnBattle(int index)
+    public void OnBattle(Player opponent)
     {
-        DF.enemyData = ATM.ATMTools.ChangeTDClientToPlayData(_players[index]);
+        DF.enemyData = ATM.ATMTools.ChangeTDClientToPlayData(opponent);
         DF.eDt = GameData.LoadingPDtByTCP(DF.enemyData);
         UIManager.Instance.CloseUIAll();
         GameManager.Instance.LoadScene("JJC", () => GameManager.Instance.白云开幕式());

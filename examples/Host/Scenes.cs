@@ -54,7 +54,7 @@ namespace Host
             return panel.gameObject;
         }
 
-        /// <summary>The arena panel: its title texts and five opponent rows, row i's button calls OnBattle(i).</summary>
+        /// <summary>The arena panel: its title texts and five opponent rows, row i's button calls OnBattle with opponent i.</summary>
         static GameObject JJCPanel()
         {
             var panel = Add<JJCPanel>("JJCPanel");
