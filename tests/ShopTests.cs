@@ -160,6 +160,8 @@ public class ShopTests
         Assert.Equal((4, 3), (panel.onlineACSP.childCount, panel.npTimeACSP.childCount));
         Assert.Contains("onlineACSP/actInfo_time(Clone)/text: 在线10分钟", Game.Show("onlineACNode/"));
         Assert.False(panel.onlineACSP.GetChild(0).GetComponent<ActivityOnlineTimeInfo>().btn.interactable);
+        Run("click ActivityTipInfo#1.toggle", "click ActivityTipInfo#3.toggle");
+        Assert.Equal(4, panel.onlineACSP.childCount);
         Run("click ActivityTipInfo#4.toggle", "click activityNPInfo.getBtn", "wait 0.3");
         Assert.Contains("showViewPoint/skillBook(Clone)/nameText: 挑战券(小)", Game.Show("awardIteampanel/"));
         Assert.Contains("day1/getBtn/btnText: " + Text(238), Game.Show("npDataACSP/"));

@@ -72,6 +72,11 @@ public class ActivityTipInfo : MonoBehaviour
                         // 在线活动
 
                         Debug.Log("SendOnlineStateMessage");
+                        // Page 3 makes a row per entry, so the rows of an earlier visit go first.
+                        for (int i = 0; i < ActivityPanel.Instance.onlineACSP.childCount; i++)
+                        {
+                            Destroy(ActivityPanel.Instance.onlineACSP.GetChild(i).gameObject);
+                        }
                         ActivityPanel.Instance.UpdateActivityInfo();
                         break;
                     case 4:
