@@ -693,6 +693,7 @@ public class NewShopPanel : MonoBehaviour
             {
                 DF.VipLv = items.lv;
                 DF.SignTimeScale = items.timeScale;
+                pageNum = 0;
                 LvNumText.text = "VIP" + items.lv.ToString();
                 UpdatePanelInfo(items);
                 CheckVIPPanelPageBtn(items);
