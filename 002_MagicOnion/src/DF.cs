@@ -78,7 +78,7 @@ public static class DF
     /// <summary>
     /// 看广告签到: the reward of each tier and the ad days it needs.
     /// </summary>
-    public static List<string> SignContents = new List<string> { "技能书 ×1", "金币 ×5000", "资质药剂(小) ×1", "魔石 ×50", "六六丹(小) ×1", "变异石 ×1" };
+    public static List<string> SignContents = new List<string> { "技能书 ×1", "挑战券(小) ×1", "资质药剂(小) ×1", "复活币 ×1", "六六丹(小) ×1", "变异石 ×1" };
     public static List<int> SignDays = new List<int> { 1, 3, 5, 7, 15, 30 };
     /// <summary>
     /// 已领取的签到档位.
@@ -92,7 +92,7 @@ public static class DF
     /// <summary>
     /// 萌新大放送: the gift of each login day, day 1 first.
     /// </summary>
-    public static List<string> NewPlayerGift = new List<string> { "金币 ×2000", "技能书 ×2", "魔石 ×30", "资质药剂(小) ×1", "挑战券(小) ×2", "六六丹(小) ×1", "变异石 ×1" };
+    public static List<string> NewPlayerGift = new List<string> { "挑战券(小) ×1", "技能书 ×2", "复活币 ×1", "资质药剂(小) ×1", "挑战券(小) ×2", "六六丹(小) ×1", "变异石 ×1" };
     public static int _MoeSinIndex;
     public static List<int> _MoeSinRewardedList = new List<int>();
     /// <summary>
