@@ -63,6 +63,15 @@ public class TowerTests
     }
 
     [Fact]
+    public void Mutation_AfterASecondLoginItsBroadcastArrivesOnce()
+    {
+        LogIn("tower07", p => Give(p, 500041));
+        Run("call GameManager.BackStartPanel", "wait 5", "click LoginUI.SignInBtn", "wait 8");
+        Run("call GameManager.CheckSkillBookNetType 500041 1", "wait 0.5", "click ChatPanel.chatPanelBtn");
+        Assert.Equal(1, Game.Show("ChatPanel/chatNode/systemText").Split(Text(340)).Length - 1);
+    }
+
+    [Fact]
     public void StatPoints_PressHoldAndReleaseMoveThePointsIntoTheStat()
     {
         var p = LogIn("tower03");
@@ -107,10 +116,9 @@ public class TowerTests
     public void UseItem_EachFamilyReachesItsCallAndTheReplyIsApplied()
     {
         var p = LogIn("tower06", p => Give(p, 11011, 500011, 500011, 500021, 500041, 500051, 600021, 500001));
-        Run("call UIManager.OpenUICloseOthers StudySkillPanel", "call UIManager.OpenUICloseOthers BackPackSys");
-        Run("call GameManager.CheckSkillBookNetType 11011 1");
+        Run("call UIManager.OpenUICloseOthers StudySkillPanel", "call GameManager.CheckSkillBookNetType 11011 1");
         Assert.Contains("领悟了  <color=#9B30FFff>暴击·一阶", Game.Show("noticeboard/"));
-        Run("click GameManager.closeBtn", "call GameManager.CheckSkillBookNetType 500011 1", "click ScrUIRightPanle.AptitudePanelBtn");
+        Run("click GameManager.closeBtn", "call UIManager.OpenUICloseOthers BackPackSys", "call GameManager.CheckSkillBookNetType 500011 1", "click ScrUIRightPanle.AptitudePanelBtn");
         Assert.Contains("HpPoint_Text: 202", Panel());
         Assert.Contains("hp_text: 1010.0 / 1500.0", Game.Show("AptitudePanel/"));
         Run("call GameManager.CheckSkillBookNetType 500021 1");
