@@ -1,8 +1,8 @@
 // Stand-in for the game server (not part of this repository). It keeps the accounts and their
-// players in memory and answers IGatewayService, IGameService (GameService.cs) and IChatHub
-// (ChatHub.cs) in-process through the MagicOnion stand-in. Its catalogues come from catalogue.json
-// beside it. It is no sign-in or billing service: TalleTiaVerify refuses, and an order counts as
-// paid only after a test's own call to MarkPaid.
+// players in memory and answers the calls the client makes of IGatewayService, IGameService
+// (GameService.cs) and IChatHub (ChatHub.cs) in-process through the MagicOnion stand-in; the others
+// throw NotSupportedException. Its catalogues come from catalogue.json beside it. It is no sign-in
+// or billing service: TalleTiaVerify refuses, and no order is ever paid.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,8 +32,6 @@ namespace TFGame.Server
         public Dictionary<int, int> Library = new Dictionary<int, int>(); // set -> 1 bought, 2 drawn
         public long[] LastBoss;              // {gold, diamond} of the last boss, for BossEndAgain
         public bool Muted;
-        public List<int> Records = new List<int>();
-        public HashSet<string> UsedCodes = new HashSet<string>();
     }
 
     public class Bundle
@@ -60,7 +58,6 @@ namespace TFGame.Server
     public class Catalogue
     {
         public int[] VipCoast { get; set; }
-        public int[] TopUps { get; set; }
         public int AdVoucher { get; set; }
         public int[][] VoucherStages { get; set; }
         public Product[] Products { get; set; }
@@ -70,8 +67,6 @@ namespace TFGame.Server
         public Dictionary<int, Dictionary<int, int>> SignRewards { get; set; }
         public Dictionary<int, int>[] CuteNew { get; set; }
         public int[] Drops { get; set; }
-        public Dictionary<string, Dictionary<int, int>> CdKeys { get; set; }
-        public Dictionary<int, int> Redemption { get; set; }
     }
 
     public partial class GameServer : IGatewayService
@@ -82,8 +77,6 @@ namespace TFGame.Server
         readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
         readonly Dictionary<string, Account> byConnection = new Dictionary<string, Account>();
         readonly List<ChatHub> hubs = new List<ChatHub>();
-        readonly Dictionary<string, int> orders = new Dictionary<string, int>(); // order -> 海棠币
-        readonly Dictionary<string, int> paid = new Dictionary<string, int>();
         readonly Random random = new Random();
 
         public readonly Catalogue Catalogue = JsonSerializer.Deserialize<Catalogue>(
@@ -91,9 +84,6 @@ namespace TFGame.Server
 
         /// <summary>The version GetVersion reports.</summary>
         public int Version { get; set; } = 1;
-        public string Notice { get; set; } = "";
-        /// <summary>Platforms whose redemption gift GetRedemptionCode hands out.</summary>
-        public HashSet<string> RedemptionPlatforms { get; } = new HashSet<string>();
 
         /// <summary>Listens at address (e.g. "localhost:5000"): the services, and one chat hub per connection.</summary>
         public void Start(string address)
@@ -101,12 +91,6 @@ namespace TFGame.Server
             MagicOnionServer.Register(address, this);
             MagicOnionServer.RegisterHub<IChatHub, IChatHubReceiver>(address,
                 receiver => new ChatHub(this, receiver, ServiceContext.Current.ConnectionId));
-        }
-
-        /// <summary>The billing side's word that an order (or a sign-in SDK's exInfo) is paid; voucher 0 takes the order's top-up.</summary>
-        public void MarkPaid(string exInfo, int voucher = 0)
-        {
-            lock (gate) paid[exInfo] = voucher > 0 ? voucher : orders.GetValueOrDefault(exInfo);
         }
 
         public Player Find(string username)
@@ -127,7 +111,7 @@ namespace TFGame.Server
 
         public UnaryResult<int> GetVersion() => new UnaryResult<int>(Version);
 
-        public UnaryResult<string> GetNotice() => new UnaryResult<string>(Notice);
+        public UnaryResult<string> GetNotice() => throw new NotSupportedException();
 
         /// <summary>1 made, -1 the account exists, -2 the nickname is taken.</summary>
         public UnaryResult<int> RegisterAsync(string username, string password, string nickname, string platform) => Gate(() =>

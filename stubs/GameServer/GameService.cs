@@ -11,27 +11,14 @@ namespace TFGame.Server
 {
     public partial class GameServer : IGameService
     {
-        #region 充值 (paid only through MarkPaid)
+        #region 充值 (nothing is paid)
 
         public UnaryResult<FinalizeTxnResponse> TalleTiaFinalizeTxn(string exInfo) => FinalizeTxn(exInfo);
 
-        /// <summary>Result 1 delivers the paid 海棠币 (Voucher = 2, the currency); no order (null) while nothing is paid.</summary>
-        public UnaryResult<FinalizeTxnResponse> FinalizeTxn(string orderId) => Do(a =>
-        {
-            var d = a.Player.PlayerData;
-            if (!paid.Remove(orderId ?? "", out int voucher)) return null;
-            orders.Remove(orderId);
-            d.Voucher += voucher;
-            return new FinalizeTxnResponse { Result = 1, Voucher = 2, AllCostVoucher = d.AllCostVoucher, TotalScore = d.TotalScore };
-        });
+        /// <summary>No order is ever paid: null.</summary>
+        public UnaryResult<FinalizeTxnResponse> FinalizeTxn(string orderId) => new UnaryResult<FinalizeTxnResponse>((FinalizeTxnResponse)null);
 
-        /// <summary>A new order for top-up index (1-based, as PaySample counts).</summary>
-        public UnaryResult<string> InitTxn(int index, string steamId, string language) => Do(a =>
-        {
-            string id = Guid.NewGuid().ToString("N");
-            orders[id] = Catalogue.TopUps[index - 1];
-            return id;
-        });
+        public UnaryResult<string> InitTxn(int index, string steamId, string language) => throw new NotSupportedException();
 
         #endregion
 
@@ -42,8 +29,7 @@ namespace TFGame.Server
             return true;
         });
 
-        /// <summary>The turntable's picks so far.</summary>
-        public UnaryResult<int[]> InitRecords() => Do(a => a.Records.ToArray());
+        public UnaryResult<int[]> InitRecords() => throw new NotSupportedException();
 
         #region 藏经阁
 
@@ -71,16 +57,7 @@ namespace TFGame.Server
             return (int)d.Diamond;
         });
 
-        /// <summary>One draw on a bought set (PurchaseHistory.Index): 1-10 海棠币.</summary>
-        public UnaryResult<LotteryResponse> RunLottery(long id) => Do(a =>
-        {
-            var d = a.Player.PlayerData;
-            if (a.Library.GetValueOrDefault((int)id) != 1) return new LotteryResponse { Result = -1, Voucher = d.Voucher };
-            a.Library[(int)id] = 2;
-            int got = random.Next(1, 11);
-            d.Voucher += got;
-            return new LotteryResponse { Result = 1, Type = 1, GetVoucher = got, Voucher = d.Voucher };
-        });
+        public UnaryResult<LotteryResponse> RunLottery(long id) => throw new NotSupportedException();
 
         #endregion
 
@@ -101,23 +78,9 @@ namespace TFGame.Server
 
         public UnaryResult<int> TurntableInit() => Do(a => a.Player.PlayerData.TotalScore);
 
-        /// <summary>Stakes the bets; one slot is picked and pays its bet times the slot count.</summary>
-        public UnaryResult<BetResponse> TurntableBet(int[] betArray) => Do(a =>
-        {
-            var d = a.Player.PlayerData;
-            int sum = betArray?.Sum() ?? 0;
-            if (sum <= 0 || sum > d.TotalScore) return new BetResponse { Result = -1, TotalScore = d.TotalScore };
-            int pick = random.Next(betArray.Length);
-            d.TotalScore += betArray[pick] * betArray.Length - sum;
-            a.Records.Add(pick);
-            return new BetResponse { Result = 1, PerformanceType = betArray[pick] > 0 ? 1 : 0, SelectIdList = { pick }, TotalScore = d.TotalScore };
-        });
+        public UnaryResult<BetResponse> TurntableBet(int[] betArray) => throw new NotSupportedException();
 
-        public UnaryResult<bool> TurntableResult(int score) => Do(a =>
-        {
-            a.Player.PlayerData.TotalScore += score;
-            return true;
-        });
+        public UnaryResult<bool> TurntableResult(int score) => throw new NotSupportedException();
 
         #endregion
 
@@ -148,12 +111,7 @@ namespace TFGame.Server
 
         public UnaryResult<Dictionary<int, int>> LoadProductLimit() => Do(a => new Dictionary<int, int>(a.Bought));
 
-        public UnaryResult<bool> GetRedemptionCode(string platform) => Do(a =>
-        {
-            if (!RedemptionPlatforms.Contains(platform) || !a.UsedCodes.Add("platform:" + platform)) return false;
-            Give(a, Catalogue.Redemption);
-            return true;
-        });
+        public UnaryResult<bool> GetRedemptionCode(string platform) => throw new NotSupportedException();
 
         #endregion
 
@@ -193,12 +151,7 @@ namespace TFGame.Server
         /// <summary>2 (道具弹窗) when resurrectionType 2 spends a 复活币 (500031), else 1 (buff 弹窗).</summary>
         public UnaryResult<int> BossStart(int resurrectionType) => Do(a => resurrectionType == 2 && Take(a, 500031) ? 2 : 1);
 
-        /// <summary>清空物品.</summary>
-        public UnaryResult<ClearResponse> Clear() => Do(a =>
-        {
-            a.Player.PlayerData.ItemDic.Clear();
-            return new ClearResponse { Result = 1 };
-        });
+        public UnaryResult<ClearResponse> Clear() => throw new NotSupportedException();
 
         /// <summary>The last boss's gold and 魔石 once more, times type; null when there is none to give.</summary>
         public UnaryResult<BossEndResponse> BossEndAgain(int type) => Do(a =>
@@ -424,12 +377,7 @@ namespace TFGame.Server
 
         #endregion
 
-        public UnaryResult<CodeResponse> CdKey(string codeStr) => Do(a =>
-        {
-            if (!Catalogue.CdKeys.TryGetValue(codeStr ?? "", out var items) || !a.UsedCodes.Add(codeStr)) return new CodeResponse { Result = -1 };
-            Give(a, items);
-            return new CodeResponse { Result = 1 };
-        });
+        public UnaryResult<CodeResponse> CdKey(string codeStr) => throw new NotSupportedException();
 
         #region 看广告 (荣耀回廊)
 
@@ -463,27 +411,9 @@ namespace TFGame.Server
 
         #region 排行榜, 竞技场
 
-        /// <summary>Today's arena-rank gold, 10000 / rank: {rank, gold got, gold}; null when taken.</summary>
-        public UnaryResult<long[]> RankGold() => Do(a =>
-        {
-            var d = a.Player.PlayerData;
-            if (d.IsPullDownRankGold) return null;
-            long rank = 1 + accounts.Values.Count(o => o.Player.RankPoint > a.Player.RankPoint);
-            d.IsPullDownRankGold = true;
-            d.Gold += 10000 / rank;
-            return new[] { rank, 10000 / rank, d.Gold };
-        });
+        public UnaryResult<long[]> RankGold() => throw new NotSupportedException();
 
-        /// <summary>Today's layer-rank 魔石, 100 / rank: {rank, 魔石 got, 魔石}; null when taken.</summary>
-        public UnaryResult<long[]> LayerDiamond() => Do(a =>
-        {
-            var d = a.Player.PlayerData;
-            if (d.IsPullDownLayerDiamond) return null;
-            long rank = 1 + accounts.Values.Count(o => o.Player.Layer > a.Player.Layer);
-            d.IsPullDownLayerDiamond = true;
-            d.Diamond += 100 / rank;
-            return new[] { rank, 100 / rank, d.Diamond };
-        });
+        public UnaryResult<long[]> LayerDiamond() => throw new NotSupportedException();
 
         public UnaryResult<PageModel> ArenaLeaderBoards(int page) =>
             Do(a => Page(accounts.Values.OrderByDescending(o => o.Player.RankPoint), page));
@@ -645,11 +575,6 @@ namespace TFGame.Server
             return 2;
         });
 
-        /// <summary>退出: the connection is no longer bound to the account.</summary>
-        public UnaryResult<int> QuitGame() => Do(a =>
-        {
-            byConnection.Remove(ServiceContext.Current.ConnectionId);
-            return 1;
-        });
+        public UnaryResult<int> QuitGame() => throw new NotSupportedException();
     }
 }
