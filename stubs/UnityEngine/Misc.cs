@@ -62,14 +62,11 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int level = 5;
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => level = Math.Clamp(index, 0, 5);
-        public static int GetQualityLevel() => level;
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { }
     }
 
     public static class RenderSettings
     {
-        public static bool fog;
         public static Color fogColor = Color.gray;
         public static float fogDensity = 0.01f;
         public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f);
@@ -137,47 +134,34 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        Vector3[] points = new Vector3[2];
-        public int positionCount { get => points.Length; set => Array.Resize(ref points, value); }
-        public Vector3 GetPosition(int index) => points[index];
-        public void SetPositions(Vector3[] positions) => Array.Copy(positions, points, Math.Min(positions.Length, points.Length));
+        public void SetPositions(Vector3[] positions) { }
     }
 
     public class ParticleSystem : Component
     {
-        bool playing;
-        public bool isPlaying => playing;
-        public void Play() => playing = true;
+        public void Play() { }
     }
 
     public struct AnimatorStateInfo
     {
-        internal string state;
         public float normalizedTime { get; internal set; }
-        public bool IsName(string name) => state == name;
     }
 
-    // Remembers its parameters and state; the state's normalized time grows by speed per second
+    // Remembers its parameters; the state's normalized time grows by speed per second
     // from the last Play, trigger or change of a bool/int parameter (a transition).
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        string state = "";
         float time;
         public float speed = 1f;
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
-        {
-            state = stateName;
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) =>
             time = float.IsInfinity(normalizedTime) ? 0 : normalizedTime;
-        }
 
-        public void SetTrigger(string name) { state = name; time = 0; }
+        public void SetTrigger(string name) => time = 0;
         public void SetBool(string name, bool value) => Set(name, value);
         public void SetInteger(string name, int value) => Set(name, value);
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) ? (int)v : 0;
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = state, normalizedTime = time };
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { normalizedTime = time };
 
         void Set(string name, object value)
         {
@@ -190,32 +174,20 @@ namespace UnityEngine
         void Update() => time += Time.deltaTime * speed;
     }
 
-    public class AudioClip : Object { public float length; }
+    public class AudioClip : Object { }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1f, pitch = 1f;
-        public bool loop, mute;
-        bool playing;
-        float played, shotLeft;
-        public bool isPlaying => playing || shotLeft > 0;
+        public bool loop;
 
-        public void Play() { playing = clip; played = 0; }
+        public void Play() { }
 
-        // Plays a clip once over whatever is playing, leaving clip as it is.
+        // As in Unity, a null clip is an error; a sound plays nowhere here.
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
-            if (!clip) { Debug.LogError("PlayOneShot was called with a null AudioClip."); return; }
-            shotLeft = Math.Max(shotLeft, clip.length / pitch);
-        }
-
-        void Update()
-        {
-            shotLeft -= Time.deltaTime;
-            if (!playing) return;
-            played += Time.deltaTime * pitch;
-            if (!loop && played >= clip.length) playing = false;
+            if (!clip) Debug.LogError("PlayOneShot was called with a null AudioClip.");
         }
     }
 }
