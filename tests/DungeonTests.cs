@@ -37,16 +37,23 @@ public class DungeonTests
     [Fact]
     public void Panel_SortsTheStagesMasksTheLockedAndShowsWhatIsLeft()
     {
-        LogIn("dungeon01", 10, voucher: 68, score: 50);
+        LogIn("dungeon01", 15, voucher: 30, score: 50);
+        for (int i = 0; i < 3; i++)
+        {
+            OpenPanel();
+            Run("click 鹿大师(Clone).SureBtn", "click ScrUILeftPanle.quiteBtn", "wait 1", "click GameManager.okBtn_awardIteampanel", "wait 5");
+        }
         OpenPanel();
-        Assert.Equal("IconNode/心魔之路(Clone)/titleText: 心魔之路\nIconNode/藏经阁(Clone)/titleText: 藏经阁\n" +
-            "IconNode/绿圈(Clone)/titleText: 绿圈\nIconNode/鹿大师(Clone)/titleText: 鹿大师\n",
+        Assert.Equal("IconNode/心魔之路(Clone)/titleText: 心魔之路\nIconNode/绿圈(Clone)/titleText: 绿圈\n" +
+            "IconNode/鹿大师(Clone)/titleText: 鹿大师\nIconNode/藏经阁(Clone)/titleText: 藏经阁\n",
             Game.Show("titleText").Replace("Canvas/UIManager/canvas/FubenPanel/", "").Replace("\r", ""));
         var shown = Game.Show("FubenPanel");
         Assert.Contains("心魔之路(Clone)/numOrTip: 50", shown);
         Assert.Contains("藏经阁(Clone)/numOrTip: 1", shown);
         Assert.Contains("绿圈(Clone)/numOrTip: 3", shown);
-        Assert.Contains("鹿大师(Clone)/遮罩Node/遮罩TipText: 通过第15层开启", shown);
+        Assert.Contains("鹿大师(Clone)/numOrTip: " + TextDataManger.Instance.LocalLanguageDesc(592), shown);
+        Assert.False(((FuBenIconInfo)Game.Component("鹿大师(Clone)")).SureBtn.interactable);
+        Assert.Contains("藏经阁(Clone)/遮罩Node/遮罩TipText: VIP3开启", shown);
         Assert.Single(Game.Show("遮罩TipText").Trim().Split('\n'));
     }
 
@@ -120,20 +127,4 @@ public class DungeonTests
         Assert.Equal(0, Game.Server.Find("dungeon05").PlayerData.TotalScore);
     }
 
-    [Fact]
-    public void LockedStagesStayMaskedAndAStageWithNoRunsLeftIsOff()
-    {
-        LogIn("dungeon06", 15);
-        for (int i = 0; i < 3; i++)
-        {
-            OpenPanel();
-            Run("click 鹿大师(Clone).SureBtn", "click ScrUILeftPanle.quiteBtn", "wait 1", "click GameManager.okBtn_awardIteampanel", "wait 5");
-        }
-        OpenPanel();
-        var shown = Game.Show("FubenPanel");
-        Assert.Contains("鹿大师(Clone)/numOrTip: " + TextDataManger.Instance.LocalLanguageDesc(592), shown);
-        Assert.False(((FuBenIconInfo)Game.Component("鹿大师(Clone)")).SureBtn.interactable);
-        Assert.Contains("心魔之路(Clone)/遮罩Node/遮罩TipText: VIP2开启", shown);
-        Assert.Contains("藏经阁(Clone)/遮罩Node/遮罩TipText: VIP3开启", shown);
-    }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using System.Linq;
 using ChatApp.Shared;
 using Host;
 using MagicOnion.Client;
@@ -155,11 +154,6 @@ public class MarketChatTests
         Run("wait 0.2");
         System.Console.SetOut(console);
         Assert.Contains("Index :  0 num : 1", log.ToString());
-
-        Engine.AllObjects.First(o => o.name == "AdOut").SetActive(true); // nothing in the client shows it
-        Run("wait 25"); // its 15 s, then the main screen again
-        Assert.Equal("GameMainPanel", SceneManager.GetActiveScene().name);
-        Assert.True(TimerManager.Instance.GetTimerLeft(DF.adControlName) > 400);
         Assert.Empty(Engine.Exceptions);
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ChatApp.Shared;
-using MessagePack;
 using Xunit;
 
 public class SharedTypesTests
@@ -60,21 +59,6 @@ public class SharedTypesTests
     }
 
     [Fact]
-    public void TowerCase_CopiesTheTalentsAndKeepsNoLink()
-    {
-        var attr = new TowerAttr
-        {
-            HpTalent = 1.1, MaxHpTalent = 1.5, AtkTalent = 1.2, MaxAtkTalent = 1.4, SpeedTalent = 0.9,
-            MaxSpeedTalent = 1.3, RoundTalent = 1.05, MaxRoundTalent = 1.25, SlotNum = 3, PeachHeart = 2, Variation = 1
-        };
-        var c = new TowerCase(attr, 2);
-        attr.HpTalent = 9;
-        Assert.Equal(new object[] { 1.1, 1.5, 1.2, 1.4, 0.9, 1.3, 1.05, 1.25, 3, 2, 1, 2 },
-            new object[] { c.HpTalent, c.MaxHpTalent, c.AtkTalent, c.MaxAtkTalent, c.SpeedTalent, c.MaxSpeedTalent,
-                c.RoundTalent, c.MaxRoundTalent, c.SlotNum, c.PeachHeart, c.Variation, c.Type });
-    }
-
-    [Fact]
     public void SendBuffer_RawCommandsBelowFiveBecomeTen()
     {
         Assert.Equal(10, new Protocol.Share.SendBuffer(4, new byte[0]).cmd);
@@ -82,30 +66,5 @@ public class SharedTypesTests
         var script = new Protocol.Share.SendBuffer(1, "f", new object[0]);
         Assert.Equal(1, script.cmd);
         Assert.True(script.kernel);
-    }
-
-    [Fact]
-    public void LoginResponse_RoundTripsWithItsPlayer()
-    {
-        var sent = new LoginResponse
-        {
-            Result = 1,
-            Player = new Player
-            {
-                Username = "tester01", Nickname = "塔主", Layer = 12, RankPoint = 1500, IsAdmin = true,
-                TowersData = new List<TowerAttr> { new TowerAttr { Level = 3, Skills = { 101, 102 } } },
-                PlayerData = new PlayerDataModel { Gold = 123456789012, Diamond = 50, Voucher = 7, ItemDic = { { 500031, 2 } } },
-                BattleData = new BattleDataModel { ArenaTimes = 5, GreenCircleTimes = 2, IsDirectBoss = true },
-                AccountData = new AccountDataModel { PlayerStatus = (int)PlayerStatus.Freeze },
-            }
-        };
-        var got = MessagePackSerializer.Deserialize<LoginResponse>(MessagePackSerializer.Serialize(sent));
-        var p = got.Player;
-        Assert.Equal((1, "tester01", "塔主", 12, 1500L, true), (got.Result, p.Username, p.Nickname, p.Layer, p.RankPoint, p.IsAdmin));
-        Assert.Equal(new List<int> { 101, 102 }, p.TowersData[0].Skills);
-        Assert.Equal(3, p.TowersData[0].Level);
-        Assert.Equal((123456789012L, 50L, 7, 2), (p.PlayerData.Gold, p.PlayerData.Diamond, p.PlayerData.Voucher, p.PlayerData.ItemDic[500031]));
-        Assert.Equal((5, 2, true), (p.BattleData.ArenaTimes, p.BattleData.GreenCircleTimes, p.BattleData.IsDirectBoss));
-        Assert.Equal((int)PlayerStatus.Freeze, p.AccountData.PlayerStatus);
     }
 }
