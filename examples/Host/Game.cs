@@ -89,8 +89,13 @@ namespace Host
         }
 
         /// <summary>An active Cover (a mask the scene lays over its entry) beside the object or one of its parents.</summary>
-        static bool Covered(Transform t) => t.parent != null
-            && (UnityEngine.Object.FindObjectsOfType<Cover>().Any(c => c.transform != t && c.transform.parent == t.parent) || Covered(t.parent));
+        static bool Covered(Transform t)
+        {
+            var covers = UnityEngine.Object.FindObjectsOfType<Cover>();
+            for (; t.parent != null; t = t.parent)
+                if (covers.Any(c => c.transform != t && c.transform.parent == t.parent)) return true;
+            return false;
+        }
 
         static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 
