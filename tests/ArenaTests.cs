@@ -2,17 +2,11 @@ using System.Threading;
 using Host;
 using UnityEngine;
 using Xunit;
+using static Typed;
 
 /// <summary>The leaderboards and the arena, driven through the host as the typed input drives them.</summary>
 public class ArenaTests
 {
-    static string Text(int id) => TextDataManger.Instance.LocalLanguageDesc(id);
-
-    static void Run(params string[] lines)
-    {
-        foreach (var line in lines) Game.Run(line);
-    }
-
     /// <summary>Registers the accounts on the login screen and logs in as the last one.</summary>
     static void Accounts(params string[] ids)
     {

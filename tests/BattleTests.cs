@@ -3,6 +3,7 @@ using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
+using static Typed;
 
 /// <summary>The main screen's battle: waves, towers, kills, wave end and the boss floor, driven through the host.</summary>
 public class BattleTests
@@ -12,11 +13,6 @@ public class BattleTests
     {
         Array.Clear(DF.bd_记录秒死亡的);
         Array.Clear(DF.bd_准备往塔上加死亡补丁数字);
-    }
-
-    static void Run(params string[] lines)
-    {
-        foreach (var line in lines) Game.Run(line);
     }
 
     /// <summary>Waits (as typed waits) until the condition holds, at most the given game seconds.</summary>

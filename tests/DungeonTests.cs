@@ -2,27 +2,19 @@ using Host;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Typed;
 
 /// <summary>The dungeon panel's four stages, driven through the host as the typed input drives it.</summary>
 public class DungeonTests
 {
-    static void Run(params string[] lines)
-    {
-        foreach (var line in lines) Game.Run(line);
-    }
-
     static string Scene() => SceneManager.GetActiveScene().name;
 
     /// <summary>Registers, raises floor, VIP (累计消费), score and 魔石 in the server's state, logs in.</summary>
-    static void LogIn(string id, int layer, int voucher = 0, int score = 0, int diamond = 0)
+    static void LogIn(string id, int layer, int voucher = 0, int score = 0, int diamond = 0) => LoginTests.LogIn(id, p =>
     {
-        Game.Start();
-        LoginTests.Register(id);
-        var p = Game.Server.Find(id);
         (p.Layer, p.PlayerData.AllCostVoucher, p.PlayerData.TotalScore, p.PlayerData.Diamond) = (layer, voucher, score, diamond);
         p.TowersData[0].Skills.Add(11011);
-        Run("click GameManager.closeBtn", "click LoginUI.agreeXY", "click LoginUI.SignInBtn", "wait 8");
-    }
+    });
 
     /// <summary>The main screen's 副本 button: the library's count, then the panel.</summary>
     static void OpenPanel() => Run("call GameManager.GetcjgLeftNum", "call UIManager.OpenUICloseOthers FubenPanel");

@@ -1,20 +1,16 @@
+using System;
 using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
+using static Typed;
+using Player = ChatApp.Shared.Player;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>The start and login screen, driven through the host as the typed input drives it.</summary>
 public class LoginTests
 {
-    static string Text(int id) => TextDataManger.Instance.LocalLanguageDesc(id);
-
-    static void Run(params string[] lines)
-    {
-        foreach (var line in lines) Game.Run(line);
-    }
-
     static string Box() => Game.Show("noticeboard/");
 
     internal static void Register(string id, string password = "abc12345", string name = "塔主")
@@ -23,12 +19,15 @@ public class LoginTests
             "type LoginUI.register_userName " + name, "click LoginUI.okNameBtn", "wait 0.5");
     }
 
-    /// <summary>Registers, logs in and waits on the main screen.</summary>
-    internal static void LogIn(string id, string name = "塔主")
+    /// <summary>Registers, lets set change the account on the server before login, logs in and waits on the main screen.</summary>
+    internal static Player LogIn(string id, Action<Player> set = null)
     {
         Game.Start();
-        Register(id, name: name);
+        Register(id);
+        var player = Game.Server.Find(id);
+        set?.Invoke(player);
         Run("click GameManager.closeBtn", "click LoginUI.agreeXY", "click LoginUI.SignInBtn", "wait 8");
+        return player;
     }
 
     [Fact]

@@ -6,17 +6,11 @@ using MagicOnion.Client;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Typed;
 
 /// <summary>The market, the chat, the graphics settings, the cheat freeze and the small screens, driven through the host.</summary>
 public class MarketChatTests
 {
-    static string Text(int id) => TextDataManger.Instance.LocalLanguageDesc(id);
-
-    static void Run(params string[] lines)
-    {
-        foreach (var line in lines) Game.Run(line);
-    }
-
     /// <summary>Picks a market row, sets the count and confirms the 交易行 box.</summary>
     static void Trade(int itemId, string button, int count) =>
         Run("click MarketPanel/content/" + itemId, "type MarketPanelPageVersion.countInput " + count,

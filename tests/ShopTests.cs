@@ -2,18 +2,12 @@ using System;
 using System.IO;
 using Host;
 using Xunit;
+using static Typed;
 
 /// <summary>The shop, the events window, the ads, the payment callback and the nickname panel, driven
 /// through the host as the typed input drives them.</summary>
 public class ShopTests
 {
-    static string Text(int id) => TextDataManger.Instance.LocalLanguageDesc(id);
-
-    static void Run(params string[] lines)
-    {
-        foreach (var line in lines) Game.Run(line);
-    }
-
     static ChatApp.Shared.PlayerDataModel Data(string id) => Game.Server.Find(id).PlayerData;
 
     /// <summary>Logs in on the main screen and opens the shop.</summary>

@@ -5,29 +5,12 @@ using Host;
 using UnityEngine;
 using Xunit;
 using Player = ChatApp.Shared.Player;
+using static Typed;
 
 /// <summary>Growing the towers through the right panel, the panels beside it and the backpack, driven as typed input drives them.</summary>
 public class TowerTests
 {
-    static string Text(int id) => TextDataManger.Instance.LocalLanguageDesc(id);
-
-    static void Run(params string[] lines)
-    {
-        foreach (var line in lines) Game.Run(line);
-    }
-
     static string Panel() => Game.Show("ScrUIRightPanle/");
-
-    /// <summary>Registers, lets set change the account on the server before login, logs in and waits on the main screen.</summary>
-    static Player LogIn(string id, Action<Player> set = null)
-    {
-        Game.Start();
-        LoginTests.Register(id);
-        var player = Game.Server.Find(id);
-        set?.Invoke(player);
-        Run("click GameManager.closeBtn", "click LoginUI.agreeXY", "click LoginUI.SignInBtn", "wait 8");
-        return player;
-    }
 
     static void Give(Player p, params int[] items)
     {
@@ -37,7 +20,7 @@ public class TowerTests
     [Fact]
     public void SelectTower_ShowsItsLevelCostPointsStatsAndRangeRing()
     {
-        LogIn("tower01");
+        LoginTests.LogIn("tower01");
         Run("call ScrUIRightPanle.OnTrClick ArrowTower_");
         var panel = ScrUIRightPanle.Instance;
         Assert.Equal(2, panel.TrID);
@@ -52,7 +35,7 @@ public class TowerTests
     [Fact]
     public void LevelUp_SpendsGoldRaisesLevelAndPointsAndStaysAfterLoggingInAgain()
     {
-        var p = LogIn("tower02");
+        var p = LoginTests.LogIn("tower02");
         Run("click ScrUIRightPanle.Group_2_UpLv_Button");
         foreach (var shown in new[] { "GoldCoin: 99.95k", "LV:2", "NeedCion_Text: 200", "NotUsePoint_Text: 2" })
             Assert.Contains(shown, Panel());
@@ -65,7 +48,7 @@ public class TowerTests
     [Fact]
     public void Mutation_AfterASecondLoginItsBroadcastArrivesOnce()
     {
-        LogIn("tower07", p => Give(p, 500041));
+        LoginTests.LogIn("tower07", p => Give(p, 500041));
         Run("call GameManager.BackStartPanel", "wait 5", "click LoginUI.SignInBtn", "wait 8");
         Run("call GameManager.CheckSkillBookNetType 500041 1", "wait 0.5", "click ChatPanel.chatPanelBtn");
         Assert.Equal(1, Game.Show("ChatPanel/chatNode/systemText").Split(Text(340)).Length - 1);
@@ -74,7 +57,7 @@ public class TowerTests
     [Fact]
     public void StatPoints_PressHoldAndReleaseMoveThePointsIntoTheStat()
     {
-        var p = LogIn("tower03");
+        var p = LoginTests.LogIn("tower03");
         Run("click ScrUIRightPanle.Group_2_UpLv_Button", "call ScrUIRightPanle.按下_加点press阀 3", "wait 1.5",
             "call ScrUIRightPanle.松手_加点press阀", "wait 0.5");
         Assert.Contains("NotUsePoint_Text: 0", Panel());
@@ -87,7 +70,7 @@ public class TowerTests
     [Fact]
     public void AptitudeAndSkills_ShowTheSelectedTowersTalentsSkillsAndLockedSlot()
     {
-        LogIn("tower04", p => { p.TowersData[1].AtkTalent = 1.2; p.TowersData[1].Skills.Add(11011); });
+        LoginTests.LogIn("tower04", p => { p.TowersData[1].AtkTalent = 1.2; p.TowersData[1].Skills.Add(11011); });
         Run("call ScrUIRightPanle.OnTrClick MagicTower_", "click ScrUIRightPanle.AptitudePanelBtn");
         Assert.Contains("att_text: 1200.0 / 1500.0", Game.Show("AptitudePanel/"));
         Assert.Equal(0.8f, AptitudePanel.instance.att.fillAmount, 3);
@@ -101,7 +84,7 @@ public class TowerTests
     [Fact]
     public void AutoStudy_ReadsBooksUntilASkillIsLearnt()
     {
-        var p = LogIn("tower05", p => Give(p, 11011, 11011));
+        var p = LoginTests.LogIn("tower05", p => Give(p, 11011, 11011));
         Run("call UIManager.OpenUICloseOthers StudySkillPanel", "click StudySkillPanel.autoBtn");
         for (var clock = Stopwatch.StartNew(); DF.isAutoStudy && clock.ElapsedMilliseconds < 5000;) Game.Wait(0.1f);
         Run("wait 0.5");
@@ -115,7 +98,7 @@ public class TowerTests
     [Fact]
     public void UseItem_EachFamilyReachesItsCallAndTheReplyIsApplied()
     {
-        var p = LogIn("tower06", p => Give(p, 11011, 500011, 500011, 500021, 500041, 500051, 600021, 500001));
+        var p = LoginTests.LogIn("tower06", p => Give(p, 11011, 500011, 500011, 500021, 500041, 500051, 600021, 500001));
         Run("call UIManager.OpenUICloseOthers StudySkillPanel", "call GameManager.CheckSkillBookNetType 11011 1");
         Assert.Contains("领悟了  <color=#9B30FFff>暴击·一阶", Game.Show("noticeboard/"));
         Run("click GameManager.closeBtn", "call UIManager.OpenUICloseOthers BackPackSys", "call GameManager.CheckSkillBookNetType 500011 1", "click ScrUIRightPanle.AptitudePanelBtn");
@@ -144,7 +127,7 @@ public class TowerTests
     [Fact]
     public void RefusedByTheServer_TooLittleGoldNoPointsAndAMissingItemShowTheCodesMessage()
     {
-        var p = LogIn("tower07", p => Give(p, 500011));
+        var p = LoginTests.LogIn("tower07", p => Give(p, 500011));
         p.PlayerData.Gold = 0; // spent where the client did not see it
         p.TowersData[0].Points = 0;
         p.PlayerData.ItemDic.Clear();
