@@ -62,6 +62,9 @@ public class LoginTests
         Assert.Contains(Text(98), Box());
         Register("tester02", name: "");
         Assert.Contains(Text(99), Box());
+        MagicOnion.Server.MagicOnionServer.Unregister("localhost:5000"); // the call fails; the button answers again
+        Register("tester02");
+        Game.Server.Start("localhost:5000");
         Register("tester02");
         Register("tester02");
         Assert.Contains(Text(319), Box());
@@ -75,6 +78,7 @@ public class LoginTests
         Assert.Equal(("tester0312345678", "塔主"), (DF.playerData.UserID, DF.playerData.Name));
         Assert.True(NetManager.Instance.IsConnected);
         Assert.Contains("Group_2_LvVl_Text: LV:1", Game.Show("ScrUIRightPanle"));
+        Assert.False(PlayerPrefs.HasKey("password")); // only the ID is kept on the device
     }
 
     [Fact]
@@ -111,6 +115,9 @@ public class LoginTests
     public void Quit_EscapeThenOkDisconnectsAndQuits()
     {
         LogIn("tester05");
+        GameManager.Instance.OpenMessageBox(Text(293), 35, 1f, "返回登录场景"); // its close goes back to login
+        Run("key Escape", "click GameManager.closeBtn", "wait 1");
+        Assert.Equal("GameMainPanel", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Run("key Escape", "wait 0.2");
         Assert.Contains(Text(635), Box());
         Run("click GameManager.oKBtn", "wait 0.5");

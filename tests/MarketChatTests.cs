@@ -116,7 +116,7 @@ public class MarketChatTests
         string frozen = Text(297) + "freeze01" + Text(299) + DF.QQGroup;
         Assert.Equal("Start_ATM_local", SceneManager.GetActiveScene().name);
         Assert.Contains(frozen, Game.Show("noticeboard/"));
-        Run("click GameManager.closeBtn", "click LoginUI.SignInBtn", "wait 3");
+        Run("click GameManager.closeBtn", "type LoginUI.login_password abc12345", "click LoginUI.SignInBtn", "wait 3");
         Assert.Contains(frozen, Game.Show("noticeboard/"));
         Assert.Equal("Start_ATM_local", SceneManager.GetActiveScene().name);
         Assert.Empty(Engine.Exceptions);

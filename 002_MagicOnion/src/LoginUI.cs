@@ -154,8 +154,12 @@ public class LoginUI : MonoBehaviour {
                 else { //等待发送服务器验证
                     okNameBtn.enabled = false;
                     string channel = GameManager.Instance.CurrentPlatform;
-                    var result = await NetManager.Instance.GatewayService.RegisterAsync (register_userID.text, register_password.text, register_userName.text, channel);
-                    OnRegister (result);
+                    try {
+                        var result = await NetManager.Instance.GatewayService.RegisterAsync (register_userID.text, register_password.text, register_userName.text, channel);
+                        OnRegister (result);
+                    } finally { //调用失败时也能再次注册
+                        okNameBtn.enabled = true;
+                    }
 
                 }
             }
@@ -227,6 +231,7 @@ public class LoginUI : MonoBehaviour {
             case -5:
                 CancelInvoke ("LongTimeSave");
                 GameManager.Instance.OpenMessageBox (Singleton<TextDataManger>.Instance.LocalLanguageDesc (297) + login_userID.text + Singleton<TextDataManger>.Instance.LocalLanguageDesc (300) + DF.QQGroup, 35, 1f, "普通弹窗", null);
+                GameManager.Instance.白云开幕式 (1.5f);
                 break;
         }
     }
@@ -284,7 +289,7 @@ public class LoginUI : MonoBehaviour {
         DF.totalTime = ts2.TotalSeconds;
 
         PlayerPrefs.SetString ("userName", login_userID.text);
-        PlayerPrefs.SetString ("password", login_password.text);
+        PlayerPrefs.DeleteKey ("password");
 
         DF.IsTakeLayerGift = tdClient.PlayerData.IsPullDownLayerDiamond;
         DF.IsTakeJJCGift = tdClient.PlayerData.IsPullDownRankGold;

@@ -32,6 +32,7 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static void SetString(string key, string value) => prefs[key] = value;
         public static bool HasKey(string key) => prefs.ContainsKey(key);
+        public static void DeleteKey(string key) => prefs.Remove(key);
         public static void DeleteAll() => prefs.Clear();
     }
 
