@@ -61,7 +61,9 @@ public class ShopTests
         Assert.Contains(Text(20) + " 10 " + Text(491), Game.Show("noticeboard/"));
         Assert.Contains("linkInfoETC: " + Text(819) + " X4", Game.Show("ShopPanel/"));
         Assert.Equal(10, Data("shop02").Voucher);
-        Run("click GameManager.oKBtn", "click NewShopPanel.ADSJQ", "click NewShopPanel.linkBtn", "wait 0.5", "click NewShopPanel.changeTgl");
+        DF.AdsType = 1; // as the ad page's button sets it; the SDK reports the ad closed before it paid
+        new AdsManager.ATCallbackListener().onRewardedVideoAdPlayClosed("", false, null);
+        Run("wait 0.5", "click GameManager.oKBtn", "click NewShopPanel.ADSJQ", "click NewShopPanel.linkBtn", "wait 0.5", "click NewShopPanel.changeTgl");
         Assert.Contains("changePanel/DHQNumText: 10", Game.Show("ShopPanel/"));
         Assert.Equal((4, 10), (DF.adsNum, Data("shop02").Voucher));
     }
@@ -134,7 +136,12 @@ public class ShopTests
         Diamonds60ThenEvents("event02");
         Run("click ActivityTipInfo#2.toggle", "wait 0.3");
         Assert.Equal(3, Game.Show("npTimeACSP/").Split("/Name:").Length - 1);
+        var item = DF.productList[1];
+        int stock = item.LeftNum;
+        (item.LeftNum, DF.playerData.Diamond) = (1, 120); // the client's view: one left, two affordable
         Run("click ActivityIteam#2.Select", "click ActivityTipIteamInfo.addBtn");
+        Assert.False(((ActivityTipIteamInfo)Game.Component("ActivityTipIteamInfo")).addBtn.interactable);
+        (item.LeftNum, DF.playerData.Diamond) = (stock, 60);
         Assert.Contains("totalPriceText: 60", Game.Show("ActivityTipIteamInfo/"));
         Run("click ActivityTipIteamInfo.buyBtn", "click GameManager.oKBtn", "wait 0.3");
         Assert.Contains(Text(369), Game.Show("hud"));

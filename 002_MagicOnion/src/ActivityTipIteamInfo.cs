@@ -159,7 +159,7 @@ public class ActivityTipIteamInfo : MonoBehaviour
         if (!DF.playerData.hasBuyACIteam.ContainsKey(_info.Amount))
         {
 
-            if (DF.playerData.Diamond < _info.CurrentPrice * (_num + 1)|| _info.ItemId == 0 || _num >= _info.LimitTimes || _info.LeftNum <= 0)
+            if (DF.playerData.Diamond < _info.CurrentPrice * (_num + 1)|| _info.ItemId == 0 || _num >= _info.LimitTimes || _info.LeftNum <= _num)
             {
                 addBtn.interactable = false;
             }
@@ -171,7 +171,7 @@ public class ActivityTipIteamInfo : MonoBehaviour
         else
         {
             if (DF.playerData.Diamond < _info.CurrentPrice * (_num + 1) ||  _num >= (_info.LimitTimes - DF.playerData.hasBuyACIteam[_info.Amount])
-                 || _info.LeftNum <= 0 || _info.LimitTimes == DF.playerData.hasBuyACIteam[_info.Amount] || _info.ItemId ==0)
+                 || _info.LeftNum <= _num || _info.LimitTimes == DF.playerData.hasBuyACIteam[_info.Amount] || _info.ItemId ==0)
             {
                 addBtn.interactable = false;
             }
@@ -186,7 +186,7 @@ public class ActivityTipIteamInfo : MonoBehaviour
         // Buy needs a positive quantity, enough diamonds for all of it, time left, stock, and a
         // purchase count below the limit.
         if (_num <= 0||DF.playerData.Diamond < _info.CurrentPrice * _num  || TimerManager.Instance.GetTimerLeft(_info.ItemId.ToString()) <= 0 ||
-             _info.ItemId == 0 || _info.LeftNum <= 0 || (DF.playerData.hasBuyACIteam.ContainsKey(_info.Amount)&&DF.playerData.hasBuyACIteam[_info.Amount] >= _info.LimitTimes) )
+             _info.ItemId == 0 || _info.LeftNum < _num || (DF.playerData.hasBuyACIteam.ContainsKey(_info.Amount)&&DF.playerData.hasBuyACIteam[_info.Amount] >= _info.LimitTimes) )
         {
             buyBtn.interactable = false;
         }

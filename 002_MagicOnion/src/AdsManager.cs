@@ -146,6 +146,9 @@ public class AdsManager : MonoBehaviour {
 
     public class ATCallbackListener : ATRewardedVideoListener {
 
+        // Set by onReward: an ad closed before it paid grants nothing and only loads the next one.
+        bool rewarded;
+
         /**
          * This callback means that the resource of this unitId has been ready.<br><br>
          * @param unitId: The placementId
@@ -200,6 +203,8 @@ public class AdsManager : MonoBehaviour {
          * @param callbackInfo: The current needed by S2S bidding, see detail in {@link com.anythink.core.api.ATCallbackInfo}
          */
         public void onRewardedVideoAdPlayClosed(string unitId, bool isReward, ATCallbackInfo callbackInfo) {
+            if (!rewarded) DF.AdsType = 0;
+            rewarded = false;
             AdsManager.Instance.IsOver = true;
             Debug.Log("Developer onRewardedVideoAdPlayClosed------" + "isReward:" + isReward);
         }
@@ -219,6 +224,7 @@ public class AdsManager : MonoBehaviour {
          * @param callbackInfo: The current needed by S2S bidding, see detail in {@link com.anythink.core.api.ATCallbackInfo}
          */
         public void onReward(string unitId, ATCallbackInfo callbackInfo) {
+            rewarded = true;
             Debug.Log("Developer onReward------");
         }
     }

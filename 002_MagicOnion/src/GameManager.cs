@@ -327,7 +327,7 @@ public class GameManager : MonoBehaviour
         {
             GameManager.Instance.OpenMessageBox(
                 Singleton<TextDataManger>.Instance.LocalLanguageDesc(348),
-                35, 1f, Singleton<TextDataManger>.Instance.LocalLanguageDesc(349));
+                35, 1f, "普通弹窗");
         }
     }
 
@@ -1050,6 +1050,7 @@ public class GameManager : MonoBehaviour
 
         oKBtn.onClick.RemoveAllListeners();
         noBtn.onClick.RemoveAllListeners();
+        closeBtn.onClick.RemoveAllListeners();
         closeBtn.onClick.AddListener(CloseMessageBoxPanel);
         switch (type)
         {

@@ -292,15 +292,14 @@ public class NetService : MonoBehaviour
                     GameManager.Instance.OnPost(msg.strParam.strParam);
                     break;
                 case CMD.RGoodsList:
-                    // The panel is refreshed before DF.activityGoodList is replaced, so it still
-                    // shows the previous goods list.
+                    // The goods list is replaced before the panel is refreshed, so it shows the new one.
+                    DF.activityGoodList = msg.rspGoodsList.goods;
+                    ATM.ATMTools.ChangeActivityIteamData();
+
                     if (ActivityPanel.Instance != null && UIManager.Instance.IsOpen(EnumUIType.ActivityPanel))
                     {
                         ActivityPanel.Instance.UpdateActivityInfo();
                     }
-
-                    DF.activityGoodList = msg.rspGoodsList.goods;
-                    ATM.ATMTools.ChangeActivityIteamData();
                     break;
                 case CMD.RSign:
                     AwardPanel(msg.strParam.strParam);
