@@ -42,6 +42,9 @@ public class TowerTests
         Assert.Equal((99950, 2), (p.PlayerData.Gold, p.TowersData[0].Level));
         Run("call GameManager.BackStartPanel", "wait 5", "type LoginUI.login_password abc12345", "click LoginUI.SignInBtn", "wait 8");
         Assert.Contains("LV:2", Panel());
+        ScrUIRightPanle.Instance.Group_2_UpLv_Button.onClick.Invoke(); // another tower is selected before the reply
+        Run("call ScrUIRightPanle.OnTrClick ArrowTower_");
+        Assert.Equal((3, 1), (DF.playerData.Lever[0], DF.playerData.Lever[2]));
         Assert.Empty(Engine.Exceptions);
     }
 

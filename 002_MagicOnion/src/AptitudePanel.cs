@@ -34,9 +34,7 @@ public class AptitudePanel : MonoBehaviour
             fireRate.fillAmount = (float)(DF.playerData.ZzTrList[GameData.tid].AtkSP / DF.playerData.ZzTrList[GameData.tid].AtkSPMax);
             fireRate_text.text = ((float)(DF.playerData.ZzTrList[GameData.tid].AtkSP * 1000)).ToString("F1") + " / " + ((float)(DF.playerData.ZzTrList[GameData.tid].AtkSPMax * 1000)).ToString("F1");
             range.fillAmount = (float)(DF.playerData.ZzTrList[GameData.tid].AtkRG / DF.playerData.ZzTrList[GameData.tid].AtkRGMax);
-            // The range max is cast to int before formatting, so its ".0" is always zero, unlike
-            // the other labels.
-            range_text.text = ((float)(DF.playerData.ZzTrList[GameData.tid].AtkRG * 1000)).ToString("F1") + " / " + ((int)(DF.playerData.ZzTrList[GameData.tid].AtkRGMax * 1000)).ToString("F1");
+            range_text.text = ((float)(DF.playerData.ZzTrList[GameData.tid].AtkRG * 1000)).ToString("F1") + " / " + ((float)(DF.playerData.ZzTrList[GameData.tid].AtkRGMax * 1000)).ToString("F1");
             CheckNameAndColor();
 
         天赋Text.text=Singleton<TextDataManger>.Instance.LocalLanguageDesc(482);

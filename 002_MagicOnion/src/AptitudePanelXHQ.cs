@@ -40,8 +40,7 @@ public class AptitudePanelXHQ : MonoBehaviour
         fireRate.fillAmount = (float)(data.ZzTr.AtkSP / data.ZzTr.AtkSPMax);
         fireRate_text.text = ((float)(data.ZzTr.AtkSP * 1000)).ToString("F1") + " / " + ((float)(data.ZzTr.AtkSPMax * 1000)).ToString("F1");
         range.fillAmount = (float)(data.ZzTr.AtkRG / data.ZzTr.AtkRGMax);
-        // As in AptitudePanel, the range max is truncated to int before formatting.
-        range_text.text = ((float)(data.ZzTr.AtkRG * 1000)).ToString("F1") + " / " + ((int)(data.ZzTr.AtkRGMax * 1000)).ToString("F1");
+        range_text.text = ((float)(data.ZzTr.AtkRG * 1000)).ToString("F1") + " / " + ((float)(data.ZzTr.AtkRGMax * 1000)).ToString("F1");
         CheckNameAndColor(data);
 
         天赋Text.text=Singleton<TextDataManger>.Instance.LocalLanguageDesc(482);

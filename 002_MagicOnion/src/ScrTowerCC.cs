@@ -163,12 +163,11 @@ public class ScrTowerCC : MonoBehaviour
         else if (自愈阀 != 0)
         {
             // Self-heal fires when the 3-second timer "自愈"+name runs out, and removing the key
-            // restarts it. Example: HpMax 1000 and 自愈阀 1 heal 68, while the pop-up shows 69
-            // because it uses 0.069.
+            // restarts it. Example: HpMax 1000 and 自愈阀 1 heal 68, and the pop-up shows 68.
             if (ZendaNix.Utils.GetTimeDicByKey("自愈" + this.gameObject.name, 3, "剩余时间") <= 0)
             {
                 DF.playerData.HpCur[TrID] += DF.pDt.DataTrHpMax[TrID] *自愈阀* 0.068f;
-                UIManageCC.Instance.飙血ShowFloatingText(ScrTrManageCC.Instance.Tr_z[TrID].transform.position,$"自愈+{(int)(DF.pDt.DataTrHpMax[TrID]* 自愈阀 * 0.069f)}", new Color(0f, 255f, 0f), 1.5f, true);
+                UIManageCC.Instance.飙血ShowFloatingText(ScrTrManageCC.Instance.Tr_z[TrID].transform.position,$"自愈+{(int)(DF.pDt.DataTrHpMax[TrID]* 自愈阀 * 0.068f)}", new Color(0f, 255f, 0f), 1.5f, true);
 
 
                 if (ZendaNix.Utils.TimeDic.ContainsKey("自愈" + this.gameObject.name))
@@ -628,12 +627,12 @@ public class ScrTowerCC : MonoBehaviour
     {
 
         // Compares HpMax, not current HP, against the last value seen, so pop-ups appear only when
-        // max HP changes. The first call shows the full max as a gain, since the array starts at
-        // 0.
+        // max HP changes, by the amount it changed. The first call shows the full max as a gain,
+        // since the array starts at 0.
         if ((int)DF.pDt.DataTrHpMax[TrID] > last_CurHp[TrID])
         {
 
-            UIManageCC.Instance.飙血ShowFloatingText(this.transform.position, "+" + (int)(DF.pDt.DataTrHpMax[TrID]), new Color(0f, 255f, 0f), 2.5f, true);
+            UIManageCC.Instance.飙血ShowFloatingText(this.transform.position, "+" + ((int)DF.pDt.DataTrHpMax[TrID] - last_CurHp[TrID]), new Color(0f, 255f, 0f), 2.5f, true);
 
 
             last_CurHp[TrID] = (int)DF.pDt.DataTrHpMax[TrID];
@@ -642,7 +641,7 @@ public class ScrTowerCC : MonoBehaviour
         else if ((int)DF.pDt.DataTrHpMax[TrID] < last_CurHp[TrID])
         {
 
-            UIManageCC.Instance.飙血ShowFloatingText(this.transform.position, "-" + (int)(DF.pDt.DataTrHpMax[TrID]), new Color(255f, 0f, 0f), 2.5f, false);
+            UIManageCC.Instance.飙血ShowFloatingText(this.transform.position, "-" + (last_CurHp[TrID] - (int)DF.pDt.DataTrHpMax[TrID]), new Color(255f, 0f, 0f), 2.5f, false);
 
             last_CurHp[TrID] = (int)DF.pDt.DataTrHpMax[TrID];
 

@@ -210,7 +210,7 @@ public class ScrUIRightPanle : MonoBehaviour
         var re = await NetManager.Instance.GameService.LevelUp(townID);
         if (re != null)
         {
-            OnLevelUp(re);
+            OnLevelUp(re, townID);
         }
         else
         {
@@ -246,7 +246,7 @@ public class ScrUIRightPanle : MonoBehaviour
     public async void SendAddPointMessage(int _townID, int _type, int _points)
     {
         var info = await NetManager.Instance.GameService.AddPoints(_townID, _type, _points);
-        OnAddPoint(info);
+        OnAddPoint(info, _townID, _type - 1, _points);
     }
 
 
@@ -254,36 +254,36 @@ public class ScrUIRightPanle : MonoBehaviour
     /// 接收加点消息
     /// </summary>
     /// <param name="info"></param>
-    public void OnAddPoint(int[] info)
+    public void OnAddPoint(int[] info, int _townID, int _type, int _points)
     {
         if (info == null)
         {
             //加点不成功
             GameManager.Instance.ShowHUD(Singleton<TextDataManger>.Instance.LocalLanguageDesc(429));
 
-            switch (加点类型press)
+            switch (_type)
             {
                 case 0:
-                    DF.playerData.HpSpot[TrID] -= 加点累计加了多少点;
+                    DF.playerData.HpSpot[_townID] -= _points;
                     // The _yg fields are always kept at the real value + 999, both here and in
                     // OnLevelUp.
-                    DF.playerData.HpSpot_yg[TrID] = DF.playerData.HpSpot[TrID] + 999;
+                    DF.playerData.HpSpot_yg[_townID] = DF.playerData.HpSpot[_townID] + 999;
                     break;
                 case 1:
-                    DF.playerData.AttSpot[TrID] -= 加点累计加了多少点;
-                    DF.playerData.AttSpot_yg[TrID] = DF.playerData.AttSpot[TrID] + 999;
+                    DF.playerData.AttSpot[_townID] -= _points;
+                    DF.playerData.AttSpot_yg[_townID] = DF.playerData.AttSpot[_townID] + 999;
                     break;
                 case 2:
-                    DF.playerData.AttSPSpot[TrID] -= 加点累计加了多少点;
-                    DF.playerData.AttSPSpot_yg[TrID] = DF.playerData.AttSPSpot[TrID] + 999;
+                    DF.playerData.AttSPSpot[_townID] -= _points;
+                    DF.playerData.AttSPSpot_yg[_townID] = DF.playerData.AttSPSpot[_townID] + 999;
                     break;
                 case 3:
-                    DF.playerData.AttRGSpot[TrID] -= 加点累计加了多少点;
-                    DF.playerData.AttRGSpot_yg[TrID] = DF.playerData.AttRGSpot[TrID] + 999;
+                    DF.playerData.AttRGSpot[_townID] -= _points;
+                    DF.playerData.AttRGSpot_yg[_townID] = DF.playerData.AttRGSpot[_townID] + 999;
                     break;
             }
-            DF.playerData.SpotSurplus[TrID] += 加点累计加了多少点;
-            DF.playerData.SpotSurplus_yg[TrID] += 加点累计加了多少点;
+            DF.playerData.SpotSurplus[_townID] += _points;
+            DF.playerData.SpotSurplus_yg[_townID] += _points;
             // Counts refused requests. CheckNetBugNum forces a refresh and resets it once it
             // reaches 6.
             DF.NetBugNum += 1;
@@ -292,7 +292,7 @@ public class ScrUIRightPanle : MonoBehaviour
         {
             //加点成功
             //DataTR(右侧UI显示)数据刷新
-            ATM.ATMTools.ChangeTRPoint(TrID, 加点类型press, info);
+            ATM.ATMTools.ChangeTRPoint(_townID, _type, info);
         }
         // pDt is rebuilt from playerData after either outcome, so the stat texts below show the
         // corrected numbers.
@@ -304,25 +304,25 @@ public class ScrUIRightPanle : MonoBehaviour
     {
         刷新塔的各项属性();
     }
-    public void OnLevelUp(ChatApp.Shared.LevelUpResponse info)
+    public void OnLevelUp(ChatApp.Shared.LevelUpResponse info, int townID)
     {
         DF.playerData.DataGold = info.Gold;
         // LevelUpArray layout: [0] level, [1] unused points, [2] HP, [3] attack, [4] attack speed,
         // [5] range points.
-        DF.playerData.SpotSurplus[TrID] = info.LevelUpArray[1];
-        DF.playerData.SpotSurplus_yg[TrID] = info.LevelUpArray[1] + 999;
-        DF.playerData.Lever[TrID] = info.LevelUpArray[0];
+        DF.playerData.SpotSurplus[townID] = info.LevelUpArray[1];
+        DF.playerData.SpotSurplus_yg[townID] = info.LevelUpArray[1] + 999;
+        DF.playerData.Lever[townID] = info.LevelUpArray[0];
 
         //服务器数据包
-        DF.playerData.HpSpot[TrID] = info.LevelUpArray[2];
-        DF.playerData.AttSpot[TrID] = info.LevelUpArray[3];
-        DF.playerData.AttSPSpot[TrID] = info.LevelUpArray[4];
-        DF.playerData.AttRGSpot[TrID] = info.LevelUpArray[5];
+        DF.playerData.HpSpot[townID] = info.LevelUpArray[2];
+        DF.playerData.AttSpot[townID] = info.LevelUpArray[3];
+        DF.playerData.AttSPSpot[townID] = info.LevelUpArray[4];
+        DF.playerData.AttRGSpot[townID] = info.LevelUpArray[5];
         // 预估数据
-        DF.playerData.HpSpot_yg[TrID] = info.LevelUpArray[2] + 999;//预估数据
-        DF.playerData.AttSpot_yg[TrID] = info.LevelUpArray[3] + 999;//预估数据
-        DF.playerData.AttSPSpot_yg[TrID] = info.LevelUpArray[4] + 999;//预估数据
-        DF.playerData.AttRGSpot_yg[TrID] = info.LevelUpArray[5] + 999;//预估数据
+        DF.playerData.HpSpot_yg[townID] = info.LevelUpArray[2] + 999;//预估数据
+        DF.playerData.AttSpot_yg[townID] = info.LevelUpArray[3] + 999;//预估数据
+        DF.playerData.AttSPSpot_yg[townID] = info.LevelUpArray[4] + 999;//预估数据
+        DF.playerData.AttRGSpot_yg[townID] = info.LevelUpArray[5] + 999;//预估数据
         DF.pDt = GameData.LoadingPDtByTCP(DF.playerData);
         刷新塔的各项属性();
         战场上_刷新塔攻击的范围特效();
@@ -393,7 +393,7 @@ public class ScrUIRightPanle : MonoBehaviour
         else
             Group_1_GoldCoin.text = "负债 " + Utils.将数字转化kmb进(-cValue);
         //按钮显示
-        if (cValue <= GameData.Get升级需要的金币(DF.playerData.Lever[TrID]))
+        if (cValue < GameData.Get升级需要的金币(DF.playerData.Lever[TrID]) && DF.playerData.Lever[TrID] < 100)
         {
             Group_2_UpLv_Button.interactable = false;
             Group_2_UpLv_Button.transform.Find("Text").GetComponent<Text>().text = Singleton<TextDataManger>.Instance.LocalLanguageDesc(201);
@@ -401,7 +401,7 @@ public class ScrUIRightPanle : MonoBehaviour
         }
 
         // Level 100 is the cap, and the button shows "Max" instead.
-        if (cValue >= GameData.Get升级需要的金币(DF.playerData.Lever[TrID]) && DF.playerData.Lever[TrID] >= 100)
+        if (DF.playerData.Lever[TrID] >= 100)
         {
             Group_2_UpLv_Button.interactable = false;
             Group_2_UpLv_Button.transform.Find("Text").GetComponent<Text>().text = "Max";
@@ -569,7 +569,7 @@ public class ScrUIRightPanle : MonoBehaviour
         }
         else
         {
-            AtkRgPoint_Text.text = ((int)(cValue * 1000)) + "";
+            AtkRgPoint_Text.text = ((int)(cValue * 100)) + "";
         }
     }
     /// <summary>
