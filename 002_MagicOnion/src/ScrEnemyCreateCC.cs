@@ -615,9 +615,14 @@ public class ScrEnemyCreateCC : MonoBehaviour
 			}
 		}
 		yield return new WaitForSeconds(生产敌人随机延迟);
-		if (GameManager.Instance.加载场景中阀 || (DF.GoBoos时期_准备阀 && c副本类型 != 1) || (DF.GoBoos时期阀 && c副本类型 != 1) || !DF.playerData.Guide)
+		// Scene loading and the boss phase hold the spawn until they end.
+		while (GameManager.Instance.加载场景中阀 || (DF.GoBoos时期_准备阀 && c副本类型 != 1) || (DF.GoBoos时期阀 && c副本类型 != 1))
 		{
-			// This only waits one frame. Spawning continues afterwards.
+			yield return null;
+		}
+		// No guide is played here to finish, so a first game's spawn waits only one frame.
+		if (!DF.playerData.Guide)
+		{
 			yield return null;
 		}
 		if (c兵种类型 == 2 && c副本类型 != 2 && c副本类型 != 3)
@@ -647,7 +652,7 @@ public class ScrEnemyCreateCC : MonoBehaviour
 		this.enemyManage.AllEnemys.Add(scrEnemy_1CC);
 		// The enemy just added is last, so index count-1 refers to it.
 		int num3 = this.enemyManage.AllEnemys.Count;
-		this.enemyManage.AllEnemys[num3 - 1].SetEnemyBrith_组合(this.ID_lj, c副本类型, c兵种类型, (float)cHP * ls_boss环节根据时间产生的强度, cAtk, cMoveSP, cAtkSP, cAtkRG, c组装零件组);
+		this.enemyManage.AllEnemys[num3 - 1].SetEnemyBrith_组合(cId, c副本类型, c兵种类型, (float)cHP * ls_boss环节根据时间产生的强度, cAtk, cMoveSP, cAtkSP, cAtkRG, c组装零件组);
 		// The middle part uses the 层数 field, which this class never changes from 1.
 		this.enemyManage.AllEnemys[num3 - 1].name = string.Concat(new object[]
 		{

@@ -669,10 +669,10 @@ public class ScrEnemy_1CC : MonoBehaviour
 			((Component)this).transform.Translate(val, Space.World);
 			return;
 		}
-		// An enemy whose stored wave type is 0 schedules its own death whenever the manager has
+		// An enemy whose stored wave type is 0 schedules its own death once the manager has
 		// moved to another wave type; the random delay of up to 4 seconds spreads those deaths
 		// out.
-		if (副本类型 == 0 && ScrEnemyManageCC.Instance.当前刷波类型 != 0)
+		if (副本类型 == 0 && ScrEnemyManageCC.Instance.当前刷波类型 != 0 && !IsInvoking("使这个敌人自杀"))
 		{
 			((MonoBehaviour)this).Invoke("使这个敌人自杀", Utils.GetR(0f, 4f));
 		}
@@ -776,7 +776,7 @@ public class ScrEnemy_1CC : MonoBehaviour
 				{
 					DF.playerData.HpCur[ls_准备打的TrId] = DF.pDt.DataTrHpMax[ls_准备打的TrId];
 				}
-				UIManageCC.Instance.飙血ShowFloatingText(((Component)ScrTrManageCC.Instance.Tr_z[ls_准备打的TrId]).transform.position, "吸收+" + (int)(Atk[ls_准备打的TrId] * sKLZ2 + (float)Utils.GetR(1, 5)), new Color(34f, 159f, 34f), 1.5f, true);
+				UIManageCC.Instance.飙血ShowFloatingText(((Component)ScrTrManageCC.Instance.Tr_z[ls_准备打的TrId]).transform.position, "吸收+" + (int)(Atk[ls_准备打的TrId] * sKLZ2 + (float)Utils.GetR(1, 5)), new Color(34f / 255f, 159f / 255f, 34f / 255f), 1.5f, true);
 			}
 		}
 		if (Utils.YFHaveSkId(17021, list) && Utils.GetYFbyBl(Utils.某技能每个等级系数之合(17021, list, new float[3] { 0.05766f, 0.2111f, 0.37555f })))

@@ -181,7 +181,7 @@ public class XHQEnemy : MonoBehaviour
         for (int i = 0; i < chngSuDu; i++)
         {
             // The cast drops the fractional part of each hit.
-            HpCur = (int)(HpCur - cAtk);
+            HpCur = (long)(HpCur - cAtk);
 
             //以下几个technology其实并不能归做一类 但是他们有机交融的联系
             GameData.挂载各种技能buff给小兵_Xhq(xHQTower.pDtXhq.Sklist, this);

@@ -91,7 +91,7 @@ public class XHQEnemyCreateCC : MonoBehaviour
         want.Pos_Next = XHQPosManage.Instance.LuJing[1];
 
         // Below wave 200, base health is wave³ × ones digit / 10, times 1 + part/10 for each part.
-        // Wave 23 gives 12167 × 3 / 10 = 3650 before parts. A ones digit of 0 gives base 0.
+        // Wave 23 gives 12167 × 3 / 10 = 3650 before parts. A ones digit of 0 counts as 10.
         int cGeWei = ZendaNix.Utils.Get10进制_个位数(cBoNum);
 
         long cBlood = 0;
@@ -145,7 +145,7 @@ public class XHQEnemyCreateCC : MonoBehaviour
         {
             reAnimator.SetBool("run", true);
         }
-        if (cBoNum / 10 == cBoNum / 10f && Oder == 9)
+        if (reAnimator && cBoNum / 10 == cBoNum / 10f && Oder == 9)
         {
             reAnimator.speed = reAnimator.speed / 2;
         }
