@@ -19,9 +19,6 @@ public class ArenaTests
         Run("click LoginUI.agreeXY", "click LoginUI.SignInBtn", "wait 8");
     }
 
-    static void SwitchTo(string id) => Run("call GameManager.BackStartPanel", "wait 5", "type LoginUI.login_userID " + id,
-        "type LoginUI.login_password abc12345", "click LoginUI.SignInBtn", "wait 8");
-
     /// <summary>Challenges the first opponent listed and runs the fight until one side's towers are down;
     /// JJCManagerCC looks at them once per 100 ms of real time. Returns the HUD seen when the result came.</summary>
     static string Fight()
@@ -74,7 +71,7 @@ public class ArenaTests
         Run("click GameManager.okBtn_awardIteampanel", "wait 5", "call UIManager.OpenUICloseOthers JJCPanel");
         Assert.Contains("jjcNumText: " + Text(626) + 4, Game.Show("JJCPanel/"));
 
-        SwitchTo("arena01");
+        LoginTests.SwitchTo("arena01");
         Fight();
         Assert.Contains(Text(318) + 0 + Text(385), Game.Show("noticeboard/"));
         Assert.Equal(4, Game.Server.Find("arena01").BattleData.ArenaTimes);

@@ -80,7 +80,7 @@ public class BattleTests
         Assert.Equal(0, Manage.当前刷波类型);
         Assert.Equal(2, DF.playerData.DataBoNum);
 
-        Run("call GameManager.BackStartPanel", "wait 3", "type LoginUI.login_password abc12345", "click LoginUI.SignInBtn", "wait 8");
+        LoginTests.SwitchTo("battle02");
         Assert.Equal("GameMainPanel", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Equal(2, DF.playerData.DataBoNum);
         Assert.Empty(Engine.Exceptions);

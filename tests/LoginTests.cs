@@ -30,6 +30,10 @@ public class LoginTests
         return player;
     }
 
+    /// <summary>Back to the login screen and in again as id: the ID and its password typed, the agreement kept.</summary>
+    internal static void SwitchTo(string id) => Run("call GameManager.BackStartPanel", "wait 5", "type LoginUI.login_userID " + id,
+        "type LoginUI.login_password abc12345", "click LoginUI.SignInBtn", "wait 8");
+
     [Fact]
     public void Start_LoadsTheLoginSceneAndPassesTheVersionCheck()
     {

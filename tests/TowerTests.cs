@@ -40,7 +40,7 @@ public class TowerTests
         foreach (var shown in new[] { "GoldCoin: 99.95k", "LV:2", "NeedCion_Text: 200", "NotUsePoint_Text: 2" })
             Assert.Contains(shown, Panel());
         Assert.Equal((99950, 2), (p.PlayerData.Gold, p.TowersData[0].Level));
-        Run("call GameManager.BackStartPanel", "wait 5", "type LoginUI.login_password abc12345", "click LoginUI.SignInBtn", "wait 8");
+        LoginTests.SwitchTo("tower02");
         Assert.Contains("LV:2", Panel());
         ScrUIRightPanle.Instance.Group_2_UpLv_Button.onClick.Invoke(); // another tower is selected before the reply
         Run("call ScrUIRightPanle.OnTrClick ArrowTower_");
@@ -52,7 +52,7 @@ public class TowerTests
     public void Mutation_AfterASecondLoginItsBroadcastArrivesOnce()
     {
         LoginTests.LogIn("tower07", p => Give(p, 500041));
-        Run("call GameManager.BackStartPanel", "wait 5", "type LoginUI.login_password abc12345", "click LoginUI.SignInBtn", "wait 8");
+        LoginTests.SwitchTo("tower07");
         Run("call GameManager.CheckSkillBookNetType 500041 1", "wait 0.5", "click ChatPanel.chatPanelBtn");
         Assert.Equal(1, Game.Show("ChatPanel/chatNode/systemText").Split(Text(340)).Length - 1);
     }
