@@ -207,10 +207,10 @@ public class ScrUIRightPanle : MonoBehaviour
     /// <param name="townID"></param>
     public async void SendLevelUpMessage(int townID)
     {
-        var re = await NetManager.Instance.GameService.LevelUp(townID);
-        if (re != null)
+        var response = await NetManager.Instance.GameService.LevelUp(townID);
+        if (response != null)
         {
-            OnLevelUp(re, townID);
+            OnLevelUp(response, townID);
         }
         else
         {
@@ -776,10 +776,10 @@ public class ScrUIRightPanle : MonoBehaviour
             Debug.Log("异常~~刷新塔的各项属性   ");
             return;
         }
-        string text = GameData.塔的介绍[TrID];
+        string introText = GameData.塔的介绍[TrID];
         // Stored text holds literal "\n" sequences, which are turned into real line breaks here.
-        TownSkillShowPanel.GetComponent<TownSkillShowPanel>().默认信息 = text.Replace("\\n", "\n");
-        TownSkillShowPanel.GetComponent<TownSkillShowPanel>().Info.text = text.Replace("\\n", "\n");
+        TownSkillShowPanel.GetComponent<TownSkillShowPanel>().默认信息 = introText.Replace("\\n", "\n");
+        TownSkillShowPanel.GetComponent<TownSkillShowPanel>().Info.text = introText.Replace("\\n", "\n");
 
         if (DF.playerData.skills != null)
         {
