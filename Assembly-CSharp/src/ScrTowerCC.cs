@@ -320,8 +320,8 @@ public class ScrTowerCC : MonoBehaviour
                     tmp_eff = eff_Bubllet_low;
                 }
                 var tmp_new_eff = Instantiate(tmp_eff, this.transform);
-                var bl = (float)DF.pDt.DataTrAttRG[0];
-                tmp_new_eff.transform.localScale = new Vector3(bl, bl, bl);
+                var rangeScale = (float)DF.pDt.DataTrAttRG[0];
+                tmp_new_eff.transform.localScale = new Vector3(rangeScale, rangeScale, rangeScale);
 
 
 
@@ -511,9 +511,7 @@ public class ScrTowerCC : MonoBehaviour
 
                 Instantiate(eff_大炮的atk, 大炮头部_eff.transform);
 
-                var tmp_p = eff_大炮hit;
-
-                var tmp_ins_par = Instantiate(tmp_p, eff_center.transform);
+                var tmp_ins_par = Instantiate(eff_大炮hit, eff_center.transform);
                 tmp_ins_par.transform.SetPositionAndRotation(new Vector3(clsAbleAtkEnemy_list[tmp_maxId].transform.position.x, 0, clsAbleAtkEnemy_list[tmp_maxId].transform.position.z), Quaternion.Euler(0, 0, 0));
             }
 
@@ -592,24 +590,24 @@ public class ScrTowerCC : MonoBehaviour
         if (enemyManager.AllEnemys.Count > 0)
         {
 
-            int randomTmp = 0;
+            int randomIndex = 0;
             // The random target comes from the 10 nearest. If it is out of range (range +1), the
             // nearest enemy is tried instead.
             if (enemyManager.AllEnemys.Count >= 10)
             {
-                randomTmp = ZendaNix.Utils.GetR(0, 10);
+                randomIndex = ZendaNix.Utils.GetR(0, 10);
             }
             else
             {
-                randomTmp = ZendaNix.Utils.GetR(0, enemyManager.AllEnemys.Count);
+                randomIndex = ZendaNix.Utils.GetR(0, enemyManager.AllEnemys.Count);
             }
 
 
 
-            if (Vector3.Distance(this.transform.position, enemyManager.AllEnemys[randomTmp].transform.position) < DF.pDt.DataTrAttRG[2] + 1)
+            if (Vector3.Distance(this.transform.position, enemyManager.AllEnemys[randomIndex].transform.position) < DF.pDt.DataTrAttRG[2] + 1)
             {
                 AudioManager.Instance.PlayAudioEffect("etfx_explosion_gas_", 0.2f, 2f);
-                enemyManager.AllEnemys[randomTmp].transform.GetComponent<ScrEnemy_1CC>().SetHp(2, 1);
+                enemyManager.AllEnemys[randomIndex].transform.GetComponent<ScrEnemy_1CC>().SetHp(2, 1);
             }
             else if (Vector3.Distance(this.transform.position, enemyManager.AllEnemys[0].transform.position) < DF.pDt.DataTrAttRG[2] + 1)
             {
