@@ -256,35 +256,35 @@ public static class GameData
         return 50 * level * level;
     }
 
-    public static void AddHpSpot(int trId, int num)
+    public static void AddHpSpot(int trId, int points)
     {
-        AddSpot(DF.playerData.HpSpot, DF.playerData.HpSpot_yg, trId, num);
+        AddSpot(DF.playerData.HpSpot, DF.playerData.HpSpot_yg, trId, points);
     }
 
-    public static void AddAttSpot(int trId, int num)
+    public static void AddAttSpot(int trId, int points)
     {
-        AddSpot(DF.playerData.AttSpot, DF.playerData.AttSpot_yg, trId, num);
+        AddSpot(DF.playerData.AttSpot, DF.playerData.AttSpot_yg, trId, points);
     }
 
-    public static void AddAttSPSpot(int trId, int num)
+    public static void AddAttSPSpot(int trId, int points)
     {
-        AddSpot(DF.playerData.AttSPSpot, DF.playerData.AttSPSpot_yg, trId, num);
+        AddSpot(DF.playerData.AttSPSpot, DF.playerData.AttSPSpot_yg, trId, points);
     }
 
-    public static void AddAttRGSpot(int trId, int num)
+    public static void AddAttRGSpot(int trId, int points)
     {
-        AddSpot(DF.playerData.AttRGSpot, DF.playerData.AttRGSpot_yg, trId, num);
+        AddSpot(DF.playerData.AttRGSpot, DF.playerData.AttRGSpot_yg, trId, points);
     }
 
     /// <summary>
-    /// Moves num unused points into one attribute (both twins) and rebuilds the battle data.
+    /// Moves that many (points) unused points into one attribute (both twins) and rebuilds the battle data.
     /// </summary>
-    private static void AddSpot(int[] spot, int[] spot_yg, int trId, int num)
+    private static void AddSpot(int[] spot, int[] spot_yg, int trId, int points)
     {
-        spot[trId] += num;
-        spot_yg[trId] += num;
-        DF.playerData.SpotSurplus[trId] -= num;
-        DF.playerData.SpotSurplus_yg[trId] -= num;
+        spot[trId] += points;
+        spot_yg[trId] += points;
+        DF.playerData.SpotSurplus[trId] -= points;
+        DF.playerData.SpotSurplus_yg[trId] -= points;
         DF.pDt = LoadingPDtByTCP(DF.playerData);
     }
 
@@ -312,17 +312,17 @@ public static class GameData
 
     #region 战斗
     /// <summary>
-    /// Changes a tower's HP by num, kept between 0 and its max.
+    /// Changes a tower's HP by amount, kept between 0 and its max.
     /// </summary>
-    public static void AddHpCur(int trId, int num)
+    public static void AddHpCur(int trId, int amount)
     {
-        double hp = DF.playerData.HpCur[trId] + num;
+        double hp = DF.playerData.HpCur[trId] + amount;
         DF.playerData.HpCur[trId] = System.Math.Max(0, System.Math.Min(hp, DF.pDt.DataTrHpMax[trId]));
     }
 
-    public static void AddDataTrDeathEnemy(int trId, int num)
+    public static void AddDataTrDeathEnemy(int trId, int count)
     {
-        DF.DataTrDeathEnemy[trId] += num;
+        DF.DataTrDeathEnemy[trId] += count;
     }
 
     /// <summary>
