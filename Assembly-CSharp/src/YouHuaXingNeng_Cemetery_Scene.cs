@@ -202,7 +202,7 @@ public class YouHuaXingNeng_Cemetery_Scene : MonoBehaviour
             平行光.shadows = LightShadows.Soft;
         }
 
-        float fristbl;
+        float cycleLeft;
         if (DF.Eff_模型高显)
         {
             for (int i = 0; i < 零碎.Length; i++)
@@ -262,10 +262,10 @@ public class YouHuaXingNeng_Cemetery_Scene : MonoBehaviour
         }
         else
         {
-            // fristbl is the remaining fraction of a 180 cycle. At 0 or below it flips day and
+            // cycleLeft is the remaining fraction of a 180 cycle. At 0 or below it flips day and
             // night and deletes the key, so the next read starts a fresh cycle.
-            fristbl = ZendaNix.Utils.GetTimeDicByKey("环境光cd__R", 180, "剩余时间百分比");
-            if (fristbl <= 0)
+            cycleLeft = ZendaNix.Utils.GetTimeDicByKey("环境光cd__R", 180, "剩余时间百分比");
+            if (cycleLeft <= 0)
             {
                 黑天白夜阀 = !黑天白夜阀;
                 ZendaNix.Utils.GetTimeDicByKey("环境光cd__R", 180, "删除key");
@@ -274,29 +274,29 @@ public class YouHuaXingNeng_Cemetery_Scene : MonoBehaviour
             {
                 // Ambient follows the square of the remaining fraction times the light colour. For
                 // example, 0.5 gives a quarter of the colour.
-                RenderSettings.ambientLight = new Color(fristbl * fristbl * 平行光.color.r, fristbl * fristbl * 平行光.color.g, fristbl * fristbl * 平行光.color.b);
+                RenderSettings.ambientLight = new Color(cycleLeft * cycleLeft * 平行光.color.r, cycleLeft * cycleLeft * 平行光.color.g, cycleLeft * cycleLeft * 平行光.color.b);
             }
             else
             {
-                RenderSettings.ambientLight = new Color((1 - fristbl) * (1 - fristbl) * 平行光.color.r, (1 - fristbl) * (1 - fristbl) * 平行光.color.g, (1 - fristbl) * (1 - fristbl) * 平行光.color.b);
+                RenderSettings.ambientLight = new Color((1 - cycleLeft) * (1 - cycleLeft) * 平行光.color.r, (1 - cycleLeft) * (1 - cycleLeft) * 平行光.color.g, (1 - cycleLeft) * (1 - cycleLeft) * 平行光.color.b);
             }
             // Fog fades in over the last 20% of the day. At f = 0.1, density is (0.201 − 0.1) ×
             // 0.1 = 0.0101.
-            if (!黑天白夜阀 && fristbl <= 0.2f && fristbl > 0)
+            if (!黑天白夜阀 && cycleLeft <= 0.2f && cycleLeft > 0)
             {
                 RenderSettings.fogColor = new Color(平行光.color.r, 平行光.color.g, 平行光.color.b);
-                RenderSettings.fogDensity = (0.201f - fristbl) * 0.1f;
+                RenderSettings.fogDensity = (0.201f - cycleLeft) * 0.1f;
                 return;
             }
-            else if (黑天白夜阀 && fristbl >= 0.6f && fristbl < 1)
+            else if (黑天白夜阀 && cycleLeft >= 0.6f && cycleLeft < 1)
             {
-                float LastOne = fristbl - 0.6f;
-                if (LastOne > 0.15f)
+                float nightFog = cycleLeft - 0.6f;
+                if (nightFog > 0.15f)
                 {
-                    LastOne = 0.15f;
+                    nightFog = 0.15f;
                 }
                 RenderSettings.fogColor = new Color(平行光.color.r, 平行光.color.g, 平行光.color.b);
-                RenderSettings.fogDensity = LastOne * 0.1f;
+                RenderSettings.fogDensity = nightFog * 0.1f;
                 return;
             }
             else
