@@ -120,21 +120,21 @@ namespace ATM
             SetTower(DF.playerData, trId, attr);
         }
 
-        private static void SetTower(PlayerData data, int i, TowerAttr attr)
+        private static void SetTower(PlayerData data, int trId, TowerAttr attr)
         {
-            data.Lever[i] = attr.Level;
-            data.isvariation[i] = attr.Variation;
-            data.SpotSurplus[i] = attr.Points;
-            data.SpotSurplus_yg[i] = attr.Points + 999;
-            data.HpSpot[i] = attr.HpPoints;
-            data.HpSpot_yg[i] = attr.HpPoints + 999;
-            data.AttSpot[i] = attr.AtkPoints;
-            data.AttSpot_yg[i] = attr.AtkPoints + 999;
-            data.AttSPSpot[i] = attr.SpeedPoints;
-            data.AttSPSpot_yg[i] = attr.SpeedPoints + 999;
-            data.AttRGSpot[i] = attr.RoundPoints;
-            data.AttRGSpot_yg[i] = attr.RoundPoints + 999;
-            data.ZzTrList[i] = new TrZz
+            data.Lever[trId] = attr.Level;
+            data.isvariation[trId] = attr.Variation;
+            data.SpotSurplus[trId] = attr.Points;
+            data.SpotSurplus_yg[trId] = attr.Points + 999;
+            data.HpSpot[trId] = attr.HpPoints;
+            data.HpSpot_yg[trId] = attr.HpPoints + 999;
+            data.AttSpot[trId] = attr.AtkPoints;
+            data.AttSpot_yg[trId] = attr.AtkPoints + 999;
+            data.AttSPSpot[trId] = attr.SpeedPoints;
+            data.AttSPSpot_yg[trId] = attr.SpeedPoints + 999;
+            data.AttRGSpot[trId] = attr.RoundPoints;
+            data.AttRGSpot_yg[trId] = attr.RoundPoints + 999;
+            data.ZzTrList[trId] = new TrZz
             {
                 Hp = attr.HpTalent,
                 HpMax = attr.MaxHpTalent,
@@ -145,7 +145,7 @@ namespace ATM
                 AtkRG = attr.RoundTalent,
                 AtkRGMax = attr.MaxRoundTalent,
             };
-            data.ZzTrList_yg[i] = new TrZz
+            data.ZzTrList_yg[trId] = new TrZz
             {
                 Hp = attr.HpTalent + 999,
                 HpMax = attr.MaxHpTalent + 999,
@@ -156,8 +156,8 @@ namespace ATM
                 AtkRG = attr.RoundTalent + 999,
                 AtkRGMax = attr.MaxRoundTalent + 999,
             };
-            data.PH[i] = PH档[attr.PeachHeart];
-            data.skills[i].skills = new List<int>(attr.Skills);
+            data.PH[trId] = PH档[attr.PeachHeart];
+            data.skills[trId].skills = new List<int>(attr.Skills);
         }
 
         /// <summary>

@@ -117,7 +117,7 @@ public class JJCManagerCC : MonoBehaviour {
     }
 
     private void Start() {
-        TrAttr attr = new TrAttr() {
+        TrAttr pSunAttr = new TrAttr() {
             Type = TowerType.太阳塔,
             Family = 0,
             HpCur = (float)DF.pDt.DataTrHpMax[0] * 20f,
@@ -127,7 +127,7 @@ public class JJCManagerCC : MonoBehaviour {
             AtkRG = (float)DF.pDt.DataTrAttRG[0],
             SkIds = DF.pDt.Sklist[0],
         };
-        TrAttr attr2 = new TrAttr() {
+        TrAttr pMagicAttr = new TrAttr() {
             Type = TowerType.魔法塔,
             Family = 0,
             HpCur = (float)DF.pDt.DataTrHpMax[1] * 20f,
@@ -137,7 +137,7 @@ public class JJCManagerCC : MonoBehaviour {
             AtkRG = (float)DF.pDt.DataTrAttRG[1],
             SkIds = DF.pDt.Sklist[1],
         };
-        TrAttr attr3 = new TrAttr() {
+        TrAttr pArrowAttr = new TrAttr() {
             Type = TowerType.弓箭塔,
             Family = 0,
             HpCur = (float)DF.pDt.DataTrHpMax[2] * 20f,
@@ -147,7 +147,7 @@ public class JJCManagerCC : MonoBehaviour {
             AtkRG = (float)DF.pDt.DataTrAttRG[2],
             SkIds = DF.pDt.Sklist[2],
         };
-        TrAttr attr4 = new TrAttr() {
+        TrAttr pCannonAttr = new TrAttr() {
             Type = TowerType.大炮塔,
             Family = 0,
             HpCur = (float)DF.pDt.DataTrHpMax[3] * 20f,
@@ -157,7 +157,7 @@ public class JJCManagerCC : MonoBehaviour {
             AtkRG = (float)DF.pDt.DataTrAttRG[3],
             SkIds = DF.pDt.Sklist[3],
         };
-        TrAttr attr5 = new TrAttr() {
+        TrAttr eSunAttr = new TrAttr() {
             Type = TowerType.太阳塔,
             Family = 1,
             HpCur = (float)DF.eDt.DataTrHpMax[0] * 20f,
@@ -167,7 +167,7 @@ public class JJCManagerCC : MonoBehaviour {
             AtkRG = (float)DF.eDt.DataTrAttRG[0],
             SkIds = DF.eDt.Sklist[0],
         };
-        TrAttr attr6 = new TrAttr() {
+        TrAttr eMagicAttr = new TrAttr() {
             Type = TowerType.魔法塔,
             Family = 1,
             HpCur = (float)DF.eDt.DataTrHpMax[1] * 20f,
@@ -177,7 +177,7 @@ public class JJCManagerCC : MonoBehaviour {
             AtkRG = (float)DF.eDt.DataTrAttRG[1],
             SkIds = DF.eDt.Sklist[1],
         };
-        TrAttr attr7 = new TrAttr() {
+        TrAttr eArrowAttr = new TrAttr() {
             Type = TowerType.弓箭塔,
             Family = 1,
             HpCur = (float)DF.eDt.DataTrHpMax[2] * 20f,
@@ -187,7 +187,7 @@ public class JJCManagerCC : MonoBehaviour {
             AtkRG = (float)DF.eDt.DataTrAttRG[2],
             SkIds = DF.eDt.Sklist[2],
         };
-        TrAttr attr8 = new TrAttr() {
+        TrAttr eCannonAttr = new TrAttr() {
             Type = TowerType.大炮塔,
             Family = 1,
             HpCur = (float)DF.eDt.DataTrHpMax[3] * 20f,
@@ -198,14 +198,14 @@ public class JJCManagerCC : MonoBehaviour {
             SkIds = DF.eDt.Sklist[3],
         };
         //双方Attr赋值
-        pTr_z[0].OOSetAttr(attr);
-        pTr_z[1].OOSetAttr(attr2);
-        pTr_z[2].OOSetAttr(attr3);
-        pTr_z[3].OOSetAttr(attr4);
-        eTr_z[0].OOSetAttr(attr5);
-        eTr_z[1].OOSetAttr(attr6);
-        eTr_z[2].OOSetAttr(attr7);
-        eTr_z[3].OOSetAttr(attr8);
+        pTr_z[0].OOSetAttr(pSunAttr);
+        pTr_z[1].OOSetAttr(pMagicAttr);
+        pTr_z[2].OOSetAttr(pArrowAttr);
+        pTr_z[3].OOSetAttr(pCannonAttr);
+        eTr_z[0].OOSetAttr(eSunAttr);
+        eTr_z[1].OOSetAttr(eMagicAttr);
+        eTr_z[2].OOSetAttr(eArrowAttr);
+        eTr_z[3].OOSetAttr(eCannonAttr);
         JJCUIManagerCC.Instance.OnTrClick(pTr_z[2]);
         JJCUIManagerCC.Instance.OnTrClick(eTr_z[2]);
         StartCoroutine(播放音效());
