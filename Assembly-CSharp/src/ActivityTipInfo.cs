@@ -29,11 +29,11 @@ public class ActivityTipInfo : MonoBehaviour
         // togNum starts at 1 and only grows, so the notice dot can show only until this tab is
         // first selected.
         togNum=1;
-        toggle.onValueChanged.AddListener((bool value) =>
+        toggle.onValueChanged.AddListener((bool isOn) =>
         {
             // Runs only when the toggle turns on for a page that is not already showing; turning
             // off just recolours the label.
-            if(value&&ActivityPanel.Instance.page !=type)
+            if(isOn&&ActivityPanel.Instance.page !=type)
             {
                 togNum++;
                 toggleText.color=Color.white;

@@ -97,8 +97,8 @@ public class ActivityTipIteamInfo : MonoBehaviour
         }
 
         // The countdown uses the timer named by ItemId. Example: 3725 s left shows 1 : 2 : 5.
-        float asd= TimerManager.Instance.GetTimerLeft(_info.ItemId.ToString());
-        time.text = Singleton<TextDataManger>.Instance.LocalLanguageDesc(465) + ": " + (int)asd / 3600 + " : " + (int)(asd % 3600) / 60 + " : " + (int)(asd % 3600) % 60;
+        float timeLeft= TimerManager.Instance.GetTimerLeft(_info.ItemId.ToString());
+        time.text = Singleton<TextDataManger>.Instance.LocalLanguageDesc(465) + ": " + (int)timeLeft / 3600 + " : " + (int)(timeLeft % 3600) / 60 + " : " + (int)(timeLeft % 3600) % 60;
 
         nextSendTickCount = Environment.TickCount + timeSpanMs;
     }
@@ -112,12 +112,12 @@ public class ActivityTipIteamInfo : MonoBehaviour
         oldPrice.text = ZendaNix.Utils.将数字转化kmb进(info.OriginalPrice);
         // ExpireDate is compared with local time, so both must use the same clock. Days is
         // included, so the span can be longer than 24 h.
-        TimeSpan format= info.ExpireDate-DateTime.Now;
-        int length =format.Days*86400 + format.Hours*3600 + format.Minutes*60 + format.Seconds;
+        TimeSpan untilExpire= info.ExpireDate-DateTime.Now;
+        int secondsLeft =untilExpire.Days*86400 + untilExpire.Hours*3600 + untilExpire.Minutes*60 + untilExpire.Seconds;
         // The timer is created only when none is left under this ItemId, so showing the item again
         // never resets it.
         if (TimerManager.Instance.GetTimerLeft(_info.ItemId.ToString()) == 0)
-              TimerManager.Instance.AddTimer(info.ItemId.ToString(), length, new TimerManager.TimerManagerHandler(() =>
+              TimerManager.Instance.AddTimer(info.ItemId.ToString(), secondsLeft, new TimerManager.TimerManagerHandler(() =>
               {
                   CheckBtn();
               }));

@@ -61,10 +61,10 @@ public class activityNPInfo : MonoBehaviour
         CheckState();
     }
 
-    public void UpdateNPInfo(string str, int date)
+    public void UpdateNPInfo(string content, int day)
     {
-        contentStr.text = str;
-        type = date;
+        contentStr.text = content;
+        type = day;
         CheckState();
     }
 
