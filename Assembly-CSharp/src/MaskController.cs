@@ -10,9 +10,9 @@ public class MaskController : MonoBehaviour
         instance = this;
     }
 
-    public void UpdateWight(float wight)
+    public void UpdateWight(float width)
     {
         RectTransform rect = GetComponent<RectTransform>();
-        rect.sizeDelta = new Vector2(wight, rect.sizeDelta.y);
+        rect.sizeDelta = new Vector2(width, rect.sizeDelta.y);
     }
 }

@@ -17,7 +17,7 @@ public class RightController : MonoBehaviour {
     {
         // The part of the width beyond an 1.8:1 aspect, divided by 4. For 2436x1125, (2436 - 2025)
         // / 4 = 102.75.
-        float DpiWight = ((float)(Screen.width - (Screen.height * 1.8))) / 4;
+        float notchOffset = ((float)(Screen.width - (Screen.height * 1.8))) / 4;
 
         // The shift happens only on screens wider than 1.8:1 with the offset setting on. Otherwise
         // the position and mask width reset to zero.
@@ -25,11 +25,11 @@ public class RightController : MonoBehaviour {
         {
             Debug.LogWarning(GetComponent<RectTransform>().anchoredPosition);
 
-            GetComponent<RectTransform>().anchoredPosition = new Vector2(-DpiWight, 0);
+            GetComponent<RectTransform>().anchoredPosition = new Vector2(-notchOffset, 0);
             Debug.LogWarning(GetComponent<RectTransform>().anchoredPosition);
             // The mask is given the same width as the shift, so the two stay in step.
             // MaskController.instance must already exist when this runs.
-            MaskController.instance.UpdateWight(DpiWight);
+            MaskController.instance.UpdateWight(notchOffset);
         }
         else
         {

@@ -90,9 +90,9 @@ public class StudySkillPanel : MonoBehaviour
                 continue;
             }
             int id = item.iteamID;
-            GameObject obj = Instantiate(bookItem, bookNode);
-            obj.GetComponentInChildren<Text>().text = GameData.GetIteamName(id) + " x" + item.count;
-            obj.GetComponent<Button>().onClick.AddListener(() =>
+            GameObject bookObj = Instantiate(bookItem, bookNode);
+            bookObj.GetComponentInChildren<Text>().text = GameData.GetIteamName(id) + " x" + item.count;
+            bookObj.GetComponent<Button>().onClick.AddListener(() =>
             {
                 selectID = id;
                 selectText.text = GameData.GetIteamName(id);

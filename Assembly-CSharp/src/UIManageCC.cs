@@ -45,9 +45,9 @@ public class UIManageCC : MonoBehaviour
     {
         气泡.transform.Find(MsgBox.think.ToString()).gameObject.SetActive(type == MsgBox.think);
         气泡.transform.Find(MsgBox.chat.ToString()).gameObject.SetActive(type == MsgBox.chat);
-        Text text = 气泡.transform.Find(type.ToString()).GetComponent<Text>();
-        text.text = cText;
-        text.color = color;
+        Text bubbleText = 气泡.transform.Find(type.ToString()).GetComponent<Text>();
+        bubbleText.text = cText;
+        bubbleText.color = color;
         气泡.transform.localScale = new Vector3(cSize, cSize, cSize);
         气泡.SetActive(true);
         StartCoroutine(关闭气泡(气泡, c时间));
