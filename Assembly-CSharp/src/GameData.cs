@@ -277,7 +277,7 @@ public static class GameData
     }
 
     /// <summary>
-    /// Moves that many (points) unused points into one attribute (both twins) and rebuilds the battle data.
+    /// Moves the given number of unused points into one attribute (both twins) and rebuilds the battle data.
     /// </summary>
     private static void AddSpot(int[] spot, int[] spot_yg, int trId, int points)
     {

@@ -620,28 +620,28 @@ public class ScrTowerCC : MonoBehaviour
 
 
 
-    readonly int[] last_CurHp = new int[4];
+    readonly int[] last_HpMax = new int[4];
     void Tr飙血()
     {
 
         // Compares HpMax, not current HP, against the last value seen, so pop-ups appear only when
         // max HP changes, by the amount it changed. The first call shows the full max as a gain,
         // since the array starts at 0.
-        if ((int)DF.pDt.DataTrHpMax[TrID] > last_CurHp[TrID])
+        if ((int)DF.pDt.DataTrHpMax[TrID] > last_HpMax[TrID])
         {
 
-            UIManageCC.Instance.飙血ShowFloatingText(this.transform.position, "+" + ((int)DF.pDt.DataTrHpMax[TrID] - last_CurHp[TrID]), new Color(0f, 255f, 0f), 2.5f, true);
+            UIManageCC.Instance.飙血ShowFloatingText(this.transform.position, "+" + ((int)DF.pDt.DataTrHpMax[TrID] - last_HpMax[TrID]), new Color(0f, 255f, 0f), 2.5f, true);
 
 
-            last_CurHp[TrID] = (int)DF.pDt.DataTrHpMax[TrID];
+            last_HpMax[TrID] = (int)DF.pDt.DataTrHpMax[TrID];
 
         }
-        else if ((int)DF.pDt.DataTrHpMax[TrID] < last_CurHp[TrID])
+        else if ((int)DF.pDt.DataTrHpMax[TrID] < last_HpMax[TrID])
         {
 
-            UIManageCC.Instance.飙血ShowFloatingText(this.transform.position, "-" + (last_CurHp[TrID] - (int)DF.pDt.DataTrHpMax[TrID]), new Color(255f, 0f, 0f), 2.5f, false);
+            UIManageCC.Instance.飙血ShowFloatingText(this.transform.position, "-" + (last_HpMax[TrID] - (int)DF.pDt.DataTrHpMax[TrID]), new Color(255f, 0f, 0f), 2.5f, false);
 
-            last_CurHp[TrID] = (int)DF.pDt.DataTrHpMax[TrID];
+            last_HpMax[TrID] = (int)DF.pDt.DataTrHpMax[TrID];
 
         }
 
