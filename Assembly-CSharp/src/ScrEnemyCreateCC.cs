@@ -266,41 +266,41 @@ public class ScrEnemyCreateCC : MonoBehaviour
 		{
 			c层数 = 1;
 		}
-		int num = c层数 + 30;
-		int num2 = (int)(Utils.Get10进制_个位数(c层数) / 3.01f + 1f);
-		int num3 = (int)(Utils.Get10进制_个位数(c副本当前波次) / 3.01f + 1f);
-		// Base stat for HP and attack. With floor 10 and num2 = 1: 10*10*1/2 = 50, 50/2.11 ≈ 23.7,
+		int 敌人数量 = c层数 + 30;
+		int 层数系数 = (int)(Utils.Get10进制_个位数(c层数) / 3.01f + 1f);
+		int 波次系数 = (int)(Utils.Get10进制_个位数(c副本当前波次) / 3.01f + 1f);
+		// Base stat for HP and attack. With floor 10 and 层数系数 = 1: 10*10*1/2 = 50, 50/2.11 ≈ 23.7,
 		// +1 gives 24.
-		int num4 = (int)((float)(c层数 * c层数 * num2 / 2) / 2.11f + 1f);
+		int 基础属性 = (int)((c层数 * c层数 * 层数系数 / 2) / 2.11f + 1f);
 		// The integer division runs before the float division. Floor 30 gives 30/10 = 3, then
 		// 3/3.01 ≈ 0.997, and 3.997 truncates to 3.
-		int num5 = (int)(3f + (float)(c层数 / 10) / 3.01f);
-		int num6 = (int)(2f + (float)(c层数 / 10) / 3.01f);
+		int 基础距 = (int)(3f + (c层数 / 10) / 3.01f);
+		int 随机距 = (int)(2f + (c层数 / 10) / 3.01f);
 		if (cType == 0)
 		{
-			num5 += 2 + c层数 * 2;
-			num6 += 8 + c层数 * 2;
-			num4 = c层数 * c层数 * num2 / 5;
+			基础距 += 2 + c层数 * 2;
+			随机距 += 8 + c层数 * 2;
+			基础属性 = c层数 * c层数 * 层数系数 / 5;
 		}
 		else if (cType == 1)
 		{
-			num4 *= 4;
+			基础属性 *= 4;
 			// Mode 1 scales by the next floor. Every later floor test in this call sees the
 			// increased value.
 			c层数++;
-			num6 += 3;
+			随机距 += 3;
 		}
 		else if (cType == 2)
 		{
-			num5 = 3 + num3 / 4;
-			num6 = 2 + num3 / 4;
-			num4 = num4 * c副本当前波次 / 20;
+			基础距 = 3 + 波次系数 / 4;
+			随机距 = 2 + 波次系数 / 4;
+			基础属性 = 基础属性 * c副本当前波次 / 20;
 		}
 		// If base and random distance together reach 12, both reset to 8 and 5.
-		if (num6 + num5 >= 12)
+		if (随机距 + 基础距 >= 12)
 		{
-			num6 = 5;
-			num5 = 8;
+			随机距 = 5;
+			基础距 = 8;
 		}
 		// Modes 0 and 3 use a count per floor band times DF.Eff_小兵数量. Mode 2 uses fixed counts.
 		// Mode 1 uses floor+30+50 scaled by band.
@@ -308,120 +308,120 @@ public class ScrEnemyCreateCC : MonoBehaviour
 		{
 			if (c层数 < 10)
 			{
-				num = 8 * DF.Eff_小兵数量;
+				敌人数量 = 8 * DF.Eff_小兵数量;
 			}
 			else if (c层数 < 30)
 			{
-				num = 10 * DF.Eff_小兵数量;
+				敌人数量 = 10 * DF.Eff_小兵数量;
 			}
 			else if (c层数 < 90)
 			{
-				num = 12 * DF.Eff_小兵数量;
+				敌人数量 = 12 * DF.Eff_小兵数量;
 			}
 			else if (c层数 < 120)
 			{
-				num = 10 * DF.Eff_小兵数量;
+				敌人数量 = 10 * DF.Eff_小兵数量;
 			}
 			else if (c层数 < 150)
 			{
-				num = 9 * DF.Eff_小兵数量;
+				敌人数量 = 9 * DF.Eff_小兵数量;
 			}
 			else
 			{
-				num = 7 * DF.Eff_小兵数量;
+				敌人数量 = 7 * DF.Eff_小兵数量;
 			}
 		}
 		else if (cType == 2)
 		{
 			if (c层数 < 10)
 			{
-				num = 22;
+				敌人数量 = 22;
 			}
 			else if (c层数 < 30)
 			{
-				num = 33;
+				敌人数量 = 33;
 			}
 			else if (c层数 < 90)
 			{
-				num = 44;
+				敌人数量 = 44;
 			}
 			else if (c层数 < 120)
 			{
-				num = 55;
+				敌人数量 = 55;
 			}
 			else if (c层数 < 150)
 			{
-				num = 44;
+				敌人数量 = 44;
 			}
 			else
 			{
-				num = 33;
+				敌人数量 = 33;
 			}
 		}
 		else
 		{
 			// Floor 20 in mode 1 becomes 21, so (21+30+50)*5 = 505 enemies.
-			num += 50;
-			if ((float)c层数 < 60.2f)
+			敌人数量 += 50;
+			if (c层数 < 60.2f)
 			{
-				num = (int)((float)num * 5f);
+				敌人数量 = (int)(敌人数量 * 5f);
 			}
-			else if ((float)c层数 < 90.3f)
+			else if (c层数 < 90.3f)
 			{
-				num = (int)((float)num * 3f);
+				敌人数量 = (int)(敌人数量 * 3f);
 			}
 			else
 			{
-				num = (int)((float)num * 2.5f);
+				敌人数量 = (int)(敌人数量 * 2.5f);
 			}
 		}
 		// The count is stored before any enemy exists, because the spawns are delayed coroutines.
-		ScrEnemyManageCC.Instance.每波敌人数量.Add(num);
-		int[] array = new int[2];
-		int[] array2 = new int[]
+		ScrEnemyManageCC.Instance.每波敌人数量.Add(敌人数量);
+		int[] 左手范围 = new int[2];
+		int[] 右手范围 = new int[]
 		{
 			1,
 			1
 		};
-		int[] array3 = new int[]
+		int[] 手甲范围 = new int[]
 		{
 			1,
 			4
 		};
-		int[] array4 = new int[]
+		int[] 脚范围 = new int[]
 		{
 			1,
 			3
 		};
-		int[] array5 = new int[]
+		int[] 头范围 = new int[]
 		{
 			1,
 			1
 		};
-		int[] array6 = new int[]
+		int[] 胸甲范围 = new int[]
 		{
 			1,
 			0
 		};
-		int[] array7 = new int[2];
+		int[] 肩甲范围 = new int[2];
 		// All five calls take the same floor and return the same bounds. Index 0 is the left hand,
 		// 1 the right hand, 2 the head, 3 the feet and 4 the chest.
-		array[1] = this.根据层数返回不同部件的范围区间(c层数)[0];
-		array2[1] = this.根据层数返回不同部件的范围区间(c层数)[1];
-		array5[1] = this.根据层数返回不同部件的范围区间(c层数)[2];
-		array7[1] = this.根据层数返回不同部件的范围区间(c层数)[3];
-		array6[1] = this.根据层数返回不同部件的范围区间(c层数)[4];
-		int[] array8 = new int[2];
+		左手范围[1] = this.根据层数返回不同部件的范围区间(c层数)[0];
+		右手范围[1] = this.根据层数返回不同部件的范围区间(c层数)[1];
+		头范围[1] = this.根据层数返回不同部件的范围区间(c层数)[2];
+		肩甲范围[1] = this.根据层数返回不同部件的范围区间(c层数)[3];
+		胸甲范围[1] = this.根据层数返回不同部件的范围区间(c层数)[4];
+		int[] 兵种范围 = new int[2];
 		// Floor 80 matches the first branch, so it gets bound 1, not 2.
 		if (c层数 >= 40 && c层数 <= 80)
 		{
-			array8[1] = 1;
+			兵种范围[1] = 1;
 		}
 		else if (c层数 >= 80)
 		{
-			array8[1] = 2;
+			兵种范围[1] = 2;
 		}
-		float num7 = 1f;
+		float 技能攻击系数 = 1f;
 		// The loop takes the first matching id in list order, not the strongest one. A list
 		// holding 16021 before 16023 yields 0.4.
 		if (Utils.YFHaveSkId(16021, DF.pDt.HjSkList))
@@ -430,145 +430,145 @@ public class ScrEnemyCreateCC : MonoBehaviour
 			{
 				if (DF.pDt.HjSkList[i] == 16023)
 				{
-					num7 = 0.2f;
+					技能攻击系数 = 0.2f;
 					break;
 				}
 				if (DF.pDt.HjSkList[i] == 16022)
 				{
-					num7 = 0.3f;
+					技能攻击系数 = 0.3f;
 					break;
 				}
 				if (DF.pDt.HjSkList[i] == 16021)
 				{
-					num7 = 0.4f;
+					技能攻击系数 = 0.4f;
 					break;
 				}
 			}
 		}
-		for (int j = 0; j < num; j++)
+		for (int j = 0; j < 敌人数量; j++)
 		{
 			this.ID_lj++;
-			int num8 = num4 + 1;
-			int num9 = num4 + 1;
+			int hp = 基础属性 + 1;
+			int atk = 基础属性 + 1;
 			float cMoveSP;
 			float cAtkSP;
 			float cAtkRG;
-			int[] array9 = new int[7];
-			int num10 = Utils.GetR兵种(array8[0], array8[1] + 1);
+			int[] 组装零件组 = new int[7];
+			int 兵种类型 = Utils.GetR兵种(兵种范围[0], 兵种范围[1] + 1);
 			// Unit type 2 takes fixed ranged stats. Its gear array stays all zeros.
-			if (num10 == 2)
+			if (兵种类型 == 2)
 			{
-				num9 = (int)((float)num9 * 0.2982f) + 1;
+				atk = (int)(atk * 0.2982f) + 1;
 				cMoveSP = 1.5f * Utils.GetR(0.7f, 2.3f);
 				cAtkSP = 0.1f * Utils.GetR(0.7f, 2.3f);
-				cAtkRG = (float)(8 + num2) * Utils.GetR(0.5f, 1.5f);
+				cAtkRG = (8 + 层数系数) * Utils.GetR(0.5f, 1.5f);
 			}
 			else
 			{
 				// The left-hand slot is rolled only when the left bound plus 1 reaches 4. Below
 				// that it stays 0.
-				if (array[1] + 1 >= 6)
+				if (左手范围[1] + 1 >= 6)
 				{
-					array9[0] = Utils.GetR盾弓法(1, 4);
+					组装零件组[0] = Utils.GetR盾弓法(1, 4);
 				}
-				else if (array[1] + 1 >= 5)
+				else if (左手范围[1] + 1 >= 5)
 				{
-					array9[0] = Utils.GetR盾弓法(1, 3);
+					组装零件组[0] = Utils.GetR盾弓法(1, 3);
 				}
-				else if (array[1] + 1 >= 4)
+				else if (左手范围[1] + 1 >= 4)
 				{
-					array9[0] = Utils.GetR盾弓法(1, 2);
+					组装零件组[0] = Utils.GetR盾弓法(1, 2);
 				}
 				else
 				{
-					array9[0] = 0;
+					组装零件组[0] = 0;
 				}
-				array9[1] = Utils.GetR(array2[0], array2[1] + 1);
-				array9[2] = Utils.GetR(array5[0], array5[1] + 1);
-				array9[3] = Utils.GetR(array7[0], array7[1] + 1);
-				array9[4] = Utils.GetR(array6[0], array6[1] + 1);
-				array9[5] = Utils.GetR(array3[0], array3[1] + 1);
-				array9[6] = Utils.GetR(array4[0], array4[1] + 1);
+				组装零件组[1] = Utils.GetR(右手范围[0], 右手范围[1] + 1);
+				组装零件组[2] = Utils.GetR(头范围[0], 头范围[1] + 1);
+				组装零件组[3] = Utils.GetR(肩甲范围[0], 肩甲范围[1] + 1);
+				组装零件组[4] = Utils.GetR(胸甲范围[0], 胸甲范围[1] + 1);
+				组装零件组[5] = Utils.GetR(手甲范围[0], 手甲范围[1] + 1);
+				组装零件组[6] = Utils.GetR(脚范围[0], 脚范围[1] + 1);
 				// Left-hand indices 6 and up force the right hand, head and chest to fixed pieces.
-				if (array9[0] >= 6)
+				if (组装零件组[0] >= 6)
 				{
-					array9[1] = 0;
-					array9[2] = 6;
-					array9[4] = 1;
+					组装零件组[1] = 0;
+					组装零件组[2] = 6;
+					组装零件组[4] = 1;
 				}
-				num8 = (int)((float)num8 * this.左手Hp百分比[array9[0]] * this.头Hp百分比[array9[2]] * this.胸甲Hp百分比[array9[4]] * this.兵种大类的Hp百分比[num10] * Utils.GetR(0.7f, 1.3f)) + 1;
+				hp = (int)(hp * this.左手Hp百分比[组装零件组[0]] * this.头Hp百分比[组装零件组[2]] * this.胸甲Hp百分比[组装零件组[4]] * this.兵种大类的Hp百分比[兵种类型] * Utils.GetR(0.7f, 1.3f)) + 1;
 				// Attack adds the two hand factors, then multiplies by a 0.2–0.4 roll and the
 				// skill factor.
-				num9 = (int)((float)num9 * (this.左手Atk百分比[array9[0]] + this.右手Atk百分比[array9[1]]) * Utils.GetR(0.2f, 0.4f) * num7) + 1;
+				atk = (int)(atk * (this.左手Atk百分比[组装零件组[0]] + this.右手Atk百分比[组装零件组[1]]) * Utils.GetR(0.2f, 0.4f) * 技能攻击系数) + 1;
 				// With any of the skills active, attack loses 6 more and is floored at 0.
-				if (num7 != 1f)
+				if (技能攻击系数 != 1f)
 				{
-					num9 -= 6;
-					if (num9 <= 0)
+					atk -= 6;
+					if (atk <= 0)
 					{
-						num9 = 0;
+						atk = 0;
 					}
 				}
-				cMoveSP = this.兵种大类的Move[num10] * this.脚Move百分比[array9[6]] * Utils.GetR(0.7f, 1.3f);
+				cMoveSP = this.兵种大类的Move[兵种类型] * this.脚Move百分比[组装零件组[6]] * Utils.GetR(0.7f, 1.3f);
 				// The lower of the two hand attack-speed values is used.
-				if (this.左手攻速[array9[0]] >= this.右手攻速[array9[1]])
+				if (this.左手攻速[组装零件组[0]] >= this.右手攻速[组装零件组[1]])
 				{
-					cAtkSP = this.右手攻速[array9[1]] * this.手甲Sp百分比[array9[5]] * Utils.GetR(0.7f, 1.3f);
+					cAtkSP = this.右手攻速[组装零件组[1]] * this.手甲Sp百分比[组装零件组[5]] * Utils.GetR(0.7f, 1.3f);
 				}
 				else
 				{
-					cAtkSP = this.左手攻速[array9[0]] * this.手甲Sp百分比[array9[5]] * Utils.GetR(0.7f, 1.3f);
+					cAtkSP = this.左手攻速[组装零件组[0]] * this.手甲Sp百分比[组装零件组[5]] * Utils.GetR(0.7f, 1.3f);
 				}
 				// Left-hand indices 5 and up take range from the left-hand table. All others use
 				// the right hand.
-				if (array9[0] >= 5)
+				if (组装零件组[0] >= 5)
 				{
-					cAtkRG = this.左手攻距[array9[0]] * Utils.GetR(0.7f, 1.3f);
+					cAtkRG = this.左手攻距[组装零件组[0]] * Utils.GetR(0.7f, 1.3f);
 				}
 				else
 				{
-					cAtkRG = this.右手攻距[array9[1]] * Utils.GetR(0.7f, 1.3f);
+					cAtkRG = this.右手攻距[组装零件组[1]] * Utils.GetR(0.7f, 1.3f);
 				}
 			}
 			// In modes 2 and 3, attack is always 1, whatever was rolled.
 			if (cType == 2 || cType == 3)
 			{
-				num9 = 1;
+				atk = 1;
 			}
 			// From floor 360, HP and attack are fixed at 10000000 and the three speeds are
 			// doubled.
 			if (c层数 >= 360)
 			{
-				num8 = 10000000;
-				num9 = 10000000;
+				hp = 10000000;
+				atk = 10000000;
 				cAtkRG *= 2f;
 				cAtkSP *= 2f;
 				cMoveSP *= 2f;
 			}
-			if (cType == 1 && (float)c层数 >= 150f)
+			if (cType == 1 && c层数 >= 150f)
 			{
-				num9 = (int)((float)num9 * (float)Utils.Get10进制_个位数(c层数 - 150) * 1.61f);
+				atk = (int)((float)atk * (float)Utils.Get10进制_个位数(c层数 - 150) * 1.61f);
 				cMoveSP += Utils.GetR(0f, (float)Utils.Get10进制_个位数(c层数 - 150)) / 4.1f;
-				num8 *= Utils.Get10进制_个位数(c层数 - 150);
+				hp *= Utils.Get10进制_个位数(c层数 - 150);
 			}
 			else if (cType == 0)
 			{
-				num8 *= Utils.Get10进制_个位数(c层数);
-				num9 /= Utils.Get10进制_个位数(c层数) * Utils.Get10进制_个位数(c层数);
+				hp *= Utils.Get10进制_个位数(c层数);
+				atk /= Utils.Get10进制_个位数(c层数) * Utils.Get10进制_个位数(c层数);
 			}
 			if (cType != 1 && cType != 2)
 			{
 				// For modes 0 and 3, HP is scaled by 20 over DF.Eff_小兵数量 squared, plus 2. With a
 				// value of 2, HP becomes HP*5+2.
-				num8 = (int)((float)num8 * 20f / (float)(DF.Eff_小兵数量 * DF.Eff_小兵数量) + 2f);
+				hp = (int)(hp * 20f / (DF.Eff_小兵数量 * DF.Eff_小兵数量) + 2f);
 			}
 			// Catches int overflow from the multiplications above. Any result at or above 1E+08,
 			// or below 1, becomes 90000900.
-			if ((float)num8 >= 1E+08f || num8 < 1)
+			if (hp >= 1E+08f || hp < 1)
 			{
-				num8 = 90000900;
+				hp = 90000900;
 			}
-			base.StartCoroutine(this.组装组合生产单个敌人(num10, cType, this.ID_lj, num5, num6, (int)((float)(num8 * DF.小兵血量倍数) + (float)DF.小兵血量倍数), num9, cMoveSP, cAtkSP, cAtkRG + 1f, array9));
+			base.StartCoroutine(this.组装组合生产单个敌人(兵种类型, cType, this.ID_lj, 基础距, 随机距, (int)(hp * DF.小兵血量倍数 + DF.小兵血量倍数), atk, cMoveSP, cAtkSP, cAtkRG + 1f, 组装零件组));
 		}
 		ScrUILeftPanle.Instance.刷新剩余敌人数量();
 	}
@@ -580,24 +580,24 @@ public class ScrEnemyCreateCC : MonoBehaviour
 	private IEnumerator 组装组合生产单个敌人(int c兵种类型, int c副本类型, int cId, int c基础距, int c随机距, int cHP, int cAtk, float cMoveSP, float cAtkSP, float cAtkRG, int[] c组装零件组)
 	{
 		float min = 0.001f;
-		float num = 5.01f;
+		float max = 5.01f;
 		// The mode stored on the manager counts as well as the argument. A later wave changing it
 		// affects enemies that are still waiting.
-		int num2 = ScrEnemyManageCC.Instance.当前刷波类型;
-		if (c副本类型 == 2 || c副本类型 == 3 || num2 == 2 || num2 == 3)
+		int 当前刷波类型 = ScrEnemyManageCC.Instance.当前刷波类型;
+		if (c副本类型 == 2 || c副本类型 == 3 || 当前刷波类型 == 2 || 当前刷波类型 == 3)
 		{
-			num = 0.001f;
+			max = 0.001f;
 		}
 		// Mode 1 delays range up to 30 seconds and are checked after modes 2 and 3, so mode 1
 		// wins.
-		if (c副本类型 == 1 || num2 == 1)
+		if (c副本类型 == 1 || 当前刷波类型 == 1)
 		{
-			num = 30.001f;
+			max = 30.001f;
 		}
-		float 生产敌人随机延迟 = Utils.GetR(min, num);
+		float 生产敌人随机延迟 = Utils.GetR(min, max);
 		float ls_boss环节根据时间产生的强度 = 1f;
 		float ls_boss环节根据时间产生的大小 = 1f;
-		if (c副本类型 == 1 || num2 == 1)
+		if (c副本类型 == 1 || 当前刷波类型 == 1)
 		{
 			// HP scales with the delay. A 13-second delay gives full HP, earlier spawns are weaker
 			// and later ones are stronger.
@@ -651,10 +651,10 @@ public class ScrEnemyCreateCC : MonoBehaviour
 		scrEnemy_1CC.transform.SetParent(GameController.Instance.小兵节点.transform);
 		this.enemyManage.AllEnemys.Add(scrEnemy_1CC);
 		// The enemy just added is last, so index count-1 refers to it.
-		int num3 = this.enemyManage.AllEnemys.Count;
-		this.enemyManage.AllEnemys[num3 - 1].SetEnemyBrith_组合(cId, c副本类型, c兵种类型, (float)cHP * ls_boss环节根据时间产生的强度, cAtk, cMoveSP, cAtkSP, cAtkRG, c组装零件组);
+		int enemyCount = this.enemyManage.AllEnemys.Count;
+		this.enemyManage.AllEnemys[enemyCount - 1].SetEnemyBrith_组合(cId, c副本类型, c兵种类型, cHP * ls_boss环节根据时间产生的强度, cAtk, cMoveSP, cAtkSP, cAtkRG, c组装零件组);
 		// The middle part uses the 层数 field, which this class never changes from 1.
-		this.enemyManage.AllEnemys[num3 - 1].name = string.Concat(new object[]
+		this.enemyManage.AllEnemys[enemyCount - 1].name = string.Concat(new object[]
 		{
 			"enemy_",
 			c组装零件组[1],
@@ -669,13 +669,13 @@ public class ScrEnemyCreateCC : MonoBehaviour
 		{
 			Debug.Log("创建时因为没有摄像机所以创建给小怪");
 			DF.摄像机处于几号怪物 = 0;
-			int num4 = 1;
+			int divisor = 1;
 			if (ScrEnemyManageCC.Instance.AllEnemys.Count >= 2)
 			{
-				num4 = 2;
+				divisor = 2;
 			}
-			this.enemyManage.AllEnemys[this.enemyManage.AllEnemys.Count / num4 - 1].camera_obj.SetActive(true);
-			ScrEnemyManageCC.Instance.AllEnemys[this.enemyManage.AllEnemys.Count / num4 - 1].摄像机目前是否在我的身上 = true;
+			this.enemyManage.AllEnemys[this.enemyManage.AllEnemys.Count / divisor - 1].camera_obj.SetActive(true);
+			ScrEnemyManageCC.Instance.AllEnemys[this.enemyManage.AllEnemys.Count / divisor - 1].摄像机目前是否在我的身上 = true;
 			ScrUILeftPanle.Instance.小兵头像Group.SetActive(true);
 			GameController.Instance.camera_Main.SetActive(false);
 		}
@@ -688,130 +688,130 @@ public class ScrEnemyCreateCC : MonoBehaviour
 	/// </summary>
 	public int[] 根据层数返回不同部件的范围区间(int c层数)
 	{
-		int[] array = new int[2];
-		int[] array2 = new int[]
+		int[] 左手范围 = new int[2];
+		int[] 右手范围 = new int[]
 		{
 			1,
 			1
 		};
-		int[] array3 = new int[]
+		int[] 头范围 = new int[]
 		{
 			1,
 			1
 		};
-		int[] array4 = new int[2];
-		int[] array5 = new int[2];
+		int[] 肩甲范围 = new int[2];
+		int[] 胸甲范围 = new int[2];
 		if (c层数 <= 3)
 		{
-			array3[1] = 1;
-			array5[1] = 1;
-			array4[1] = 1;
-			array[1] = 0;
-			array2[1] = 1;
+			头范围[1] = 1;
+			胸甲范围[1] = 1;
+			肩甲范围[1] = 1;
+			左手范围[1] = 0;
+			右手范围[1] = 1;
 		}
 		else if (c层数 <= 5)
 		{
-			array3[1] = 2;
-			array5[1] = 1;
-			array4[1] = 1;
-			array[1] = 1;
-			array2[1] = 2;
+			头范围[1] = 2;
+			胸甲范围[1] = 1;
+			肩甲范围[1] = 1;
+			左手范围[1] = 1;
+			右手范围[1] = 2;
 		}
 		else if (c层数 <= 9)
 		{
-			array3[1] = 2;
-			array5[1] = 2;
-			array4[1] = 1;
-			array[1] = 2;
-			array2[1] = 2;
+			头范围[1] = 2;
+			胸甲范围[1] = 2;
+			肩甲范围[1] = 1;
+			左手范围[1] = 2;
+			右手范围[1] = 2;
 		}
 		else if (c层数 <= 14)
 		{
-			array3[1] = 2;
-			array5[1] = 2;
-			array4[1] = 1;
-			array[1] = 1;
-			array2[1] = 3;
+			头范围[1] = 2;
+			胸甲范围[1] = 2;
+			肩甲范围[1] = 1;
+			左手范围[1] = 1;
+			右手范围[1] = 3;
 		}
 		else if (c层数 <= 19)
 		{
-			array3[1] = 3;
-			array5[1] = 2;
-			array4[1] = 1;
-			array[1] = 2;
-			array2[1] = 3;
+			头范围[1] = 3;
+			胸甲范围[1] = 2;
+			肩甲范围[1] = 1;
+			左手范围[1] = 2;
+			右手范围[1] = 3;
 		}
 		else if (c层数 <= 29)
 		{
-			array3[1] = 3;
-			array5[1] = 2;
-			array4[1] = 1;
-			array[1] = 2;
-			array2[1] = 4;
+			头范围[1] = 3;
+			胸甲范围[1] = 2;
+			肩甲范围[1] = 1;
+			左手范围[1] = 2;
+			右手范围[1] = 4;
 		}
 		else if (c层数 <= 39)
 		{
-			array3[1] = 4;
-			array5[1] = 3;
-			array4[1] = 1;
-			array[1] = 3;
-			array2[1] = 4;
+			头范围[1] = 4;
+			胸甲范围[1] = 3;
+			肩甲范围[1] = 1;
+			左手范围[1] = 3;
+			右手范围[1] = 4;
 		}
 		else if (c层数 <= 49)
 		{
-			array3[1] = 5;
-			array5[1] = 4;
-			array4[1] = 2;
-			array[1] = 4;
-			array2[1] = 5;
+			头范围[1] = 5;
+			胸甲范围[1] = 4;
+			肩甲范围[1] = 2;
+			左手范围[1] = 4;
+			右手范围[1] = 5;
 		}
 		else if (c层数 <= 59)
 		{
-			array3[1] = 6;
-			array5[1] = 5;
-			array4[1] = 2;
-			array[1] = 5;
-			array2[1] = 6;
+			头范围[1] = 6;
+			胸甲范围[1] = 5;
+			肩甲范围[1] = 2;
+			左手范围[1] = 5;
+			右手范围[1] = 6;
 		}
 		else if (c层数 <= 69)
 		{
-			array3[1] = 7;
-			array5[1] = 5;
-			array4[1] = 2;
-			array[1] = 6;
-			array2[1] = 7;
+			头范围[1] = 7;
+			胸甲范围[1] = 5;
+			肩甲范围[1] = 2;
+			左手范围[1] = 6;
+			右手范围[1] = 7;
 		}
 		else if (c层数 <= 79)
 		{
-			array3[1] = 8;
-			array5[1] = 5;
-			array4[1] = 2;
-			array[1] = 7;
-			array2[1] = 8;
+			头范围[1] = 8;
+			胸甲范围[1] = 5;
+			肩甲范围[1] = 2;
+			左手范围[1] = 7;
+			右手范围[1] = 8;
 		}
 		else if (c层数 <= 89)
 		{
-			array3[1] = 9;
-			array5[1] = 5;
-			array4[1] = 2;
-			array[1] = 8;
-			array2[1] = 8;
+			头范围[1] = 9;
+			胸甲范围[1] = 5;
+			肩甲范围[1] = 2;
+			左手范围[1] = 8;
+			右手范围[1] = 8;
 		}
 		else
 		{
-			array3[1] = 9;
-			array5[1] = 5;
-			array4[1] = 2;
-			array[1] = 8;
-			array2[1] = 8;
+			头范围[1] = 9;
+			胸甲范围[1] = 5;
+			肩甲范围[1] = 2;
+			左手范围[1] = 8;
+			右手范围[1] = 8;
 		}
-		int[] array6 = new int[5];
-		array6[0] = array[1];
-		array6[1] = array2[1];
-		array6[2] = array3[1];
-		array6[3] = array4[1];
-		array6[4] = array5[1];
-		return array6;
+		int[] 范围区间 = new int[5];
+		范围区间[0] = 左手范围[1];
+		范围区间[1] = 右手范围[1];
+		范围区间[2] = 头范围[1];
+		范围区间[3] = 肩甲范围[1];
+		范围区间[4] = 胸甲范围[1];
+		return 范围区间;
 	}
 
 	/// <summary>
@@ -819,137 +819,137 @@ public class ScrEnemyCreateCC : MonoBehaviour
 	/// </summary>
 	public float[] GetArmsRatioByWaveNum(int waveNum)
 	{
-		float[] array = new float[6];
+		float[] ratio = new float[6];
 		if (waveNum <= 5)
 		{
-			array[0] = 1f;
-			array[1] = 0f;
-			array[2] = 0f;
-			array[3] = 0f;
-			array[4] = 0f;
-			array[5] = 0f;
+			ratio[0] = 1f;
+			ratio[1] = 0f;
+			ratio[2] = 0f;
+			ratio[3] = 0f;
+			ratio[4] = 0f;
+			ratio[5] = 0f;
 		}
 		else if (waveNum <= 10)
 		{
-			array[0] = 0.8f * Utils.GetR(0.2f, 1.8f);
-			array[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
-			array[2] = 0f * Utils.GetR(0.2f, 1.8f);
-			array[3] = 0f * Utils.GetR(0.2f, 1.8f);
-			array[4] = 0f * Utils.GetR(0.2f, 1.8f);
-			array[5] = 0f * Utils.GetR(0.2f, 1.8f);
+			ratio[0] = 0.8f * Utils.GetR(0.2f, 1.8f);
+			ratio[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
+			ratio[2] = 0f * Utils.GetR(0.2f, 1.8f);
+			ratio[3] = 0f * Utils.GetR(0.2f, 1.8f);
+			ratio[4] = 0f * Utils.GetR(0.2f, 1.8f);
+			ratio[5] = 0f * Utils.GetR(0.2f, 1.8f);
 		}
 		else if (waveNum <= 20)
 		{
-			array[0] = 0.7f * Utils.GetR(0.2f, 1.8f);
-			array[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
-			array[2] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[3] = 0f * Utils.GetR(0.2f, 1.8f);
-			array[4] = 0f * Utils.GetR(0.2f, 1.8f);
-			array[5] = 0f * Utils.GetR(0.2f, 1.8f);
+			ratio[0] = 0.7f * Utils.GetR(0.2f, 1.8f);
+			ratio[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
+			ratio[2] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[3] = 0f * Utils.GetR(0.2f, 1.8f);
+			ratio[4] = 0f * Utils.GetR(0.2f, 1.8f);
+			ratio[5] = 0f * Utils.GetR(0.2f, 1.8f);
 		}
 		else if (waveNum <= 30)
 		{
-			array[0] = 0.6f * Utils.GetR(0.2f, 1.8f);
-			array[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
-			array[2] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[4] = 0f * Utils.GetR(0.2f, 1.8f);
-			array[5] = 0f * Utils.GetR(0.2f, 1.8f);
+			ratio[0] = 0.6f * Utils.GetR(0.2f, 1.8f);
+			ratio[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
+			ratio[2] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[4] = 0f * Utils.GetR(0.2f, 1.8f);
+			ratio[5] = 0f * Utils.GetR(0.2f, 1.8f);
 		}
 		else if (waveNum <= 40)
 		{
-			array[0] = 0.5f * Utils.GetR(0.2f, 1.8f);
-			array[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
-			array[2] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[4] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[5] = 0f * Utils.GetR(0.2f, 1.8f);
+			ratio[0] = 0.5f * Utils.GetR(0.2f, 1.8f);
+			ratio[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
+			ratio[2] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[4] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[5] = 0f * Utils.GetR(0.2f, 1.8f);
 		}
 		else if (waveNum <= 50)
 		{
-			array[0] = 0.4f * Utils.GetR(0.2f, 1.8f);
-			array[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
-			array[2] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[4] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[5] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[0] = 0.4f * Utils.GetR(0.2f, 1.8f);
+			ratio[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
+			ratio[2] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[4] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[5] = 0.1f * Utils.GetR(0.2f, 1.8f);
 		}
 		else if (waveNum <= 60)
 		{
-			array[0] = 0.3f * Utils.GetR(0.2f, 1.8f);
-			array[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
-			array[2] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[4] = 0.2f * Utils.GetR(0.2f, 1.8f);
-			array[5] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[0] = 0.3f * Utils.GetR(0.2f, 1.8f);
+			ratio[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
+			ratio[2] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[4] = 0.2f * Utils.GetR(0.2f, 1.8f);
+			ratio[5] = 0.1f * Utils.GetR(0.2f, 1.8f);
 		}
 		else if (waveNum <= 70)
 		{
-			array[0] = 0.3f * Utils.GetR(0.2f, 1.8f);
-			array[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
-			array[2] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[4] = 0.2f * Utils.GetR(0.2f, 1.8f);
-			array[5] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[0] = 0.3f * Utils.GetR(0.2f, 1.8f);
+			ratio[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
+			ratio[2] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[4] = 0.2f * Utils.GetR(0.2f, 1.8f);
+			ratio[5] = 0.1f * Utils.GetR(0.2f, 1.8f);
 		}
 		else if (waveNum <= 80)
 		{
-			array[0] = 0.2f * Utils.GetR(0.2f, 1.8f);
-			array[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
-			array[2] = 0.2f * Utils.GetR(0.2f, 1.8f);
-			array[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[4] = 0.2f * Utils.GetR(0.2f, 1.8f);
-			array[5] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[0] = 0.2f * Utils.GetR(0.2f, 1.8f);
+			ratio[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
+			ratio[2] = 0.2f * Utils.GetR(0.2f, 1.8f);
+			ratio[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[4] = 0.2f * Utils.GetR(0.2f, 1.8f);
+			ratio[5] = 0.1f * Utils.GetR(0.2f, 1.8f);
 		}
 		else if (waveNum <= 90)
 		{
-			array[0] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
-			array[2] = 0.3f * Utils.GetR(0.2f, 1.8f);
-			array[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[4] = 0.2f * Utils.GetR(0.2f, 1.8f);
-			array[5] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[0] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[1] = 0.2f * Utils.GetR(0.2f, 1.8f);
+			ratio[2] = 0.3f * Utils.GetR(0.2f, 1.8f);
+			ratio[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[4] = 0.2f * Utils.GetR(0.2f, 1.8f);
+			ratio[5] = 0.1f * Utils.GetR(0.2f, 1.8f);
 		}
 		else if (waveNum <= 100)
 		{
-			array[0] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[1] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[2] = 0.3f * Utils.GetR(0.2f, 1.8f);
-			array[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[4] = 0.3f * Utils.GetR(0.2f, 1.8f);
-			array[5] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[0] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[1] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[2] = 0.3f * Utils.GetR(0.2f, 1.8f);
+			ratio[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[4] = 0.3f * Utils.GetR(0.2f, 1.8f);
+			ratio[5] = 0.1f * Utils.GetR(0.2f, 1.8f);
 		}
 		else if (waveNum <= 150)
 		{
-			array[0] = 0f * Utils.GetR(0.2f, 1.8f);
-			array[1] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[2] = 0.3f * Utils.GetR(0.2f, 1.8f);
-			array[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[4] = 0.3f * Utils.GetR(0.2f, 1.8f);
-			array[5] = 0.2f * Utils.GetR(0.2f, 1.8f);
+			ratio[0] = 0f * Utils.GetR(0.2f, 1.8f);
+			ratio[1] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[2] = 0.3f * Utils.GetR(0.2f, 1.8f);
+			ratio[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[4] = 0.3f * Utils.GetR(0.2f, 1.8f);
+			ratio[5] = 0.2f * Utils.GetR(0.2f, 1.8f);
 		}
 		else
 		{
-			array[0] = 0f * Utils.GetR(0.2f, 1.8f);
-			array[1] = 0f * Utils.GetR(0.2f, 1.8f);
-			array[2] = 0.4f * Utils.GetR(0.2f, 1.8f);
-			array[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[4] = 0.1f * Utils.GetR(0.2f, 1.8f);
-			array[5] = 0.4f * Utils.GetR(0.2f, 1.8f);
+			ratio[0] = 0f * Utils.GetR(0.2f, 1.8f);
+			ratio[1] = 0f * Utils.GetR(0.2f, 1.8f);
+			ratio[2] = 0.4f * Utils.GetR(0.2f, 1.8f);
+			ratio[3] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[4] = 0.1f * Utils.GetR(0.2f, 1.8f);
+			ratio[5] = 0.4f * Utils.GetR(0.2f, 1.8f);
 		}
-		return array;
+		return ratio;
 	}
 
 	public int[] GetArmsListByWaveNumAndArmRatio(int waveNum, float[] ratio)
 	{
 		// Total count is log10(wave)*100+30, capped at 150. Wave 1 gives 30, and wave 10 gives
 		// 130.
-		int num = (int)(System.Math.Log10((double)waveNum) * 100.0) + 30;
-		if (num >= 150)
+		int total = (int)(System.Math.Log10((double)waveNum) * 100.0) + 30;
+		if (total >= 150)
 		{
-			num = 150;
+			total = 150;
 		}
-		int[] array = new int[]
+		int[] counts = new int[]
 		{
 			1,
 			0,
@@ -958,17 +958,17 @@ public class ScrEnemyCreateCC : MonoBehaviour
 			0,
 			0
 		};
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < counts.Length; i++)
 		{
-			array[i] = (int)((float)num * ratio[i]);
+			counts[i] = (int)(total * ratio[i]);
 		}
 		// Slot 0 takes whatever the other five leave over, clamped at 0, so the total never
 		// exceeds the count.
-		array[0] = num - array[1] - array[2] - array[3] - array[4] - array[5];
-		if (array[0] < 0)
+		counts[0] = total - counts[1] - counts[2] - counts[3] - counts[4] - counts[5];
+		if (counts[0] < 0)
 		{
-			array[0] = 0;
+			counts[0] = 0;
 		}
-		return array;
+		return counts;
 	}
 }
