@@ -505,9 +505,9 @@ public class NewShopPanel : MonoBehaviour
             if (RedPotManger.shopBtnNum == 1)
             {
 
-                foreach (var items in ScrUILeftPanle.Instance.shopRedPotType)
+                foreach (var redPot in ScrUILeftPanle.Instance.shopRedPotType)
                 {
-                    if (items == ShopRedPot.gift && giftTgl_TgNum == 1)
+                    if (redPot == ShopRedPot.gift && giftTgl_TgNum == 1)
                     {
                         giftTgl_rp.gameObject.SetActive(true);
                     }
@@ -678,7 +678,7 @@ public class NewShopPanel : MonoBehaviour
         linkBtn.interactable = isADSType == true && DF.adsNum > 0 && TimerManager.Instance.GetTimerLeft("ADSBtnFA") <= 0;
         // The fill shows how far through the 30 s cooldown the button is. For example, with 12 s
         // left, (30 - 12) / 30 = 0.6. With no timer left it is 1.
-        linkBtn.image.fillAmount = (float)((30f - TimerManager.Instance.GetTimerLeft("ADSBtnFA")) / 30f);
+        linkBtn.image.fillAmount = (30f - TimerManager.Instance.GetTimerLeft("ADSBtnFA")) / 30f;
     }
     #region VIP
     /// <summary>
@@ -687,16 +687,16 @@ public class NewShopPanel : MonoBehaviour
     /// </summary>
     public void CheckVipLv()
     {
-        foreach (VipSample items in DF.vipInfo)
+        foreach (VipSample vipSample in DF.vipInfo)
         {
-            if (items.NextCoast > DF.DHQCoast && items.DHQCoast <= DF.DHQCoast)//确定等级
+            if (vipSample.NextCoast > DF.DHQCoast && vipSample.DHQCoast <= DF.DHQCoast)//确定等级
             {
-                DF.VipLv = items.lv;
-                DF.SignTimeScale = items.timeScale;
+                DF.VipLv = vipSample.lv;
+                DF.SignTimeScale = vipSample.timeScale;
                 pageNum = 0;
-                LvNumText.text = "VIP" + items.lv.ToString();
-                UpdatePanelInfo(items);
-                CheckVIPPanelPageBtn(items);
+                LvNumText.text = "VIP" + vipSample.lv.ToString();
+                UpdatePanelInfo(vipSample);
+                CheckVIPPanelPageBtn(vipSample);
                 return;
             }
         }
