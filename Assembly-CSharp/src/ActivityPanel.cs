@@ -122,15 +122,15 @@ public class ActivityPanel : MonoBehaviour
         if(response!=null)
         {
             DF.productList = response;
-            foreach (var item in DF.productList)
+            foreach (var product in DF.productList)
             {
                 // SetParent keeps world scale, so localScale is reset to one after parenting.
-                GameObject Node = Instantiate(actInfo_iteam, npTimeACSP.transform.position, Quaternion.identity);
-                Node.transform.SetParent(npTimeACSP);
-                Node.transform.localScale = Vector3.one;
-                Node.GetComponent<ActivityIteam>().UpdateActivityInfo(item);
+                GameObject productRow = Instantiate(actInfo_iteam, npTimeACSP.transform.position, Quaternion.identity);
+                productRow.transform.SetParent(npTimeACSP);
+                productRow.transform.localScale = Vector3.one;
+                productRow.GetComponent<ActivityIteam>().UpdateActivityInfo(product);
                 // Sharing the container's ToggleGroup keeps at most one product selected.
-                Node.GetComponent<ActivityIteam>().Select.group = npTimeACSP.GetComponent<ToggleGroup>();
+                productRow.GetComponent<ActivityIteam>().Select.group = npTimeACSP.GetComponent<ToggleGroup>();
             }
 
         }
@@ -185,12 +185,12 @@ public class ActivityPanel : MonoBehaviour
                 onlineACNode.gameObject.SetActive(true);
                 giftACNode.gameObject.SetActive(false);
                 // Each call creates a fresh row per entry under onlineACSP.
-                foreach (var item in DF.actOnlineTimeList)
+                foreach (var onlineTime in DF.actOnlineTimeList)
                 {
-                    GameObject Node = Instantiate(actInfo_time, onlineACSP.transform.position, Quaternion.identity);
-                    Node.transform.SetParent(onlineACSP);
-                    Node.transform.localScale = Vector3.one;
-                    Node.GetComponent<ActivityOnlineTimeInfo>().UpdateActivityInfo(item);
+                    GameObject onlineTimeRow = Instantiate(actInfo_time, onlineACSP.transform.position, Quaternion.identity);
+                    onlineTimeRow.transform.SetParent(onlineACSP);
+                    onlineTimeRow.transform.localScale = Vector3.one;
+                    onlineTimeRow.GetComponent<ActivityOnlineTimeInfo>().UpdateActivityInfo(onlineTime);
                 }
                 break;
             case 4:

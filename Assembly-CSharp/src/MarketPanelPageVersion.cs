@@ -58,17 +58,17 @@ public class MarketPanelPageVersion : MonoBehaviour
 
     public async void GetNetTradeList()
     {
-        var list = await NetManager.Instance.GameService.TradingBank(page) ?? new TradeData[0];
+        var trades = await NetManager.Instance.GameService.TradingBank(page) ?? new TradeData[0];
         for (int i = 0; i < content.childCount; i++)
         {
             Destroy(content.GetChild(i).gameObject);
         }
-        foreach (var data in list)
+        foreach (var trade in trades)
         {
             GameObject row = Instantiate(tradeItem, content);
-            row.name = data.ItemId.ToString();
-            row.GetComponentInChildren<Text>().text = GameData.GetIteamName(data.ItemId) + "  " + data.CurPrice.ToString("F1");
-            row.GetComponent<Button>().onClick.AddListener(() => OnSelect(data));
+            row.name = trade.ItemId.ToString();
+            row.GetComponentInChildren<Text>().text = GameData.GetIteamName(trade.ItemId) + "  " + trade.CurPrice.ToString("F1");
+            row.GetComponent<Button>().onClick.AddListener(() => OnSelect(trade));
         }
         backBtn.interactable = page > 1;
         IntInfoPanel();

@@ -42,12 +42,12 @@ public class RankingPanel_PlayerInfo : MonoBehaviour
         }
         // TowersData must hold at least four entries, in the order bao, mo, she, pao, or indexing
         // throws.
-        List<TowerAttr> buff = info.TowersData;
+        List<TowerAttr> towers = info.TowersData;
 
-        icon_bao.text =  buff[0].Level.ToString();
-        icon_mo.text = buff[1].Level.ToString();
-        icon_she.text = buff[2].Level.ToString();
-        icon_pao.text =  buff[3].Level.ToString();
+        icon_bao.text =  towers[0].Level.ToString();
+        icon_mo.text = towers[1].Level.ToString();
+        icon_she.text = towers[2].Level.ToString();
+        icon_pao.text =  towers[3].Level.ToString();
 
     }
 

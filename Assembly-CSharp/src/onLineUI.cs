@@ -51,11 +51,11 @@ public class OnLineUI : MonoBehaviour {
             yield break;
         isProcess = true;
         for (int i = 0; i < 6; i++) {
-            int num = (serverNum - clientNum) / 6;
+            int step = (serverNum - clientNum) / 6;
             if (serverNum > clientNum)
-                clientNum += Math.Abs (num);
+                clientNum += Math.Abs (step);
             else
-                clientNum -= Math.Abs (num);
+                clientNum -= Math.Abs (step);
             UpdateText (clientNum);
             float randomF = Utils.GetRandomFloatValue (0, 1);
             yield return new WaitForSeconds (randomF);
@@ -66,12 +66,12 @@ public class OnLineUI : MonoBehaviour {
         isProcess = false;
     }
 
-    public void UpdateText (int num) {
+    public void UpdateText (int onlineCount) {
 
-        if (num <= 0)
-            num = 1;
+        if (onlineCount <= 0)
+            onlineCount = 1;
 
-        onLineText.text = Singleton<TextDataManger>.Instance.LocalLanguageDesc (165) + "=" + (int) num;
+        onLineText.text = Singleton<TextDataManger>.Instance.LocalLanguageDesc (165) + "=" + (int) onlineCount;
     }
 
 }
