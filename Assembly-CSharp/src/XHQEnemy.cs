@@ -86,8 +86,8 @@ public class XHQEnemy : MonoBehaviour
     {
         // Moves MoveSp units per second toward Pos_Next. Inside FixedUpdate, Time.deltaTime
         // returns the fixed step.
-        Vector3 getSp = (Pos_Next.position - transform.position).normalized * MoveSp * Time.deltaTime;
-        transform.Translate(getSp, Space.World);
+        Vector3 step = (Pos_Next.position - transform.position).normalized * MoveSp * Time.deltaTime;
+        transform.Translate(step, Space.World);
     }
 
     public void SetHp(XHQTower xHQTower, int 补丁_特殊翻倍量 = 1)
@@ -260,25 +260,25 @@ public class XHQEnemy : MonoBehaviour
     Color GetColorByTrId(int cAtkId)
     {
         // Unknown tower types keep this initial colour.
-        Color color125 = new Color(125, 0, 0);
+        Color color = new Color(125, 0, 0);
         switch (cAtkId)
         {
             case 0:
-                color125 = new Color(1, 1, 0);
+                color = new Color(1, 1, 0);
                 break;
             case 1:
-                color125 = new Color(0.25490198f, 0.4117647f, 1);
+                color = new Color(0.25490198f, 0.4117647f, 1);
                 break;
             case 2:
-                color125 = new Color(0.7372549f, 0.15686275f, 0.15686275f);
+                color = new Color(0.7372549f, 0.15686275f, 0.15686275f);
                 break;
             case 3:
-                color125 = new Color(0.2509804f, 0.8784314f, 0.8156863f);
+                color = new Color(0.2509804f, 0.8784314f, 0.8156863f);
                 break;
             default:
                 break;
         }
-        return color125;
+        return color;
     }
     void Set技能效果()
     {
@@ -313,13 +313,13 @@ public class XHQEnemy : MonoBehaviour
             胸甲[组合兵零件_z[5]].SetActive(true);
             腿甲[组合兵零件_z[6]].SetActive(true);
             // The texture goes only on renderers already active, so parts must be enabled first.
-            Texture2D getTexture2d = Textures[组合兵零件_z[7]];
-            SkinnedMeshRenderer[] MyRanders1 = GetComponentsInChildren<SkinnedMeshRenderer>(true);//获取自己和所有子物体上的渲染组件
-            foreach (SkinnedMeshRenderer m in MyRanders1)
+            Texture2D texture = Textures[组合兵零件_z[7]];
+            SkinnedMeshRenderer[] renderers = GetComponentsInChildren<SkinnedMeshRenderer>(true);//获取自己和所有子物体上的渲染组件
+            foreach (SkinnedMeshRenderer m in renderers)
             {
                 if (m.gameObject.activeInHierarchy)
                 {
-                    m.material.mainTexture = getTexture2d;
+                    m.material.mainTexture = texture;
                 }
             }
         }

@@ -47,22 +47,22 @@ public class XHQTower : MonoBehaviour
         }
         pDtXhq.DataTrAtt = DF.pDt.DataTrAtt[TrType] * (1 + PlayerDataXhq.AttSpot / 100.0);
         double 射程 = DF.pDt.DataTrAttRG[TrType] * (1 + PlayerDataXhq.AttRGSpot / 100.0);
-        var list = XHQEnemyManage.Instance.AllEnemys.FindAll(e => Vector3.Distance(e.transform.position, transform.position) <= 射程);
-        if (list.Count == 0)
+        var targets = XHQEnemyManage.Instance.AllEnemys.FindAll(e => Vector3.Distance(e.transform.position, transform.position) <= 射程);
+        if (targets.Count == 0)
         {
             return;
         }
         攻击cd = (float)(1 / (DF.pDt.DataTrAttSP[TrType] * (1 + PlayerDataXhq.AttSPSpot / 100.0)));
         if (TrType == 0)
         {
-            foreach (var e in list)
+            foreach (var e in targets)
             {
                 e.SetHp(this);
             }
         }
         else
         {
-            list[0].SetHp(this);
+            targets[0].SetHp(this);
         }
     }
 }
