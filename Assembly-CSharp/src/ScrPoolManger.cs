@@ -30,9 +30,9 @@ public class ScrPoolManger : MonoBehaviour
         {
             return null;
         }
-        var obj = Instantiate(prefab);
-        obj.name = cName;
-        pool.Add(obj);
-        return obj;
+        var clone = Instantiate(prefab);
+        clone.name = cName;
+        pool.Add(clone);
+        return clone;
     }
 }
