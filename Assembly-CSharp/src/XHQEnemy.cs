@@ -164,21 +164,21 @@ public class XHQEnemy : MonoBehaviour
         xHQTower.atkData_回合 += (int)cAtk;
         // At higher game speed each hit is applied 7 or 4 times, and buffs are attached on every
         // repeat.
-        int chngSuDu = 1;
+        int hitRepeats = 1;
         if (DF.XHQ游戏速度 >= 5)
         {
-            chngSuDu = 7;
+            hitRepeats = 7;
         }
         else if (DF.XHQ游戏速度 >= 3)
         {
-            chngSuDu = 4;
+            hitRepeats = 4;
         }
         else
         {
-            chngSuDu = 1;
+            hitRepeats = 1;
         }
 
-        for (int i = 0; i < chngSuDu; i++)
+        for (int i = 0; i < hitRepeats; i++)
         {
             // The cast drops the fractional part of each hit.
             HpCur = (long)(HpCur - cAtk);
@@ -217,20 +217,20 @@ public class XHQEnemy : MonoBehaviour
             xHQTower.已杀怪数量++;
             if(xHQTower.TrType == 2)
             {
-                int jinbi = 0;
+                int speedPoints = 0;
                 if (敌人类型ID == 1 || 敌人类型ID == 2)
                 {
-                    jinbi = 5;
+                    speedPoints = 5;
                 }
                 else
                 {
                     if (ZendaNix.Utils.GetYFbyBl(0.2f))
                     {
-                        jinbi = 1;
+                        speedPoints = 1;
                     }
                 }
-                xHQTower.PlayerDataXhq.AttSPSpot += jinbi;
-                xHQTower.PlayerDataXhq.AttSPSpot_yg += jinbi;
+                xHQTower.PlayerDataXhq.AttSPSpot += speedPoints;
+                xHQTower.PlayerDataXhq.AttSPSpot_yg += speedPoints;
             }
             else if (xHQTower.已杀怪数量 == 100)
             {
