@@ -219,30 +219,30 @@ public class ScrEnemy_1CC : MonoBehaviour
 		{
 			ls_yinyue_排炮车Atk_z.Add("排炮车Atk_" + n);
 		}
-		for (int num = 0; num < 4; num++)
+		for (int i = 0; i < 4; i++)
 		{
-			ls_yinyue_近战Hit_z.Add("民兵Hit_" + num);
-			ls_yinyue_近战Hit_z.Add("侦察骑兵Hit_" + num);
+			ls_yinyue_近战Hit_z.Add("民兵Hit_" + i);
+			ls_yinyue_近战Hit_z.Add("侦察骑兵Hit_" + i);
 		}
-		for (int num2 = 0; num2 < 2; num2++)
+		for (int i = 0; i < 2; i++)
 		{
-			ls_yinyue_近战Hit_z.Add("勇者剑士Hit_" + num2);
+			ls_yinyue_近战Hit_z.Add("勇者剑士Hit_" + i);
 		}
-		for (int num3 = 0; num3 < 2; num3++)
+		for (int i = 0; i < 2; i++)
 		{
-			ls_yinyue_长枪Hit_z.Add("长枪兵Hit_" + num3);
+			ls_yinyue_长枪Hit_z.Add("长枪兵Hit_" + i);
 		}
-		for (int num4 = 0; num4 < 1; num4++)
+		for (int i = 0; i < 1; i++)
 		{
-			ls_yinyue_弓箭Hit_z.Add("弓箭手Atk_" + num4);
+			ls_yinyue_弓箭Hit_z.Add("弓箭手Atk_" + i);
 		}
-		for (int num5 = 0; num5 < 1; num5++)
+		for (int i = 0; i < 1; i++)
 		{
 			ls_yinyue_法师Atk_z.Add("TrManaHit");
 		}
-		for (int num6 = 0; num6 < 1; num6++)
+		for (int i = 0; i < 1; i++)
 		{
-			ls_yinyue_大炮Hit_z.Add("排炮车Atk_" + num6);
+			ls_yinyue_大炮Hit_z.Add("排炮车Atk_" + i);
 		}
 	}
 
@@ -288,21 +288,21 @@ public class ScrEnemy_1CC : MonoBehaviour
 				手臂[组合兵零件_z[5]].SetActive(true);
 				腿甲[组合兵零件_z[6]].SetActive(true);
 			}
-			Texture2D val = Textures[0];
+			Texture2D texture = Textures[0];
 			for (int i = 0; i < 8; i++)
 			{
 				if (DF.playerData.DataBoNum <= (i + 1) * 10)
 				{
-					val = Textures[i];
+					texture = Textures[i];
 					break;
 				}
 			}
-			SkinnedMeshRenderer[] componentsInChildren = ((Component)this).GetComponentsInChildren<SkinnedMeshRenderer>(true);
-			foreach (SkinnedMeshRenderer val2 in componentsInChildren)
+			SkinnedMeshRenderer[] skinnedRenderers = ((Component)this).GetComponentsInChildren<SkinnedMeshRenderer>(true);
+			foreach (SkinnedMeshRenderer skinnedRenderer in skinnedRenderers)
 			{
-				if (((Component)val2).gameObject.activeInHierarchy)
+				if (((Component)skinnedRenderer).gameObject.activeInHierarchy)
 				{
-					((Renderer)val2).material.mainTexture = (Texture)(object)val;
+					((Renderer)skinnedRenderer).material.mainTexture = (Texture)(object)texture;
 				}
 			}
 		}
@@ -388,262 +388,262 @@ public class ScrEnemy_1CC : MonoBehaviour
 			((MonoBehaviour)this).Invoke("将说话阀设置为fase", 3.5f);
 			return;
 		}
-		string text = "";
-		int num = 1;
-		int num2 = Utils.GetR(1, 4);
+		string speech = "";
+		int bubbleType = 1;
+		int roll = Utils.GetR(1, 4);
 		if (DF.playerData.DataBoNum == 1)
 		{
-			num2 = Utils.GetR(1, 9);
-			if (num2 == 1)
+			roll = Utils.GetR(1, 9);
+			if (roll == 1)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(728) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(728) + "______").ToString();
 			}
-			else if (num2 == 2)
+			else if (roll == 2)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(729) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(729) + "______").ToString();
 			}
-			else if (num2 == 3)
+			else if (roll == 3)
 			{
-				num = 1;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(730) + "______").ToString();
+				bubbleType = 1;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(730) + "______").ToString();
 			}
-			else if (num2 == 4)
+			else if (roll == 4)
 			{
-				num = 1;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(731) + "______").ToString();
+				bubbleType = 1;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(731) + "______").ToString();
 			}
-			else if (num2 == 5)
+			else if (roll == 5)
 			{
-				num = 1;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(732) + "______").ToString();
+				bubbleType = 1;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(732) + "______").ToString();
 			}
-			else if (num2 == 6)
+			else if (roll == 6)
 			{
-				num = 1;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(733) + "______").ToString();
+				bubbleType = 1;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(733) + "______").ToString();
 			}
-			else if (num2 == 7)
+			else if (roll == 7)
 			{
-				num = 1;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(734) + "______").ToString();
+				bubbleType = 1;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(734) + "______").ToString();
 			}
-			else if (num2 == 8)
+			else if (roll == 8)
 			{
-				num = 1;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(735) + "______").ToString();
+				bubbleType = 1;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(735) + "______").ToString();
 			}
 		}
 		else if (DF.playerData.DataBoNum == 3)
 		{
-			if (num2 == 1)
+			if (roll == 1)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(736) + "....______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(736) + "....______").ToString();
 			}
-			else if (num2 == 2)
+			else if (roll == 2)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(737) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(737) + "______").ToString();
 			}
-			else if (num2 == 3)
+			else if (roll == 3)
 			{
-				num = 1;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(738) + "______").ToString();
+				bubbleType = 1;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(738) + "______").ToString();
 			}
 		}
 		else if (DF.playerData.DataBoNum == 5)
 		{
-			if (num2 == 1)
+			if (roll == 1)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(739) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(739) + "______").ToString();
 			}
-			else if (num2 == 2)
+			else if (roll == 2)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(740) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(740) + "______").ToString();
 			}
-			else if (num2 == 3)
+			else if (roll == 3)
 			{
-				num = 1;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(741) + "______").ToString();
+				bubbleType = 1;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(741) + "______").ToString();
 			}
 		}
 		else if (DF.playerData.DataBoNum == 8)
 		{
-			if (num2 == 1)
+			if (roll == 1)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(742) + "............______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(742) + "............______").ToString();
 			}
-			else if (num2 == 2)
+			else if (roll == 2)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(743) + "....______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(743) + "....______").ToString();
 			}
-			else if (num2 == 3)
+			else if (roll == 3)
 			{
-				num = 1;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(744) + " !!!!______").ToString();
+				bubbleType = 1;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(744) + " !!!!______").ToString();
 			}
 		}
 		else if (DF.playerData.DataBoNum == 10)
 		{
-			if (num2 == 1)
+			if (roll == 1)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(745) + " ______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(745) + " ______").ToString();
 			}
-			else if (num2 == 2)
+			else if (roll == 2)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(746) + " ______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(746) + " ______").ToString();
 			}
-			else if (num2 == 3)
+			else if (roll == 3)
 			{
-				num = 1;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(747) + "!!!!!______").ToString();
+				bubbleType = 1;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(747) + "!!!!!______").ToString();
 			}
 		}
 		else if (DF.playerData.DataBoNum == 15)
 		{
-			if (num2 == 1)
+			if (roll == 1)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(748) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(748) + "______").ToString();
 			}
-			else if (num2 == 2)
+			else if (roll == 2)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(749) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(749) + "______").ToString();
 			}
-			else if (num2 == 3)
+			else if (roll == 3)
 			{
-				num = 1;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(750) + "______").ToString();
+				bubbleType = 1;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(750) + "______").ToString();
 			}
 		}
 		else
 		{
-			num2 = Utils.GetR(1, 22);
-			if (num2 == 1)
+			roll = Utils.GetR(1, 22);
+			if (roll == 1)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(751) + "...______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(751) + "...______").ToString();
 			}
-			else if (num2 == 2)
+			else if (roll == 2)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(752) + "..______.").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(752) + "..______.").ToString();
 			}
-			else if (num2 == 3)
+			else if (roll == 3)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(753) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(753) + "______").ToString();
 			}
-			else if (num2 == 4)
+			else if (roll == 4)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(754) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(754) + "______").ToString();
 			}
-			else if (num2 == 5)
+			else if (roll == 5)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(755) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(755) + "______").ToString();
 			}
-			else if (num2 == 6)
+			else if (roll == 6)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(756) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(756) + "______").ToString();
 			}
-			else if (num2 == 7)
+			else if (roll == 7)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(757) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(757) + "______").ToString();
 			}
-			else if (num2 == 8)
+			else if (roll == 8)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(758) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(758) + "______").ToString();
 			}
-			else if (num2 == 9)
+			else if (roll == 9)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(759) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(759) + "______").ToString();
 			}
-			else if (num2 == 10)
+			else if (roll == 10)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(760) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(760) + "______").ToString();
 			}
-			else if (num2 == 11)
+			else if (roll == 11)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(761) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(761) + "______").ToString();
 			}
-			else if (num2 == 12)
+			else if (roll == 12)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(762) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(762) + "______").ToString();
 			}
-			else if (num2 == 13)
+			else if (roll == 13)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(763) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(763) + "______").ToString();
 			}
-			else if (num2 == 14)
+			else if (roll == 14)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(764) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(764) + "______").ToString();
 			}
-			else if (num2 == 15)
+			else if (roll == 15)
 			{
-				num = 2;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(765) + "______").ToString();
+				bubbleType = 2;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(765) + "______").ToString();
 			}
-			else if (num2 == 16)
+			else if (roll == 16)
 			{
-				num = 1;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(766) + "!!!______").ToString();
+				bubbleType = 1;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(766) + "!!!______").ToString();
 			}
-			else if (num2 == 17)
+			else if (roll == 17)
 			{
-				num = 1;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(767) + "！______").ToString();
+				bubbleType = 1;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(767) + "！______").ToString();
 			}
-			else if (num2 == 18)
+			else if (roll == 18)
 			{
-				num = 1;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(768) + "______").ToString();
+				bubbleType = 1;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(768) + "______").ToString();
 			}
-			else if (num2 == 19)
+			else if (roll == 19)
 			{
-				num = 1;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(769) + "______").ToString();
+				bubbleType = 1;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(769) + "______").ToString();
 			}
-			else if (num2 == 20)
+			else if (roll == 20)
 			{
-				num = 1;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(770) + "xxx______").ToString();
+				bubbleType = 1;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(770) + "xxx______").ToString();
 			}
-			else if (num2 == 21)
+			else if (roll == 21)
 			{
-				num = 1;
-				text = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(771) + "______").ToString();
+				bubbleType = 1;
+				speech = (Singleton<TextDataManger>.Instance.LocalLanguageDesc(771) + "______").ToString();
 			}
 		}
-		float num3 = (float)text.Length / 4f + 1f;
-		if (num == 1)
+		float showSeconds = speech.Length / 4f + 1f;
+		if (bubbleType == 1)
 		{
-			UIManageCC.Instance.MsgShowFloatingText(气泡, MsgBox.chat, text, new Color(1f, 1f, 1f), Utils.GetR(0.3f, 0.35f), num3);
+			UIManageCC.Instance.MsgShowFloatingText(气泡, MsgBox.chat, speech, new Color(1f, 1f, 1f), Utils.GetR(0.3f, 0.35f), showSeconds);
 		}
 		else
 		{
-			UIManageCC.Instance.MsgShowFloatingText(气泡, MsgBox.think, text, new Color(1f, 1f, 1f), Utils.GetR(0.3f, 0.35f), num3);
+			UIManageCC.Instance.MsgShowFloatingText(气泡, MsgBox.think, speech, new Color(1f, 1f, 1f), Utils.GetR(0.3f, 0.35f), showSeconds);
 		}
-		((MonoBehaviour)this).Invoke("将说话阀设置为fase", num3);
+		((MonoBehaviour)this).Invoke("将说话阀设置为fase", showSeconds);
 	}
 
 	private void Update()
@@ -660,13 +660,13 @@ public class ScrEnemy_1CC : MonoBehaviour
 		if (尸体火化开启阀)
 		{
 			火化下沉加速度 += 0.1f * 火化死亡动画的播放速度;
-			int num = 1;
+			int sinkFactor = 1;
 			if (敌人类型ID == 2)
 			{
-				num = 5;
+				sinkFactor = 5;
 			}
-			Vector3 val = new Vector3(0f, -0.005f, 0f) * 火化下沉加速度 * Time.deltaTime * 6f * (float)num;
-			((Component)this).transform.Translate(val, Space.World);
+			Vector3 sinkStep = new Vector3(0f, -0.005f, 0f) * 火化下沉加速度 * Time.deltaTime * 6f * sinkFactor;
+			((Component)this).transform.Translate(sinkStep, Space.World);
 			return;
 		}
 		// An enemy whose stored wave type is 0 schedules its own death once the manager has
@@ -716,10 +716,10 @@ public class ScrEnemy_1CC : MonoBehaviour
 			{
 				if (DF.Eff_飙血特效)
 				{
-					GameObject val2 = Object.Instantiate<GameObject>(eff_dapao_bullet);
-					val2.transform.SetParent(((Component)GameController.Instance.eff_center).transform);
-					val2.transform.position = new Vector3(eff_L.position.x, eff_L.position.y + 1f, eff_L.position.z);
-					((Object)val2).name = ((Object)((Component)this).transform).name;
+					GameObject bullet = Object.Instantiate<GameObject>(eff_dapao_bullet);
+					bullet.transform.SetParent(((Component)GameController.Instance.eff_center).transform);
+					bullet.transform.position = new Vector3(eff_L.position.x, eff_L.position.y + 1f, eff_L.position.z);
+					((Object)bullet).name = ((Object)((Component)this).transform).name;
 				}
 				((MonoBehaviour)this).Invoke("排炮车", 4.6f);
 			}
@@ -734,8 +734,8 @@ public class ScrEnemy_1CC : MonoBehaviour
 			// Damage against one tower keeps growing by half plus 0.1 per hit in wave type 1 while
 			// it stays at or below the summed maximum health of all four towers, for example 10
 			// becomes 15.1; past that cap only attack speed rises, and AtkCD is recomputed.
-			int num3 = (int)(DF.pDt.DataTrHpMax[0] + DF.pDt.DataTrHpMax[1] + DF.pDt.DataTrHpMax[2] + DF.pDt.DataTrHpMax[3]);
-			if (Atk[准备打的TrId] <= (float)num3)
+			int hpMaxSum = (int)(DF.pDt.DataTrHpMax[0] + DF.pDt.DataTrHpMax[1] + DF.pDt.DataTrHpMax[2] + DF.pDt.DataTrHpMax[3]);
+			if (Atk[准备打的TrId] <= hpMaxSum)
 			{
 				if (当前副本类型 == 1)
 				{
@@ -760,15 +760,15 @@ public class ScrEnemy_1CC : MonoBehaviour
 		// Tower skills react to being hit: 17081 reflects part of the attack plus 50 back onto
 		// this enemy, 11061 has a 30% chance to heal the tower capped at its maximum, and 17021
 		// has a skill-level chance to reset the tower's own cooldown.
-		List<int> list = DF.pDt.Sklist[ls_准备打的TrId];
-		if (Utils.YFHaveSkId(17081, list))
+		List<int> skills = DF.pDt.Sklist[ls_准备打的TrId];
+		if (Utils.YFHaveSkId(17081, skills))
 		{
-			float sKLZ = Utils.某技能每个等级系数之合(17081, list, new float[3] { 0.12877f, 0.184331f, 0.272112f });
+			float sKLZ = Utils.某技能每个等级系数之合(17081, skills, new float[3] { 0.12877f, 0.184331f, 0.272112f });
 			SetHp(ls_准备打的TrId, 17081, (int)(Atk[ls_准备打的TrId] * sKLZ) + 50);
 		}
-		if (Utils.YFHaveSkId(11061, list))
+		if (Utils.YFHaveSkId(11061, skills))
 		{
-			float sKLZ2 = Utils.某技能每个等级系数之合(11061, list, new float[3] { 0.31221f, 0.343332f, 0.39881f });
+			float sKLZ2 = Utils.某技能每个等级系数之合(11061, skills, new float[3] { 0.31221f, 0.343332f, 0.39881f });
 			if (Utils.GetYFbyBl(0.3f))
 			{
 				DF.playerData.HpCur[ls_准备打的TrId] += Atk[ls_准备打的TrId] * sKLZ2 + 1f;
@@ -779,7 +779,7 @@ public class ScrEnemy_1CC : MonoBehaviour
 				UIManageCC.Instance.飙血ShowFloatingText(((Component)ScrTrManageCC.Instance.Tr_z[ls_准备打的TrId]).transform.position, "吸收+" + (int)(Atk[ls_准备打的TrId] * sKLZ2 + (float)Utils.GetR(1, 5)), new Color(34f / 255f, 159f / 255f, 34f / 255f), 1.5f, true);
 			}
 		}
-		if (Utils.YFHaveSkId(17021, list) && Utils.GetYFbyBl(Utils.某技能每个等级系数之合(17021, list, new float[3] { 0.05766f, 0.2111f, 0.37555f })))
+		if (Utils.YFHaveSkId(17021, skills) && Utils.GetYFbyBl(Utils.某技能每个等级系数之合(17021, skills, new float[3] { 0.05766f, 0.2111f, 0.37555f })))
 		{
 			Utils.GetTimeDicByKey("TowerCC_CD" + ((Object)ScrTrManageCC.Instance.Tr_z[ls_准备打的TrId]).name, 0.001f, "反击");
 			UIManageCC.Instance.飙血ShowFloatingText(((Component)ScrTrManageCC.Instance.Tr_z[ls_准备打的TrId]).transform.position, "反击+", new Color(255f, 155f, 0f), 1.9f, false);
@@ -794,32 +794,32 @@ public class ScrEnemy_1CC : MonoBehaviour
 	/// </summary>
 	private int Get准备打的TrId寻找可攻击塔业务逻辑_包含位移(int 距离最近的TrId)
 	{
-		int num = 0;
+		int trId = 0;
 		if (DF.playerData.HpCur[距离最近的TrId] > 0.0)
 		{
 			return 距离最近的TrId;
 		}
-		List<int> list = new List<int>();
+		List<int> aliveTrIds = new List<int>();
 		for (int i = 0; i < 4; i++)
 		{
 			if (DF.playerData.HpCur[i] > 0.0)
 			{
-				list.Add(i);
+				aliveTrIds.Add(i);
 			}
 		}
-		if (list.Count > 0)
+		if (aliveTrIds.Count > 0)
 		{
-			num = list[Utils.GetR(0, list.Count)];
-			距离最近的TrID = num;
+			trId = aliveTrIds[Utils.GetR(0, aliveTrIds.Count)];
+			距离最近的TrID = trId;
 		}
-		((Component)this).transform.position = ScrTrManageCC.Instance.塔的周围兵点[num].position + new Vector3(Utils.GetR(-4f, 4f), 0f, Utils.GetR(-4f, 4f));
+		((Component)this).transform.position = ScrTrManageCC.Instance.塔的周围兵点[trId].position + new Vector3(Utils.GetR(-4f, 4f), 0f, Utils.GetR(-4f, 4f));
 		if ((Object)(object)eff_Birth != (Object)null && DF.Eff_阀)
 		{
 			eff_Birth.SetActive(true);
 		}
 		eff_Birth开启阀 = true;
-		((Component)this).transform.LookAt(((Component)ScrTrManageCC.Instance.Tr_z[num]).transform);
-		return num;
+		((Component)this).transform.LookAt(((Component)ScrTrManageCC.Instance.Tr_z[trId]).transform);
+		return trId;
 	}
 
 	/// <summary>
@@ -828,29 +828,29 @@ public class ScrEnemy_1CC : MonoBehaviour
 	/// </summary>
 	private int Get准备打的_2_TrId(int 距离最近的TrId)
 	{
-		List<int> list = new List<int>();
+		List<int> otherTrIds = new List<int>();
 		if (准备打的TrId != 0)
 		{
-			list.Add(0);
+			otherTrIds.Add(0);
 		}
 		if (准备打的TrId != 1)
 		{
-			list.Add(1);
+			otherTrIds.Add(1);
 		}
 		if (准备打的TrId != 2)
 		{
-			list.Add(2);
+			otherTrIds.Add(2);
 		}
 		if (准备打的TrId != 3)
 		{
-			list.Add(3);
+			otherTrIds.Add(3);
 		}
 		// The list always holds exactly three entries because 准备打的TrId is one of 0 to 3.
 		for (int i = 0; i < 3; i++)
 		{
-			if (DF.playerData.HpCur[list[i]] > 0.0)
+			if (DF.playerData.HpCur[otherTrIds[i]] > 0.0)
 			{
-				return list[i];
+				return otherTrIds[i];
 			}
 		}
 		return -1;
@@ -871,24 +871,24 @@ public class ScrEnemy_1CC : MonoBehaviour
 
 	private void 毒业务逻辑_并统计伤害()
 	{
-		float num = 0f;
+		float totalDamage = 0f;
 		// Poison ticks every 1.5 seconds across all stacks; each entry packs a tier in its tens
 		// digit, from 0 to 3, and a level of 1 to 3 in its ones digit.
 		if (中毒层数组.Count >= 1 && Utils.GetTimeDicByKey(ls_key + "中毒CD", 1.5f, "倒计时1.5秒") <= 0f)
 		{
 			for (int i = 0; i < 中毒层数组.Count; i++)
 			{
-				int num2 = 0;
-				float num3 = 0f;
+				int tier = 0;
+				float damage = 0f;
 				// The tens digit is removed while the damage is worked out and added back
 				// afterwards, so the stored value keeps the same form; for example 21 gives tier 2
 				// and level 1.
-				for (int num4 = 3; num4 >= 0; num4--)
+				for (int tens = 3; tens >= 0; tens--)
 				{
-					if (中毒层数组[i] >= num4 * 10)
+					if (中毒层数组[i] >= tens * 10)
 					{
-						num2 = num4;
-						中毒层数组[i] -= 10 * num4;
+						tier = tens;
+						中毒层数组[i] -= 10 * tens;
 						break;
 					}
 				}
@@ -896,35 +896,35 @@ public class ScrEnemy_1CC : MonoBehaviour
 				{
 					// Level 1 deals 1.2112% of maximum HP, plus 100 when that is at most 100; for
 					// example HpMax 5000 gives 60.56 plus 100, which is 160.56.
-					num3 = HpMax * 0.012112f + num3;
-					if (num3 <= 100f)
+					damage = HpMax * 0.012112f + damage;
+					if (damage <= 100f)
 					{
-						num3 += 100f;
+						damage += 100f;
 					}
 				}
 				else if (中毒层数组[i] == 2)
 				{
-					num3 = HpMax * 0.0194775f + num3;
-					if (num3 <= 200f)
+					damage = HpMax * 0.0194775f + damage;
+					if (damage <= 200f)
 					{
-						num3 += 200f;
+						damage += 200f;
 					}
 				}
 				else if (中毒层数组[i] == 3)
 				{
-					num3 = HpMax * 0.0312311f + num3;
-					if (num3 <= 300f)
+					damage = HpMax * 0.0312311f + damage;
+					if (damage <= 300f)
 					{
-						num3 += 300f;
+						damage += 300f;
 					}
 				}
-				中毒层数组[i] = 中毒层数组[i] + num2 * 10;
+				中毒层数组[i] = 中毒层数组[i] + tier * 10;
 				// The full poison damage is credited to the tower with that tier's index, but the
 				// enemy only takes it scaled by the last damage factor set in SetHp.
-				DF.DataTrAttValue[num2] += (long)num3;
-				num += num3 * 承受伤百分比_给中毒用的;
+				DF.DataTrAttValue[tier] += (long)damage;
+				totalDamage += damage * 承受伤百分比_给中毒用的;
 			}
-			SetHp_中毒(num);
+			SetHp_中毒(totalDamage);
 			if (ZendaNix.Utils.TimeDic.ContainsKey(ls_key + "中毒CD"))
 			{
 				ZendaNix.Utils.TimeDic.Remove(ls_key + "中毒CD");
@@ -974,8 +974,8 @@ public class ScrEnemy_1CC : MonoBehaviour
 		}
 		// Moves straight toward the target tower at MoveSP units per second, whether or not the
 		// Update check has placed it inside attack range.
-		Vector3 val = (((Component)ScrTrManageCC.Instance.Tr_z[准备打的TrId]).transform.position - ((Component)this).transform.position).normalized * MoveSP * Time.deltaTime;
-		((Component)this).transform.Translate(val, Space.World);
+		Vector3 step = (((Component)ScrTrManageCC.Instance.Tr_z[准备打的TrId]).transform.position - ((Component)this).transform.position).normalized * MoveSP * Time.deltaTime;
+		((Component)this).transform.Translate(step, Space.World);
 	}
 
 	private void 将动画速度设为默认速度()
@@ -988,8 +988,8 @@ public class ScrEnemy_1CC : MonoBehaviour
 		if (DF.Eff_飙血特效)
 		{
 			AudioManager.Instance.PlayAudioEffect("etfx_explosion_rocket", 0.3f, 0.8f);
-			GameObject val = Object.Instantiate<GameObject>(eff_dapao_Fire);
-			val.transform.SetParent(((Component)GameController.Instance.eff_center).transform);
+			GameObject fire = Object.Instantiate<GameObject>(eff_dapao_Fire);
+			fire.transform.SetParent(((Component)GameController.Instance.eff_center).transform);
 		}
 		GameData.AddHpCur(0, -(int)Atk[0]);
 		GameData.AddHpCur(1, -(int)Atk[1]);
@@ -1002,26 +1002,26 @@ public class ScrEnemy_1CC : MonoBehaviour
 		if (DF.Eff_飙血特效)
 		{
 			Object.Instantiate<GameObject>(eff_mofa_atk_1, eff_L);
-			GameObject val = Object.Instantiate<GameObject>(eff_mofa_Line_1);
-			val.transform.SetParent(GameController.Instance.eff_center);
-			Vector3 val2 = 获得一个坐标(准备打的TrId);
-			val.GetComponent<LineRenderer>().SetPositions(new Vector3[2] { eff_L.position, val2 });
-			Object.Instantiate<GameObject>(eff_mofa_hit_1, val2, Quaternion.identity);
+			GameObject line = Object.Instantiate<GameObject>(eff_mofa_Line_1);
+			line.transform.SetParent(GameController.Instance.eff_center);
+			Vector3 hitPos = 获得一个坐标(准备打的TrId);
+			line.GetComponent<LineRenderer>().SetPositions(new Vector3[2] { eff_L.position, hitPos });
+			Object.Instantiate<GameObject>(eff_mofa_hit_1, hitPos, Quaternion.identity);
 		}
 		GameData.AddHpCur(准备打的TrId, -(int)Atk[准备打的TrId]);
-		int num = Get准备打的_2_TrId(准备打的TrId);
-		if (num != -1)
+		int secondTrId = Get准备打的_2_TrId(准备打的TrId);
+		if (secondTrId != -1)
 		{
 			if (DF.Eff_飙血特效)
 			{
 				Object.Instantiate<GameObject>(eff_mofa_atk_1, eff_L);
-				GameObject val3 = Object.Instantiate<GameObject>(eff_mofa_Line_1);
-				val3.transform.SetParent(GameController.Instance.eff_center);
-				Vector3 val4 = 获得一个坐标(num);
-				val3.GetComponent<LineRenderer>().SetPositions(new Vector3[2] { eff_L.position, val4 });
-				Object.Instantiate<GameObject>(eff_mofa_hit_1, val4, Quaternion.identity);
+				GameObject line2 = Object.Instantiate<GameObject>(eff_mofa_Line_1);
+				line2.transform.SetParent(GameController.Instance.eff_center);
+				Vector3 hitPos2 = 获得一个坐标(secondTrId);
+				line2.GetComponent<LineRenderer>().SetPositions(new Vector3[2] { eff_L.position, hitPos2 });
+				Object.Instantiate<GameObject>(eff_mofa_hit_1, hitPos2, Quaternion.identity);
 			}
-			GameData.AddHpCur(num, -(int)Atk[num]);
+			GameData.AddHpCur(secondTrId, -(int)Atk[secondTrId]);
 		}
 	}
 
@@ -1068,38 +1068,38 @@ public class ScrEnemy_1CC : MonoBehaviour
 		{
 		case "民兵":
 		{
-			string name6 = ls_yinyue_民兵Hit_z[Utils.GetR(0, ls_yinyue_民兵Hit_z.Count)];
-			AudioManager.Instance.PlayAudioEffect(name6, 0.08f, 1f);
+			string clipName = ls_yinyue_民兵Hit_z[Utils.GetR(0, ls_yinyue_民兵Hit_z.Count)];
+			AudioManager.Instance.PlayAudioEffect(clipName, 0.08f, 1f);
 			break;
 		}
 		case "长枪兵":
 		{
-			string name4 = ls_yinyue_长枪兵Hit_z[Utils.GetR(0, ls_yinyue_长枪兵Hit_z.Count)];
-			AudioManager.Instance.PlayAudioEffect(name4, 0.09f, 1f);
+			string clipName = ls_yinyue_长枪兵Hit_z[Utils.GetR(0, ls_yinyue_长枪兵Hit_z.Count)];
+			AudioManager.Instance.PlayAudioEffect(clipName, 0.09f, 1f);
 			break;
 		}
 		case "勇者剑士":
 		{
-			string name5 = ls_yinyue_勇者剑士Hit_z[Utils.GetR(0, ls_yinyue_勇者剑士Hit_z.Count)];
-			AudioManager.Instance.PlayAudioEffect(name5, 0.09f, 1f);
+			string clipName = ls_yinyue_勇者剑士Hit_z[Utils.GetR(0, ls_yinyue_勇者剑士Hit_z.Count)];
+			AudioManager.Instance.PlayAudioEffect(clipName, 0.09f, 1f);
 			break;
 		}
 		case "弓箭手":
 		{
-			string name3 = ls_yinyue_弓箭手Atk_z[Utils.GetR(0, ls_yinyue_弓箭手Atk_z.Count)];
-			AudioManager.Instance.PlayAudioEffect(name3, 0.09f, 1f);
+			string clipName = ls_yinyue_弓箭手Atk_z[Utils.GetR(0, ls_yinyue_弓箭手Atk_z.Count)];
+			AudioManager.Instance.PlayAudioEffect(clipName, 0.09f, 1f);
 			break;
 		}
 		case "侦察骑兵":
 		{
-			string name2 = ls_yinyue_侦察骑兵Hit_z[Utils.GetR(0, ls_yinyue_侦察骑兵Hit_z.Count)];
-			AudioManager.Instance.PlayAudioEffect(name2, 0.08f, 1f);
+			string clipName = ls_yinyue_侦察骑兵Hit_z[Utils.GetR(0, ls_yinyue_侦察骑兵Hit_z.Count)];
+			AudioManager.Instance.PlayAudioEffect(clipName, 0.08f, 1f);
 			break;
 		}
 		case "排炮车":
 		{
-			string name = ls_yinyue_排炮车Atk_z[Utils.GetR(0, ls_yinyue_排炮车Atk_z.Count)];
-			AudioManager.Instance.PlayAudioEffect(name, 0.09f, 1f);
+			string clipName = ls_yinyue_排炮车Atk_z[Utils.GetR(0, ls_yinyue_排炮车Atk_z.Count)];
+			AudioManager.Instance.PlayAudioEffect(clipName, 0.09f, 1f);
 			break;
 		}
 		}
@@ -1143,52 +1143,52 @@ public class ScrEnemy_1CC : MonoBehaviour
 	/// </summary>
 	private float Get飙血的bl(float cReduceHp, int cAtkId)
 	{
-		float num;
+		float textScale;
 		if (cReduceHp / HpMax >= 2f)
 		{
-			num = 1.2f;
+			textScale = 1.2f;
 		}
 		else if (cReduceHp / HpMax >= 1f)
 		{
-			num = 1.1f;
+			textScale = 1.1f;
 		}
 		else if (cReduceHp / HpMax >= 0.8f)
 		{
-			num = 0.99f;
+			textScale = 0.99f;
 		}
 		else if (cReduceHp / HpMax >= 0.6f)
 		{
-			num = 0.95f;
+			textScale = 0.95f;
 		}
 		else if (cReduceHp / HpMax >= 0.4f)
 		{
-			num = 0.9f;
+			textScale = 0.9f;
 		}
 		else if (cReduceHp / HpMax >= 0.3f)
 		{
-			num = 0.89f;
+			textScale = 0.89f;
 		}
 		else if (cReduceHp / HpMax >= 0.2f)
 		{
-			num = 0.88f;
+			textScale = 0.88f;
 		}
 		else if (cReduceHp / HpMax >= 0.1f)
 		{
-			num = 0.85f;
+			textScale = 0.85f;
 		}
 		else
 		{
-			num = 0.8f;
+			textScale = 0.8f;
 		}
 		if (HpMax <= 5f)
 		{
-			num = 1f;
+			textScale = 1f;
 		}
 		if (cAtkId == 1)
 		{
-			num += 1f;
+			textScale += 1f;
 		}
-		return num;
+		return textScale;
 	}
 
 	/// <summary>
@@ -1198,10 +1198,10 @@ public class ScrEnemy_1CC : MonoBehaviour
 	/// </summary>
 	public void SetHp(int cTrId, int ls_类型 = 1, int ls_特殊伤害值 = 0)
 	{
-		float num;
+		float damage;
 		if (cTrId >= 0 && cTrId <= 3)
 		{
-			num = (float)DF.pDt.DataTrAtt[cTrId];
+			damage = (float)DF.pDt.DataTrAtt[cTrId];
 			// If the stored attack minus its boost is at least 10 below the live attack value, the
 			// attack is treated as tampered and the game is frozen for 10 seconds.
 			if ((double)DF.pDt.DataTrAtt_yg[cTrId] - DF.pDt.Att_ygPwNum[cTrId] - DF.pDt.DataTrAtt[cTrId] <= -10.0)
@@ -1213,29 +1213,29 @@ public class ScrEnemy_1CC : MonoBehaviour
 		}
 		else
 		{
-			num = 1E+08f;
+			damage = 1E+08f;
 		}
-		num = ((ls_类型 == 1) ? ((int)GameData.计算伤害加持BySk(cTrId, num, (int)HpMax)) : ((int)GameData.计算伤害加持BySk(cTrId, ls_特殊伤害值, (int)HpMax)));
+		damage = ((ls_类型 == 1) ? ((int)GameData.计算伤害加持BySk(cTrId, damage, (int)HpMax)) : ((int)GameData.计算伤害加持BySk(cTrId, ls_特殊伤害值, (int)HpMax)));
 		if (cTrId >= 0 && cTrId <= 3)
 		{
-			DF.DataTrAttValue[cTrId] += (long)num;
+			DF.DataTrAttValue[cTrId] += (long)damage;
 		}
-		float num2;
+		float damageTakenRate;
 		// Damage taken falls with wave number: linear from about 1.0066 at wave 1 down to 0.0100
 		// at wave 298, then (602 minus wave) divided by 100000 up to wave 599, then a fixed
 		// 0.00000114. Type 2 always takes full damage.
-		num2 = ((!(DF.playerData.DataBoNum <= 297.99f)) ? ((!(DF.playerData.DataBoNum <= 598.99f)) ? 1.14E-06f : ((602f - DF.playerData.DataBoNum) / 1E+05f)) : (-0.0033524614f * DF.playerData.DataBoNum + 1.010091f));
+		damageTakenRate = ((!(DF.playerData.DataBoNum <= 297.99f)) ? ((!(DF.playerData.DataBoNum <= 598.99f)) ? 1.14E-06f : ((602f - DF.playerData.DataBoNum) / 1E+05f)) : (-0.0033524614f * DF.playerData.DataBoNum + 1.010091f));
 		if (敌人类型ID == 2)
 		{
-			num2 = 1f;
+			damageTakenRate = 1f;
 		}
-		承受伤百分比_给中毒用的 = num2;
-		Hpcur -= num * num2;
+		承受伤百分比_给中毒用的 = damageTakenRate;
+		Hpcur -= damage * damageTakenRate;
 		if (摄像机目前是否在我的身上 && (Object)(object)ScrUILeftPanle.Instance.小兵头像Group != (Object)null && (Object)(object)ScrUILeftPanle.Instance.小兵_红 != (Object)null)
 		{
 			Object.Instantiate<GameObject>(UIManageCC.Instance.屏幕飙血obj).transform.SetParent(UIManageCC.Instance.CanvasGameo.transform, false);
-			float num3 = Hpcur / HpMax;
-			if (num3 < 0f || num3 > 1f)
+			float hpRatio = Hpcur / HpMax;
+			if (hpRatio < 0f || hpRatio > 1f)
 			{
 				ScrUILeftPanle.Instance.小兵_红.fillAmount = 0f;
 			}
@@ -1246,7 +1246,7 @@ public class ScrEnemy_1CC : MonoBehaviour
 		}
 		if (ls_类型 == 1)
 		{
-			GameData.返回给释放者的效果BySk(cTrId, num);
+			GameData.返回给释放者的效果BySk(cTrId, damage);
 		}
 		GameData.挂载各种技能buff给小兵(cTrId, this);
 		if (Hpcur <= 0f)
@@ -1268,20 +1268,20 @@ public class ScrEnemy_1CC : MonoBehaviour
 			switch (ls_类型)
 			{
 			case 17081:
-				UIManageCC.Instance.飙血ShowFloatingText(((Component)this).transform.position, Singleton<TextDataManger>.Instance.LocalLanguageDesc(850) + (int)num, new Color(99f, 0f, 0f), 1f, false);
+				UIManageCC.Instance.飙血ShowFloatingText(((Component)this).transform.position, Singleton<TextDataManger>.Instance.LocalLanguageDesc(850) + (int)damage, new Color(99f, 0f, 0f), 1f, false);
 				break;
 			case 20001:
-				UIManageCC.Instance.飙血ShowFloatingText(((Component)this).transform.position, Singleton<TextDataManger>.Instance.LocalLanguageDesc(851) + (int)num, new Color(99f, 99f, 0f), 1f, false);
+				UIManageCC.Instance.飙血ShowFloatingText(((Component)this).transform.position, Singleton<TextDataManger>.Instance.LocalLanguageDesc(851) + (int)damage, new Color(99f, 99f, 0f), 1f, false);
 				break;
 			default:
-				UIManageCC.Instance.飙血ShowFloatingText(((Component)this).transform.position, Utils.将数字转化kmb进((long)num), GetColorByTrId(cTrId), Get飙血的bl(num, cTrId), false);
+				UIManageCC.Instance.飙血ShowFloatingText(((Component)this).transform.position, Utils.将数字转化kmb进((long)damage), GetColorByTrId(cTrId), Get飙血的bl(damage, cTrId), false);
 				break;
 			}
 			if (DF.Eff_飙血特效 && cTrId >= 0 && cTrId <= 3 && (Object)(object)hit_eff[cTrId] != (Object)null)
 			{
-				Transform val = Object.Instantiate<GameObject>(hit_eff[cTrId]).transform;
-				val.SetParent(((Component)this).transform);
-				((Component)val).transform.localPosition = new Vector3(0f, 1.1f, 0f);
+				Transform hitEff = Object.Instantiate<GameObject>(hit_eff[cTrId]).transform;
+				hitEff.SetParent(((Component)this).transform);
+				((Component)hitEff).transform.localPosition = new Vector3(0f, 1.1f, 0f);
 			}
 		}
 		if (ls_类型 == 9)
@@ -1321,10 +1321,10 @@ public class ScrEnemy_1CC : MonoBehaviour
 		if (Hpcur <= 0f)
 		{
 			((Component)HpGroup_).gameObject.SetActive(false);
-			BoxCollider component = ((Component)((Component)this).transform).GetComponent<BoxCollider>();
-			if ((Object)(object)component != (Object)null)
+			BoxCollider boxCollider = ((Component)((Component)this).transform).GetComponent<BoxCollider>();
+			if ((Object)(object)boxCollider != (Object)null)
 			{
-				((Collider)component).enabled = false;
+				((Collider)boxCollider).enabled = false;
 			}
 			AudioManager.Instance.PlayAudioDieEffect(敌人类型ID);
 			ScrEnemyManageCC.Instance.执行某人的火葬流程(this, cTrId);
@@ -1337,13 +1337,13 @@ public class ScrEnemy_1CC : MonoBehaviour
 
 	private IEnumerator 小兵后退(float cMovement, int c倍数)
 	{
-		Vector3 normalized = (((Component)ScrTrManageCC.Instance.Tr_z[准备打的TrId]).transform.position - ((Component)this).transform.position).normalized;
-		Vector3 movement = normalized * MoveSP * cMovement * 2f;
+		Vector3 toTower = (((Component)ScrTrManageCC.Instance.Tr_z[准备打的TrId]).transform.position - ((Component)this).transform.position).normalized;
+		Vector3 movement = toTower * MoveSP * cMovement * 2f;
 		// Each step is smaller than the one before: the divisor is (10i+10)*1.5 for i = 0, 2, 4
 		// and so on, so steps are 1/15, 1/45, 1/75 of the movement, for c倍数/2 steps.
 		for (int i = 0; i < c倍数; i += 2)
 		{
-			((Component)this).transform.Translate(-movement / ((float)(10 * i + 10) * 1.5f), Space.World);
+			((Component)this).transform.Translate(-movement / ((10 * i + 10) * 1.5f), Space.World);
 			yield return (object)new WaitForSeconds(0.005f);
 		}
 	}
@@ -1487,25 +1487,25 @@ public class ScrEnemy_1CC : MonoBehaviour
 		if (ScrEnemyManageCC.Instance.AllEnemys.Count >= 1)
 		{
 			Debug.Log((object)"切换摄像机  打开");
-			int num = 1;
+			int divisor = 1;
 			if (ScrEnemyManageCC.Instance.AllEnemys.Count >= 2)
 			{
-				num = 2;
+				divisor = 2;
 			}
 			// The camera moves to the last enemy when only one is left, otherwise to the one in
 			// the middle of the list, index Count/2 - 1.
-			ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / num - 1].camera_obj.SetActive(true);
-			ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / num - 1].摄像机目前是否在我的身上 = true;
-			if (ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / num - 1].摄像机目前是否在我的身上 && (Object)(object)ScrUILeftPanle.Instance.小兵头像Group != (Object)null && (Object)(object)ScrUILeftPanle.Instance.小兵_红 != (Object)null)
+			ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / divisor - 1].camera_obj.SetActive(true);
+			ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / divisor - 1].摄像机目前是否在我的身上 = true;
+			if (ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / divisor - 1].摄像机目前是否在我的身上 && (Object)(object)ScrUILeftPanle.Instance.小兵头像Group != (Object)null && (Object)(object)ScrUILeftPanle.Instance.小兵_红 != (Object)null)
 			{
-				float num2 = ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / num - 1].Hpcur / ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / num - 1].HpMax;
-				if (num2 < 0f || num2 > 1f)
+				float hpRatio = ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / divisor - 1].Hpcur / ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / divisor - 1].HpMax;
+				if (hpRatio < 0f || hpRatio > 1f)
 				{
 					ScrUILeftPanle.Instance.小兵_红.fillAmount = 0f;
 				}
 				else
 				{
-					ScrUILeftPanle.Instance.小兵_红.fillAmount = ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / num - 1].Hpcur / ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / num - 1].HpMax;
+					ScrUILeftPanle.Instance.小兵_红.fillAmount = ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / divisor - 1].Hpcur / ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / divisor - 1].HpMax;
 				}
 			}
 			ScrUILeftPanle.Instance.小兵头像Group.SetActive(true);
@@ -1539,11 +1539,11 @@ public class ScrEnemy_1CC : MonoBehaviour
 				if (Utils.GetTimeDicByKey("记录死亡临时用的补丁作假cd" + i, 0.1f, "记录极短时间内死亡数") <= 0f)
 				{
 					Utils.GetTimeDicByKey("记录死亡临时用的补丁作假cd" + i, 0.1f, "删除key");
-					for (int num = 99; num > 1; num--)
+					for (int killCount = 99; killCount > 1; killCount--)
 					{
-						if (DF.bd_记录秒死亡的[i] >= num)
+						if (DF.bd_记录秒死亡的[i] >= killCount)
 						{
-							DF.bd_准备往塔上加死亡补丁数字[i] = (int)((float)((num - 1) * (num - 1)) / 13.5f);
+							DF.bd_准备往塔上加死亡补丁数字[i] = (int)((killCount - 1) * (killCount - 1) / 13.5f);
 							break;
 						}
 					}
@@ -1566,15 +1566,15 @@ public class ScrEnemy_1CC : MonoBehaviour
 		}
 		if (DF.Eff_飙血特效 && 当前副本类型 != 2 && DF.Eff_飙血特效 && cTrID >= 0 && cTrID <= 3 && (Object)(object)hit_eff_死亡[cTrID] != (Object)null)
 		{
-			Transform val = Object.Instantiate<GameObject>(hit_eff_死亡[cTrID]).transform;
-			val.SetParent(((Component)this).transform);
-			((Component)val).transform.localPosition = new Vector3(0f, 0.6f, 0f);
-			float r = Utils.GetR(0.5f, 0.9f);
-			((Component)val).transform.localScale = new Vector3(r, r, r);
+			Transform deathEff = Object.Instantiate<GameObject>(hit_eff_死亡[cTrID]).transform;
+			deathEff.SetParent(((Component)this).transform);
+			((Component)deathEff).transform.localPosition = new Vector3(0f, 0.6f, 0f);
+			float effScale = Utils.GetR(0.5f, 0.9f);
+			((Component)deathEff).transform.localScale = new Vector3(effScale, effScale, effScale);
 		}
-		float r2 = Utils.GetR(0f, 1f);
-		((MonoBehaviour)this).Invoke("Invoke_死亡声音", r2);
-		if (r2 >= 0.5f && 敌人类型名 != "大炮" && 敌人类型ID != 2)
+		float soundDelay = Utils.GetR(0f, 1f);
+		((MonoBehaviour)this).Invoke("Invoke_死亡声音", soundDelay);
+		if (soundDelay >= 0.5f && 敌人类型名 != "大炮" && 敌人类型ID != 2)
 		{
 			EnemyAnimator.SetTrigger("dead");
 		}
@@ -1597,21 +1597,21 @@ public class ScrEnemy_1CC : MonoBehaviour
 		// 0.7 seconds with no sinking death animation.
 		if ((Object)ScrEnemyManageCC.Instance != (Object)null && (ScrEnemyManageCC.Instance.当前刷波类型 == 2 || ScrEnemyManageCC.Instance.当前刷波类型 == 3 || cTrID >= 10 || cTrID < 0))
 		{
-			float r3 = Utils.GetR(0f, 0.5f);
-			((MonoBehaviour)this).Invoke("切换摄像机相关流程", r3);
-			((MonoBehaviour)this).Invoke("Invoke_尸体火化开启阀", r3 + 0.2f);
+			float removeDelay = Utils.GetR(0f, 0.5f);
+			((MonoBehaviour)this).Invoke("切换摄像机相关流程", removeDelay);
+			((MonoBehaviour)this).Invoke("Invoke_尸体火化开启阀", removeDelay + 0.2f);
 			return;
 		}
 		火化死亡动画的播放速度 = Utils.GetR(0.5f, 1.1f);
 		EnemyAnimator.speed = 火化死亡动画的播放速度;
 		// The camera switch waits at most 1 second; destruction follows the death animation, 3
 		// seconds divided by its speed.
-		float num2 = 3f / 火化死亡动画的播放速度;
+		float cameraDelay = 3f / 火化死亡动画的播放速度;
 		if (3f / 火化死亡动画的播放速度 >= 1f)
 		{
-			num2 = 1f;
+			cameraDelay = 1f;
 		}
-		((MonoBehaviour)this).Invoke("切换摄像机相关流程", num2);
+		((MonoBehaviour)this).Invoke("切换摄像机相关流程", cameraDelay);
 		((MonoBehaviour)this).Invoke("Invoke_尸体火化开启阀", 3f / 火化死亡动画的播放速度 + 0.1f);
 		if (Utils.GetYFbyBl(0.1f))
 		{
@@ -1633,10 +1633,10 @@ public class ScrEnemy_1CC : MonoBehaviour
 		// The cooldown key is removed along with the object so a new enemy reusing the same name
 		// does not inherit its timer.
 		Object.Destroy((Object)(object)((Component)this).gameObject);
-		string text = "Enemy_CD" + ((Object)((Component)this).gameObject).name;
-		if (Utils.TimeDic.ContainsKey(text))
+		string cdKey = "Enemy_CD" + ((Object)((Component)this).gameObject).name;
+		if (Utils.TimeDic.ContainsKey(cdKey))
 		{
-			Utils.TimeDic.Remove(text);
+			Utils.TimeDic.Remove(cdKey);
 		}
 	}
 }
