@@ -284,9 +284,9 @@ public class LoginUI : MonoBehaviour {
 
         DF.IsAdmin = tdClient.IsAdmin;
 
-        TimeSpan ts2 = DateTime.Now - tdClient.PlayerData.LastRewardTime.ToLocalTime ();
+        TimeSpan sinceLastReward = DateTime.Now - tdClient.PlayerData.LastRewardTime.ToLocalTime ();
 
-        DF.totalTime = ts2.TotalSeconds;
+        DF.totalTime = sinceLastReward.TotalSeconds;
 
         PlayerPrefs.SetString ("userName", login_userID.text);
         PlayerPrefs.DeleteKey ("password");
@@ -322,9 +322,9 @@ public class LoginUI : MonoBehaviour {
 
     }
 
-    public void UpdateLoginUINetClient (bool tog) {
+    public void UpdateLoginUINetClient (bool connected) {
 
-        if (tog) {
+        if (connected) {
             netStatus.sprite = okClient;
             netInfo.text = Singleton<TextDataManger>.Instance.LocalLanguageDesc (131);
             netInfo.color = Color.blue;

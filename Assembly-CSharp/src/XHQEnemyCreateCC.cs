@@ -80,15 +80,15 @@ public class XHQEnemyCreateCC : MonoBehaviour
         {
             sp = ZendaNix.Utils.GetR(1.3f, 2.2f);
         }
-        GameObject obj = Instantiate(EnemyObj_list[c装备编号串[8]], XHQPosManage.Instance.LuJing[0].position, Quaternion.identity);
-        obj.transform.localScale = new Vector3(sp, sp, sp);
-        obj.transform.SetParent(XHQManage.Instance.eff_Enemys__);
+        GameObject enemyObj = Instantiate(EnemyObj_list[c装备编号串[8]], XHQPosManage.Instance.LuJing[0].position, Quaternion.identity);
+        enemyObj.transform.localScale = new Vector3(sp, sp, sp);
+        enemyObj.transform.SetParent(XHQManage.Instance.eff_Enemys__);
 
-        obj.name = "Ey_" + cBoNum + "_" + Oder;
-        XHQEnemy want = obj.GetComponent<XHQEnemy>();
-        XHQEnemyManage.Instance.AllEnemys.Add(want);
+        enemyObj.name = "Ey_" + cBoNum + "_" + Oder;
+        XHQEnemy enemy = enemyObj.GetComponent<XHQEnemy>();
+        XHQEnemyManage.Instance.AllEnemys.Add(enemy);
         XHQDataInfoManger.Instance.ModXHQRankInfo(XHQRankInfotype.Enemy, XHQEnemyManage.Instance.AllEnemys.Count);
-        want.Pos_Next = XHQPosManage.Instance.LuJing[1];
+        enemy.Pos_Next = XHQPosManage.Instance.LuJing[1];
 
         // Below wave 200, base health is wave³ × ones digit / 10, times 1 + part/10 for each part.
         // Wave 23 gives 12167 × 3 / 10 = 3650 before parts. A ones digit of 0 counts as 10.
@@ -100,13 +100,13 @@ public class XHQEnemyCreateCC : MonoBehaviour
         if (XHQEnemyManage.Instance.boNum < 200)
         {
             cBlood = (long)(cBoNum * cBoNum * cBoNum * cGeWei / 10f);
-            cBlood = (long)((float)cBlood * 投进去12345返回一个1点几的小数(c装备编号串[0]));
-            cBlood = (long)((float)cBlood * 投进去12345返回一个1点几的小数(c装备编号串[1]));
-            cBlood = (long)((float)cBlood * 投进去12345返回一个1点几的小数(c装备编号串[3]));
-            cBlood = (long)((float)cBlood * 投进去12345返回一个1点几的小数(c装备编号串[4]));
-            cBlood = (long)((float)cBlood * 投进去12345返回一个1点几的小数(c装备编号串[5]));
-            cBlood = (long)((float)cBlood * 投进去12345返回一个1点几的小数(c装备编号串[6]));
-            cBlood = (long)((float)cBlood * 投进去12345返回一个1点几的小数(c装备编号串[7]));
+            cBlood = (long)(cBlood * 投进去12345返回一个1点几的小数(c装备编号串[0]));
+            cBlood = (long)(cBlood * 投进去12345返回一个1点几的小数(c装备编号串[1]));
+            cBlood = (long)(cBlood * 投进去12345返回一个1点几的小数(c装备编号串[3]));
+            cBlood = (long)(cBlood * 投进去12345返回一个1点几的小数(c装备编号串[4]));
+            cBlood = (long)(cBlood * 投进去12345返回一个1点几的小数(c装备编号串[5]));
+            cBlood = (long)(cBlood * 投进去12345返回一个1点几的小数(c装备编号串[6]));
+            cBlood = (long)(cBlood * 投进去12345返回一个1点几的小数(c装备编号串[7]));
         }
         else
         {
@@ -139,8 +139,8 @@ public class XHQEnemyCreateCC : MonoBehaviour
 
         }
 
-        want.建造本小兵(c装备编号串, 0, cBlood, cMoveSp);
-        Animator reAnimator = want.transform.GetComponent<Animator>();
+        enemy.建造本小兵(c装备编号串, 0, cBlood, cMoveSp);
+        Animator reAnimator = enemy.transform.GetComponent<Animator>();
         if (reAnimator)
         {
             reAnimator.SetBool("run", true);
@@ -169,33 +169,33 @@ public class XHQEnemyCreateCC : MonoBehaviour
         }
 
         float sp = 1;
-        int Xid = 2;
-        if (cType == 1) Xid = 3;
-        else if (cType == 2) Xid = 2;
+        int prefabIndex = 2;
+        if (cType == 1) prefabIndex = 3;
+        else if (cType == 2) prefabIndex = 2;
 
-        GameObject obj = Instantiate(EnemyObj_list[Xid], XHQPosManage.Instance.LuJing[0].position, Quaternion.identity);
-        obj.transform.localScale = new Vector3(sp, sp, sp);
-        obj.transform.SetParent(XHQManage.Instance.eff_Enemys__);
-        XHQEnemy want = obj.GetComponent<XHQEnemy>();
-        XHQEnemyManage.Instance.AllEnemys.Add(want);
+        GameObject enemyObj = Instantiate(EnemyObj_list[prefabIndex], XHQPosManage.Instance.LuJing[0].position, Quaternion.identity);
+        enemyObj.transform.localScale = new Vector3(sp, sp, sp);
+        enemyObj.transform.SetParent(XHQManage.Instance.eff_Enemys__);
+        XHQEnemy enemy = enemyObj.GetComponent<XHQEnemy>();
+        XHQEnemyManage.Instance.AllEnemys.Add(enemy);
         XHQDataInfoManger.Instance.ModXHQRankInfo(XHQRankInfotype.Enemy, XHQEnemyManage.Instance.AllEnemys.Count);
-        want.Pos_Next = XHQPosManage.Instance.LuJing[1];
+        enemy.Pos_Next = XHQPosManage.Instance.LuJing[1];
 
         long blood = 1_0000;
         if (cType == 1)
         {
             DF.金币怪次数 = DF.金币怪次数 + 1;
-            obj.name = "Ey_金币怪_" + DF.金币怪次数 + "_";
+            enemyObj.name = "Ey_金币怪_" + DF.金币怪次数 + "_";
             blood = 1_0000 * DF.金币怪次数;
         }
         else if (cType == 2)
         {
             DF.技能怪次数 = DF.技能怪次数 + 1;
-            obj.name = "Ey_技能怪_" + DF.技能怪次数 + "_";
+            enemyObj.name = "Ey_技能怪_" + DF.技能怪次数 + "_";
             blood = 10_0000 * DF.技能怪次数;
         }
-        want.建造本小兵(new int[] { cType }, 2, blood, cMoveSp);
-        Animator reAnimator = want.transform.GetComponent<Animator>();
+        enemy.建造本小兵(new int[] { cType }, 2, blood, cMoveSp);
+        Animator reAnimator = enemy.transform.GetComponent<Animator>();
         if (reAnimator)
         {
             reAnimator.SetBool("run", true);
