@@ -75,8 +75,8 @@ public class ActivityOnlineTimeInfo : MonoBehaviour
             {
                 BtnState(false);
                 // Example: target 3600, online 1500 leaves 2100 s, shown as "0 : 35 : 0".
-                float time = _targetTime - DF.onLineTime;
-                btnText.text = (int)(time / 3600) + " : " + (int)((time % 3600) / 60) + " : " + (int)((time % 3600) % 60); ;
+                float secondsLeft = _targetTime - DF.onLineTime;
+                btnText.text = (int)(secondsLeft / 3600) + " : " + (int)((secondsLeft % 3600) / 60) + " : " + (int)((secondsLeft % 3600) % 60); ;
             }
         }
         else
@@ -100,8 +100,8 @@ public class ActivityOnlineTimeInfo : MonoBehaviour
             }
             else
             {
-                float time = _targetTime - DF.onLineTime;
-                btnText.text = (int)(time / 3600) + " : " + (int)((time % 3600) / 60) + " : " + (int)((time % 3600) % 60); ;
+                float secondsLeft = _targetTime - DF.onLineTime;
+                btnText.text = (int)(secondsLeft / 3600) + " : " + (int)((secondsLeft % 3600) / 60) + " : " + (int)((secondsLeft % 3600) % 60); ;
             }
         }
     }
@@ -109,9 +109,9 @@ public class ActivityOnlineTimeInfo : MonoBehaviour
     /// true gives a white clickable button with black text; false a black disabled one with white
     /// text.
     /// </summary>
-    public void BtnState(bool _bo)
+    public void BtnState(bool clickable)
     {
-        if (_bo)
+        if (clickable)
         {
             btn.interactable = true;
             btn.image.color = Color.white;

@@ -128,10 +128,10 @@ public class NetManager : MonoBehaviour, IChatHubReceiver
                 end = "";
                 break;
         }
-        var tmpStrName = "<color=#FFB90F>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc(493) + "：</color>";
-        var tmpStr = "<color=#76EE00>" + tmpStrName + "</color>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc(859) +
+        var senderLabel = "<color=#FFB90F>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc(493) + "：</color>";
+        var message = "<color=#76EE00>" + senderLabel + "</color>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc(859) +
                      response.Nickname + verb + "<color=#FFFC00>" + title + "</color>" + end;
-        ChatPanel.Instance.WorldMessageHandle(tmpStr);
-        ChatPanel.Instance.SystemMessageHandle(tmpStr);
+        ChatPanel.Instance.WorldMessageHandle(message);
+        ChatPanel.Instance.SystemMessageHandle(message);
     }
 }

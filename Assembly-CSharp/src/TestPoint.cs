@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 
 public class TestPoint : MonoBehaviour
 {
-    int num;
+    int heldSeconds;
     public int index;
     bool PointDown;
     bool PointEnter;
@@ -22,8 +22,8 @@ public class TestPoint : MonoBehaviour
         // counting.
         if (PointDown)
         {
-             num++;
-            Debug.Log("  Index :  " + index + " num : " + num);
+             heldSeconds++;
+            Debug.Log("  Index :  " + index + " num : " + heldSeconds);
         }
 
         if (Input.touchCount <= 0)
@@ -34,19 +34,19 @@ public class TestPoint : MonoBehaviour
         // Hover counts only while exactly one finger is down.
         if (Input.touchCount == 1 && PointEnter)
         {
-            num++;
-            Debug.Log("  Index :  " + index + "  num : " + num);
+            heldSeconds++;
+            Debug.Log("  Index :  " + index + "  num : " + heldSeconds);
         }
     }
 
     
-    public void Test1(bool tog)
+    public void Test1(bool down)
     {
-        PointDown = tog;
+        PointDown = down;
     }
 
-    public void Test2(bool tog)
+    public void Test2(bool entered)
     {
-        PointEnter = tog;
+        PointEnter = entered;
     }
 }

@@ -8,7 +8,7 @@ public class activityADInfo : MonoBehaviour
     public Text InfoText;
     public Text btnText;
     public Button btn;
-    string str;
+    string savedInfo;
     bool _isRewarding = false;
     // Use this for initialization
     void Start()
@@ -29,7 +29,7 @@ public class activityADInfo : MonoBehaviour
             });
     }
 
-    public async void SendAdsSignMessage(int num)
+    public async void SendAdsSignMessage(int rewardType)
     {
         // Drops overlapping requests while a reward call is awaited; the flag is cleared before
         // the response is handled.
@@ -39,8 +39,8 @@ public class activityADInfo : MonoBehaviour
         }
         _isRewarding = true;
 
-        DF.RewardType = num;
-        var response = await NetManager.Instance.GameService.PangolinReward(num);
+        DF.RewardType = rewardType;
+        var response = await NetManager.Instance.GameService.PangolinReward(rewardType);
         _isRewarding = false;
         // A non-null response opens the award panel; a null one adds the tier to DF.SignStage and
         // redraws this row as claimed.
@@ -52,7 +52,7 @@ public class activityADInfo : MonoBehaviour
         {
             DF.SignStage.Add(Type);     
             GameManager.Instance.ShowHUD(Singleton<TextDataManger>.Instance.LocalLanguageDesc(238));
-            UpdateActivityInfo(str, Type);
+            UpdateActivityInfo(savedInfo, Type);
         }
     }
 
@@ -63,7 +63,7 @@ public class activityADInfo : MonoBehaviour
     /// </summary>
     public void UpdateActivityInfo(string info, int targetDay)
     {
-        str = info;
+        savedInfo = info;
         DataText.text = Singleton<TextDataManger>.Instance.LocalLanguageDesc(239) + " <color=orange>" + targetDay + "</color>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc(240);
         InfoText.text = info;
         Type = targetDay;
