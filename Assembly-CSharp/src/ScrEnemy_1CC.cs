@@ -752,7 +752,7 @@ public class ScrEnemy_1CC : MonoBehaviour
 			}
 			处理反甲反击吸收等业务逻辑(准备打的TrId);
 		}
-		nextSendTickCount = Environment.TickCount + 250;
+		nextSendTickCount = Environment.TickCount + timeSpanMs;
 	}
 
 	private void 处理反甲反击吸收等业务逻辑(int ls_准备打的TrId)
