@@ -304,13 +304,13 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public void GetXHQGift(int time, Dictionary<int, int> itemDic)
+    public void GetXHQGift(int leftTimes, Dictionary<int, int> itemDic)
     {
         if (waitingPanel.gameObject.activeSelf) //关闭等待界面
         {
             CloseWaitingPanel();
         }
-        DF.XHQLeftTimes = time;
+        DF.XHQLeftTimes = leftTimes;
         if (ScrUILeftPanle.Instance != null)
         {
             ScrUILeftPanle.Instance.FubenState();
@@ -359,9 +359,9 @@ public class GameManager : MonoBehaviour
 
     public void OnAdsOver(PangolinEndResponse result)
     {
-        var str = Singleton<TextDataManger>.Instance.LocalLanguageDesc(20) + " " + result.GetVoucher + " " +
+        var message = Singleton<TextDataManger>.Instance.LocalLanguageDesc(20) + " " + result.GetVoucher + " " +
                   Singleton<TextDataManger>.Instance.LocalLanguageDesc(491);
-        OpenMessageBox(str, 50, 1f);
+        OpenMessageBox(message, 50, 1f);
         if (ScrUILeftPanle.Instance != null)
         {
             ScrUILeftPanle.Instance.FubenState();
@@ -656,7 +656,7 @@ public class GameManager : MonoBehaviour
     /// 打开公告栏
     /// </summary>
     /// <param name="message"></param>
-    public void OpenMessageBox(string str, int sizi, float num = 1f, string type = "普通弹窗", object obj = null)
+    public void OpenMessageBox(string str, int fontSize, float scale = 1f, string type = "普通弹窗", object payload = null)
     {
         if (string.IsNullOrEmpty(str))
         {
@@ -666,21 +666,21 @@ public class GameManager : MonoBehaviour
         if (str.Length <= 90)
         {
             noticeboardText_smo.SetActive(false);
-            Text text = noticeboardText_big.transform.GetComponent<Text>();
-            text.text = str;
-            text.fontSize = sizi;
+            Text messageText = noticeboardText_big.transform.GetComponent<Text>();
+            messageText.text = str;
+            messageText.fontSize = fontSize;
             noticeboardText_big.SetActive(true);
         }
         else
         {
             noticeboardText_big.SetActive(false);
-            Text text = noticeboardText_smo.transform.GetComponent<Text>();
-            text.text = str;
-            text.fontSize = sizi;
+            Text messageText = noticeboardText_smo.transform.GetComponent<Text>();
+            messageText.text = str;
+            messageText.fontSize = fontSize;
             noticeboardText_smo.SetActive(true);
         }
 
-        noticeboard.localScale = new Vector3(num, num, 1f);
+        noticeboard.localScale = new Vector3(scale, scale, 1f);
         noticeboard.gameObject.SetActive(true);
 
         // Listeners from the previous box are cleared so an earlier type's action cannot fire. The
@@ -697,7 +697,7 @@ public class GameManager : MonoBehaviour
             case "禁言面板":
                 // The name is stored for CloseForbiddenChatPanel, which reads it when OK is
                 // pressed.
-                _username = obj as string;
+                _username = payload as string;
                 oKBtn.onClick.AddListener(CloseForbiddenChatPanel);
                 break;
             case "普通弹窗":
@@ -778,13 +778,13 @@ public class GameManager : MonoBehaviour
 
                     // A null payload ends the handler before the box is hidden, so the box stays
                     // open.
-                    if (obj == null)
+                    if (payload == null)
                     {
                         return;
                     }
 
                     // The payload must be a MarketSendInfo. Any other type throws here.
-                    var info = (MarketSendInfo)obj;
+                    var info = (MarketSendInfo)payload;
                     var itemID = info.iteamID;
                     var _type = info.type;
                     var needCount = info.count;
@@ -851,16 +851,16 @@ public class GameManager : MonoBehaviour
                 oKBtn.onClick.AddListener(() =>
                 {
                     noticeboard.gameObject.SetActive(false);
-                    var com = (CommodityData)obj;
-                    Debug.LogWarning("购买商品 : " + com?.Name);
+                    var commodity = (CommodityData)payload;
+                    Debug.LogWarning("购买商品 : " + commodity?.Name);
                 });
                 break;
             case "购买礼包":
                 oKBtn.onClick.AddListener(() =>
                 {
                     noticeboard.gameObject.SetActive(false);
-                    var com = (KacData)obj;
-                    Debug.LogWarning("购买礼包 : " + com?.Name);
+                    var gift = (KacData)payload;
+                    Debug.LogWarning("购买礼包 : " + gift?.Name);
                 });
                 break;
             case "66确认":
@@ -868,12 +868,12 @@ public class GameManager : MonoBehaviour
                 {
                     // The payload is expected as [tower id, item id]. A null payload just closes
                     // the box.
-                    var _info = (int[])obj;
+                    var towerAndItem = (int[])payload;
                     noticeboard.gameObject.SetActive(false);
-                    if (_info != null)
+                    if (towerAndItem != null)
                     {
-                        Debug.Log("***66确认*******" + _info[0] + "  " + _info[1]);
-                        SendTakeSixSixMessage(_info[0], _info[1]);
+                        Debug.Log("***66确认*******" + towerAndItem[0] + "  " + towerAndItem[1]);
+                        SendTakeSixSixMessage(towerAndItem[0], towerAndItem[1]);
                     }
 
                     Debug.Log("===================");
@@ -883,14 +883,14 @@ public class GameManager : MonoBehaviour
             case "活动商品":
                 oKBtn.onClick.AddListener(() =>
                 {
-                    if (obj == null)
+                    if (payload == null)
                     {
                         return;
                     }
 
                     // The payload is expected as [product id, quantity].
-                    var _info = (int[])obj;
-                    SendBuyActivityProduct(_info[0], _info[1]);
+                    var productAndCount = (int[])payload;
+                    SendBuyActivityProduct(productAndCount[0], productAndCount[1]);
                     noticeboard.gameObject.SetActive(false);
                 });
                 break;
@@ -952,13 +952,13 @@ public class GameManager : MonoBehaviour
                 oKBtn.onClick.AddListener(() =>
                 {
                     noticeboard.gameObject.SetActive(false);
-                    if (obj == null)
+                    if (payload == null)
                     {
                         return;
                     }
 
                     // The payload must be a boxed int.
-                    int code = (int)obj;
+                    int code = (int)payload;
                     SendNetDHPanel(code);
                 });
                 closeBtn.onClick.AddListener(() => { noticeboard.gameObject.SetActive(false); });
@@ -981,12 +981,12 @@ public class GameManager : MonoBehaviour
                     if (TimerManager.Instance.GetTimerLeft("AcGift") <= 0)
                     {
                         noticeboard.gameObject.SetActive(false);
-                        if (obj == null)
+                        if (payload == null)
                         {
                             return;
                         }
 
-                        var info = (BundleResponse)obj;
+                        var info = (BundleResponse)payload;
                         SendGetGiftGoods(info);
                     }
                     else
@@ -1001,7 +1001,7 @@ public class GameManager : MonoBehaviour
                 {
                     noticeboard.gameObject.SetActive(false);
                     // The payload is the child index of the purchase row to buy from.
-                    CJGPanel.Instance.playerCPNode.GetChild((int)obj).GetComponent<MyCJGSample>()
+                    CJGPanel.Instance.playerCPNode.GetChild((int)payload).GetComponent<MyCJGSample>()
                         .GetBuyBookLibrary();
                 });
                 closeBtn.onClick.AddListener(() => { noticeboard.gameObject.SetActive(false); });
@@ -1010,17 +1010,17 @@ public class GameManager : MonoBehaviour
                 oKBtn.onClick.AddListener(() =>
                 {
                     noticeboard.gameObject.SetActive(false);
-                    if (obj != null)
+                    if (payload != null)
                     {
                         // A null payload falls back to level 1. The same value is persisted under
                         // "EnemyNumLevel" so it survives a restart.
-                        DF.Eff_小兵数量 = (int)obj;
+                        DF.Eff_小兵数量 = (int)payload;
                     }
                     else
                     {
                         DF.Eff_小兵数量 = 1;
                     }
-                    PlayerPrefs.SetInt("EnemyNumLevel", obj != null ? (int)obj : 1);
+                    PlayerPrefs.SetInt("EnemyNumLevel", payload != null ? (int)payload : 1);
                     BackGameScence();
                 });
                 closeBtn.onClick.AddListener(() => { noticeboard.gameObject.SetActive(false); });
@@ -1038,9 +1038,9 @@ public class GameManager : MonoBehaviour
         //根据信息量调整文本框
         noticeboard.gameObject.SetActive(true);
         noticeboardText_smo.SetActive(false);
-        Text text = noticeboardText_big.transform.GetComponent<Text>();
-        text.text = str;
-        text.fontSize = 50;
+        Text messageText = noticeboardText_big.transform.GetComponent<Text>();
+        messageText.text = str;
+        messageText.fontSize = 50;
         noticeboardText_big.SetActive(true);
 
         // This overload always shows yes/no buttons and fixes the font size at 50. Only "退出游戏"
@@ -1110,17 +1110,17 @@ public class GameManager : MonoBehaviour
         Application.Quit();
     }
 
-    public void CheckVipAddChange(long num)
+    public void CheckVipAddChange(long newTotal)
     {
-        foreach (var tmp in DF.vipInfo)
+        foreach (var vipTier in DF.vipInfo)
         {
             // Finds the tier whose range holds the current total (DF.DHQCoast). It raises the
-            // level by one only if the new total num reaches that tier's next threshold.
+            // level by one only if the new total (newTotal) reaches that tier's next threshold.
             // DF.DHQCoast must still hold the old total when this runs.
-            if (tmp.NextCoast > DF.DHQCoast && tmp.DHQCoast <= DF.DHQCoast && num >= tmp.NextCoast)
+            if (vipTier.NextCoast > DF.DHQCoast && vipTier.DHQCoast <= DF.DHQCoast && newTotal >= vipTier.NextCoast)
             {
-                DF.VipLv = tmp.lv + 1;
-                DF.SignTimeScale = tmp.timeScale;
+                DF.VipLv = vipTier.lv + 1;
+                DF.SignTimeScale = vipTier.timeScale;
                 UpdateGameData();
                 break;
             }
@@ -1129,12 +1129,12 @@ public class GameManager : MonoBehaviour
 
     public void UpdatekVipLv()
     {
-        foreach (var tmp in DF.vipInfo)
+        foreach (var vipTier in DF.vipInfo)
         {
-            if (tmp.NextCoast > DF.DHQCoast && tmp.DHQCoast <= DF.DHQCoast)
+            if (vipTier.NextCoast > DF.DHQCoast && vipTier.DHQCoast <= DF.DHQCoast)
             {
-                DF.VipLv = tmp.lv;
-                DF.SignTimeScale = tmp.timeScale;
+                DF.VipLv = vipTier.lv;
+                DF.SignTimeScale = vipTier.timeScale;
                 break;
             }
         }
@@ -1289,10 +1289,10 @@ public class GameManager : MonoBehaviour
 
     public async void BYSend(int skillid)
     {
-        int info = await NetManager.Instance.GameService.Variation(GameData.tid);
-        if (info != -1)
+        int result = await NetManager.Instance.GameService.Variation(GameData.tid);
+        if (result != -1)
         {
-            if (info == 1)
+            if (result == 1)
             {
                 // Animation and broadcast happen only the first time the tower becomes mutated.
                 // The flag is set after the check.
@@ -1324,10 +1324,10 @@ public class GameManager : MonoBehaviour
     public async void SendTakeSkillBookMessage(int _townID, int _iteamID, bool _isTip)
     {
         DF.takeType = 2;
-        int[] info = await NetManager.Instance.GameService.TakeSkillBook(_iteamID, _townID);
+        int[] newSkills = await NetManager.Instance.GameService.TakeSkillBook(_iteamID, _townID);
         // A null reply means the exchange failed. The item is removed locally and the error
         // counter rises.
-        if (info == null)
+        if (newSkills == null)
         {
             AudioManager.Instance.PlayAudioEffect("提示_异常提示时_背包不足道具不足等", 1, 1f);
             Instance.OpenMessageBox(Singleton<TextDataManger>.Instance.LocalLanguageDesc(296), 35);
@@ -1337,10 +1337,10 @@ public class GameManager : MonoBehaviour
         else
         {
             UseIteam(_iteamID);
-            var list = new List<int>();
-            foreach (int i in info)
+            var skillList = new List<int>();
+            foreach (int i in newSkills)
             {
-                list.Add(i);
+                skillList.Add(i);
             }
 
             // With a tip, the result goes to the study panel to display. Without one, the skills
@@ -1349,12 +1349,12 @@ public class GameManager : MonoBehaviour
             {
                 if (StudySkillPanel.instance != null)
                 {
-                    StudySkillPanel.instance.IsStudy(list, _townID);
+                    StudySkillPanel.instance.IsStudy(skillList, _townID);
                 }
             }
             else
             {
-                DF.playerData.skills[_townID].skills = list;
+                DF.playerData.skills[_townID].skills = skillList;
                 DF.pDt = GameData.LoadingPDtByTCP(DF.playerData);
                 ScrUIRightPanle.Instance.刷新塔的各项属性();
             }
@@ -1401,12 +1401,12 @@ public class GameManager : MonoBehaviour
                 // otherwise a local message. Above 10000 always broadcasts.
                 if (8000 < ap && ap <= 9000)
                 {
-                    var tmpStrName = "<color=#FFB90F>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc(493) + "：</color>";
-                    var tmpStr = "<color=#76EE00>" + tmpStrName + "</color>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc(859) +
+                    var messageTitle = "<color=#FFB90F>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc(493) + "：</color>";
+                    var message = "<color=#76EE00>" + messageTitle + "</color>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc(859) +
                                  DF.playerData.Name + Singleton<TextDataManger>.Instance.LocalLanguageDesc(860) + "<color=#FFFC00>" +
                                  Singleton<TextDataManger>.Instance.LocalLanguageDesc(475) + "</color>" +
                                  Singleton<TextDataManger>.Instance.LocalLanguageDesc(861);
-                    ChatPanel.Instance.SystemMessageHandle(tmpStr);
+                    ChatPanel.Instance.SystemMessageHandle(message);
                 }
                 else if (9000 < ap && ap <= 10000)
                 {
@@ -1416,13 +1416,13 @@ public class GameManager : MonoBehaviour
                     }
                     else //否则只发自己可见消息
                     {
-                        var tmpStrName = "<color=#FFB90F>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc(493) + "：</color>";
-                        var tmpStr = "<color=#76EE00>" + tmpStrName + "</color>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc(859) +
+                        var messageTitle = "<color=#FFB90F>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc(493) + "：</color>";
+                        var message = "<color=#76EE00>" + messageTitle + "</color>" + Singleton<TextDataManger>.Instance.LocalLanguageDesc(859) +
                                      DF.playerData.Name + Singleton<TextDataManger>.Instance.LocalLanguageDesc(860) + "<color=#FFFC00>" +
                                      Singleton<TextDataManger>.Instance.LocalLanguageDesc(476) + "</color>" +
                                      Singleton<TextDataManger>.Instance.LocalLanguageDesc(861);
-                        ChatPanel.Instance.WorldMessageHandle(tmpStr);
-                        ChatPanel.Instance.SystemMessageHandle(tmpStr);
+                        ChatPanel.Instance.WorldMessageHandle(message);
+                        ChatPanel.Instance.SystemMessageHandle(message);
                     }
                 }
                 else if (ap > 10000)
@@ -1469,8 +1469,8 @@ public class GameManager : MonoBehaviour
     /// <param name="_iteamID"></param>
     public async void SendStudyMedicineMessage(int _town, int _iteamID)
     {
-        int info = await NetManager.Instance.GameService.TakePowerGrid(_town, _iteamID);
-        switch (info)
+        int result = await NetManager.Instance.GameService.TakePowerGrid(_town, _iteamID);
+        switch (result)
         {
             case (-1):
                 // On -1 the item is kept. On -2 the item is removed locally because the server
@@ -1530,12 +1530,12 @@ public class GameManager : MonoBehaviour
     public async void SendTakeMessage(int _type, int _townID, int _apID, int _iteamID)
     {
         DF.takeType = _type;
-        double info = await NetManager.Instance.GameService.TakeMedicine(_iteamID, _townID, _apID);
+        double apNum = await NetManager.Instance.GameService.TakeMedicine(_iteamID, _townID, _apID);
         // A negative value signals failure. Zero or more is the new attribute value passed to
         // OnMedicine.
-        if (info >= 0)
+        if (apNum >= 0)
         {
-            OnMedicine(info, _townID, _iteamID, _apID);
+            OnMedicine(apNum, _townID, _iteamID, _apID);
         }
         else
         {
@@ -1680,12 +1680,12 @@ public class GameManager : MonoBehaviour
 
     public void GetGiftETC(ExchangeResponse info)
     {
-        var str = "";
+        var awardText = "";
         // Gold and the run counts are added to the local values. Diamonds and vouchers below are
         // overwritten with the server totals.
         if (info.Gold > 0)
         {
-            str += Singleton<TextDataManger>.Instance.LocalLanguageDesc(5) + info.Gold;
+            awardText += Singleton<TextDataManger>.Instance.LocalLanguageDesc(5) + info.Gold;
             DF.playerData.DataGold = DF.playerData.DataGold + info.Gold;
         }
 
@@ -1696,7 +1696,7 @@ public class GameManager : MonoBehaviour
                 RedPotManger.fubenBtnNum = 1;
             }
 
-            str += Singleton<TextDataManger>.Instance.LocalLanguageDesc(589) + info.LuMasterTimes;
+            awardText += Singleton<TextDataManger>.Instance.LocalLanguageDesc(589) + info.LuMasterTimes;
             DF.LuMasterLeftTimes = DF.LuMasterLeftTimes + info.LuMasterTimes;
         }
 
@@ -1707,7 +1707,7 @@ public class GameManager : MonoBehaviour
                 RedPotManger.fubenBtnNum = 1;
             }
 
-            str += Singleton<TextDataManger>.Instance.LocalLanguageDesc(590) + info.GreenCircleTimes;
+            awardText += Singleton<TextDataManger>.Instance.LocalLanguageDesc(590) + info.GreenCircleTimes;
             DF.XHQLeftTimes = DF.XHQLeftTimes + info.GreenCircleTimes;
         }
 
@@ -1718,18 +1718,18 @@ public class GameManager : MonoBehaviour
                 RedPotManger.pvpBtnNum = 1;
             }
 
-            str += Singleton<TextDataManger>.Instance.LocalLanguageDesc(591) + info.ArenaTimes;
+            awardText += Singleton<TextDataManger>.Instance.LocalLanguageDesc(591) + info.ArenaTimes;
             DF.jjcNum = DF.jjcNum + info.ArenaTimes;
         }
 
         if (info.GetDiamond > 0)
         {
-            str += Singleton<TextDataManger>.Instance.LocalLanguageDesc(6) + info.GetDiamond;
+            awardText += Singleton<TextDataManger>.Instance.LocalLanguageDesc(6) + info.GetDiamond;
         }
 
         foreach (var kvPair in info.ItemDic)
         {
-            str = str + Singleton<TextDataManger>.Instance.LocalLanguageDesc(20) +
+            awardText = awardText + Singleton<TextDataManger>.Instance.LocalLanguageDesc(20) +
                   GameData.GetIteamName(kvPair.Key) + " " + kvPair.Value + Singleton<TextDataManger>.Instance.LocalLanguageDesc(248);
             if (DF.bpItemDataDic.ContainsKey(kvPair.Key))
             {
@@ -1757,7 +1757,7 @@ public class GameManager : MonoBehaviour
         NewShopPanel.Instance.UpdateMoshiNumText();
         NewShopPanel.Instance.UpdateDHQNum();
         ATMTools.DisposeBackPackInfo();
-        OpenMessageBox(str, 50);
+        OpenMessageBox(awardText, 50);
     }
 
     /// <summary>
@@ -1767,8 +1767,7 @@ public class GameManager : MonoBehaviour
     public async void SendNetDHPanel(int code)
     {
         var res = await NetManager.Instance.GameService.VoucherConvert(code);
-        var iResult = res.Result;
-        switch (iResult)
+        switch (res.Result)
         {
             case -1:
                 AudioManager.Instance.PlayAudioEffect("提示_异常提示时_背包不足道具不足等", 1, 1f);
@@ -1811,20 +1810,20 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public async void SendBuyActivityProduct(int id, int num)
+    public async void SendBuyActivityProduct(int id, int quantity)
     {
-        ProductResponse info = await NetManager.Instance.GameService.Product(id, num);
+        ProductResponse info = await NetManager.Instance.GameService.Product(id, quantity);
         switch (info.Result)
         {
             case -1:
                 ShowHUD(Singleton<TextDataManger>.Instance.LocalLanguageDesc(366));
                 // Products are matched by their Amount field against id. Only the first match is
                 // changed.
-                foreach (var tmpInfo in DF.productList)
+                foreach (var product in DF.productList)
                 {
-                    if (tmpInfo.Amount == id)
+                    if (product.Amount == id)
                     {
-                        TimerManager.Instance.Destroy(tmpInfo.ItemId.ToString());
+                        TimerManager.Instance.Destroy(product.ItemId.ToString());
                         break;
                     }
                 }
@@ -1836,12 +1835,12 @@ public class GameManager : MonoBehaviour
                 break;
             case -3:
                 ShowHUD(Singleton<TextDataManger>.Instance.LocalLanguageDesc(367));
-                foreach (var tmpInfo in DF.productList)
+                foreach (var product in DF.productList)
                 {
-                    if (tmpInfo.Amount == id)
+                    if (product.Amount == id)
                     {
                         // Sold out: the left count is zeroed locally.
-                        tmpInfo.LeftNum = 0;
+                        product.LeftNum = 0;
                         break;
                     }
                 }
@@ -1849,19 +1848,19 @@ public class GameManager : MonoBehaviour
                 break;
             case -4:
                 ShowHUD(Singleton<TextDataManger>.Instance.LocalLanguageDesc(368));
-                foreach (var tmpInfo in DF.productList)
+                foreach (var product in DF.productList)
                 {
-                    if (tmpInfo.Amount == id)
+                    if (product.Amount == id)
                     {
-                        if (DF.playerData.hasBuyACIteam.ContainsKey(tmpInfo.Amount))
+                        if (DF.playerData.hasBuyACIteam.ContainsKey(product.Amount))
                         {
                             // Limit reached: the bought count is set to the product's limit so the
                             // limit check blocks further buys.
-                            DF.playerData.hasBuyACIteam[tmpInfo.Amount] = tmpInfo.LimitTimes;
+                            DF.playerData.hasBuyACIteam[product.Amount] = product.LimitTimes;
                         }
                         else
                         {
-                            DF.playerData.hasBuyACIteam.Add(tmpInfo.Amount, tmpInfo.LimitTimes);
+                            DF.playerData.hasBuyACIteam.Add(product.Amount, product.LimitTimes);
                         }
 
                         break;
@@ -1871,35 +1870,35 @@ public class GameManager : MonoBehaviour
                 break;
             default:
                 DF.playerData.Diamond = info.Diamond;
-                foreach (var tmpInfo in DF.productList)
+                foreach (var product in DF.productList)
                 {
-                    if (tmpInfo.Amount == id)
+                    if (product.Amount == id)
                     {
-                        // On success, stock, bought count and backpack all change by num. Diamonds
+                        // On success, stock, bought count and backpack all change by quantity. Diamonds
                         // take the server total.
-                        tmpInfo.LeftNum = tmpInfo.LeftNum - num;
+                        product.LeftNum = product.LeftNum - quantity;
                         // 限购
-                        if (DF.playerData.hasBuyACIteam.ContainsKey(tmpInfo.Amount))
+                        if (DF.playerData.hasBuyACIteam.ContainsKey(product.Amount))
                         {
-                            DF.playerData.hasBuyACIteam[tmpInfo.Amount] =
-                                DF.playerData.hasBuyACIteam[tmpInfo.Amount] + num;
+                            DF.playerData.hasBuyACIteam[product.Amount] =
+                                DF.playerData.hasBuyACIteam[product.Amount] + quantity;
                         }
                         else
                         {
-                            DF.playerData.hasBuyACIteam.Add(tmpInfo.Amount, num);
+                            DF.playerData.hasBuyACIteam.Add(product.Amount, quantity);
                         }
 
-                        if (DF.bpItemDataDic.ContainsKey(tmpInfo.ItemId))
+                        if (DF.bpItemDataDic.ContainsKey(product.ItemId))
                         {
-                            DF.bpItemDataDic[tmpInfo.ItemId].count += num;
+                            DF.bpItemDataDic[product.ItemId].count += quantity;
                         }
                         else
                         {
-                            DF.bpItemDataDic.Add(tmpInfo.ItemId,
+                            DF.bpItemDataDic.Add(product.ItemId,
                                 new Iteam
                                 {
-                                    iteamID = tmpInfo.ItemId,
-                                    count = num
+                                    iteamID = product.ItemId,
+                                    count = quantity
                                 });
                         }
 
@@ -2066,11 +2065,11 @@ public class GameManager : MonoBehaviour
         hudNode.gameObject.SetActive(true);
         // Each message creates its own HUD instance under the node, so several can be on screen at
         // once.
-        GameObject obj = Instantiate(hud, hudNode);
-        obj.transform.SetParent(hudNode);
-        obj.transform.localScale = Vector3.one;
-        obj.transform.localRotation = Quaternion.identity;
-        obj.GetComponentInChildren<HudComponent>().Str = str;
+        GameObject hudObj = Instantiate(hud, hudNode);
+        hudObj.transform.SetParent(hudNode);
+        hudObj.transform.localScale = Vector3.one;
+        hudObj.transform.localRotation = Quaternion.identity;
+        hudObj.GetComponentInChildren<HudComponent>().Str = str;
         // Each HUD schedules a check 3 s later that hides the node once it has no children left.
         Invoke("CloseHUDPanel", 3f);
     }
@@ -2113,15 +2112,15 @@ public class GameManager : MonoBehaviour
     /// 加载场景异步
     /// </summary>
     /// <param name="sceneName"></param>
-    /// <param name="lse"></param>
-    public void LoadScene(string sceneName, LoadSceneEvent lse)
+    /// <param name="onLoaded"></param>
+    public void LoadScene(string sceneName, LoadSceneEvent onLoaded)
     {
         // Restores Time.timeScale to 1 before loading. The cloud animations and
         // WaitForSeconds-based coroutines do not advance while the game is paused.
         Instance.ContinueGame();
         // Only one callback is kept. A second LoadScene before the first finishes replaces the
         // callback of the earlier load.
-        OnLoadScene = lse;
+        OnLoadScene = onLoaded;
         白云闭幕式(1f);
         StartCoroutine(LoadScene(sceneName));
     }
@@ -2343,13 +2342,13 @@ public class GameManager : MonoBehaviour
 
         foreach (var item in baseItems)
         {
-            GameObject start = UnityEngine.Object.Instantiate(skillBook, showViewPoint.transform.position,
+            GameObject card = UnityEngine.Object.Instantiate(skillBook, showViewPoint.transform.position,
                 Quaternion.identity);
-            start.transform.SetParent(showViewPoint);
-            start.transform.localScale = new Vector3(1f, 1f, 1f);
-            start.GetComponent<SkillBookForAwardPanel>().UpdateSkillInfo(item.Value);
-            start.transform.Find("IsSelect").GetComponent<Toggle>().isOn = false;
-            start.transform.Find("IsSelect").GetComponent<Toggle>().enabled = false;
+            card.transform.SetParent(showViewPoint);
+            card.transform.localScale = new Vector3(1f, 1f, 1f);
+            card.GetComponent<SkillBookForAwardPanel>().UpdateSkillInfo(item.Value);
+            card.transform.Find("IsSelect").GetComponent<Toggle>().isOn = false;
+            card.transform.Find("IsSelect").GetComponent<Toggle>().enabled = false;
         }
     }
 
@@ -2416,16 +2415,16 @@ public class GameManager : MonoBehaviour
 
         foreach (var item in iteams)
         {
-            GameObject start = UnityEngine.Object.Instantiate(skillBook, showViewPoint.transform.position,
+            GameObject card = UnityEngine.Object.Instantiate(skillBook, showViewPoint.transform.position,
                 Quaternion.identity);
-            start.transform.SetParent(showViewPoint);
-            start.transform.localScale = new Vector3(1f, 1f, 1f);
+            card.transform.SetParent(showViewPoint);
+            card.transform.localScale = new Vector3(1f, 1f, 1f);
             var iteamData = GameData.iteamDataManager.GetData(item.Key);
             // When the item data is missing, the card is still created but keeps the template's
             // content.
             if (iteamData != null)
             {
-                start.GetComponent<SkillBookForAwardPanel>().UpdateSkillInfo(new IteamInfo
+                card.GetComponent<SkillBookForAwardPanel>().UpdateSkillInfo(new IteamInfo
                 {
                     id = item.Key,
                     count = item.Value,
@@ -2435,8 +2434,8 @@ public class GameManager : MonoBehaviour
                 });
             }
 
-            start.GetComponent<SkillBookForAwardPanel>().select.isOn = false;
-            start.GetComponent<SkillBookForAwardPanel>().select.enabled = false;
+            card.GetComponent<SkillBookForAwardPanel>().select.isOn = false;
+            card.GetComponent<SkillBookForAwardPanel>().select.enabled = false;
         }
     }
     
@@ -2488,19 +2487,19 @@ public class GameManager : MonoBehaviour
             }
 
             ATMTools.DisposeBackPackInfo();
-            var tmpDic = new Dictionary<int, int>();
+            var doubledItems = new Dictionary<int, int>();
             if (res.ItemDic.Count > 0)
             {
                 foreach (var item in res.ItemDic)
                 {
                     // Each displayed count is doubled. For example, 3 of an item returned shows as
                     // 6 on the award panel.
-                    tmpDic.Add(item.Key, item.Value * 2);
+                    doubledItems.Add(item.Key, item.Value * 2);
                 }
             }
 
             // Type 6 makes the OK button route back through BackGameScenceNPGudeTip.
-            AwardIteam(6, (res.GetGold * 2), (res.GetDiamond * 2), tmpDic, false);
+            AwardIteam(6, (res.GetGold * 2), (res.GetDiamond * 2), doubledItems, false);
         }
     }
 
@@ -2581,9 +2580,9 @@ public class GameManager : MonoBehaviour
 
     public async void 积分兑换魔石(int c兑换方式 = 1)
     {
-        var data = await NetManager.Instance.GameService.ConvertDiamond(DF.playerData.TotalScore, c兑换方式);
+        var diamond = await NetManager.Instance.GameService.ConvertDiamond(DF.playerData.TotalScore, c兑换方式);
         // The score is zeroed locally after conversion, then the game scene reloads.
-        DF.playerData.Diamond = data;
+        DF.playerData.Diamond = diamond;
         DF.playerData.TotalScore = 0;
         BackGameScence();
     }
