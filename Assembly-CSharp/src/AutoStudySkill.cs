@@ -6,19 +6,19 @@ using UnityEngine.UI;
 using ChatApp.Shared;
 
 /// <summary>
-/// While DF.isAutoStudy is set, sends one skill-book request about every 100 ms. num counts books
+/// While DF.isAutoStudy is set, sends one skill-book request about every 100 ms. usedBookCount counts books
 /// used in the current run.
 /// </summary>
 public class AutoStudySkill : MonoBehaviour
 {
-    int num;
+    int usedBookCount;
     int nextSendTickCount = Environment.TickCount;
     const int timeSpanMs = 100;
 
     // Start is called before the first frame update
     void Start()
     {
-        num = 0;
+        usedBookCount = 0;
 
     }
 
@@ -30,7 +30,7 @@ public class AutoStudySkill : MonoBehaviour
             return;
         }
 
-        // num resets only on a polled tick when auto-study is off, so the counts restart with the
+        // usedBookCount resets only on a polled tick when auto-study is off, so the counts restart with the
         // next run.
         if (DF.isAutoStudy == true)
         {
@@ -38,7 +38,7 @@ public class AutoStudySkill : MonoBehaviour
         }
         else
         {
-            num = 0;
+            usedBookCount = 0;
         }
         nextSendTickCount = Environment.TickCount + timeSpanMs;
     }
@@ -79,11 +79,11 @@ public class AutoStudySkill : MonoBehaviour
     public async void SendTakeSkillBookMessage(int _townID)
     {
         DF.takeType = 2;
-        int tempID = RandomSkillBook();
+        int bookID = RandomSkillBook();
 
-        if(tempID != 0)
+        if(bookID != 0)
         {
-            int[] skills = await NetManager.Instance.GameService.TakeSkillBook(tempID, _townID);
+            int[] skills = await NetManager.Instance.GameService.TakeSkillBook(bookID, _townID);
      
             // A null reply clears the item locally, stops auto-study and counts a network error.
             if (skills == null)
@@ -92,7 +92,7 @@ public class AutoStudySkill : MonoBehaviour
                 AudioManager.Instance.PlayAudioEffect("提示_异常提示时_背包不足道具不足等", 1);
                 GameManager.Instance.OpenMessageBox(Singleton<TextDataManger>.Instance.LocalLanguageDesc(296), (int)MessageBoxType.类型切换普通, 1, "普通弹窗");
 
-                GameManager.Instance.ClearItem(tempID);
+                GameManager.Instance.ClearItem(bookID);
                 DF.isAutoStudy = false;
                 DF.NetBugNum++;
   
@@ -101,15 +101,15 @@ public class AutoStudySkill : MonoBehaviour
             {
 
                 // Consumes the book locally only after the server has returned a skill list.
-                UseIteam(tempID);
+                UseIteam(bookID);
 
-                List<int> l = new List<int>();
+                List<int> skillList = new List<int>();
 
                 foreach (int i in skills)
                 {
-                    l.Add(i);
+                    skillList.Add(i);
                 }
-                IsStudy(l, _townID, tempID);
+                IsStudy(skillList, _townID, bookID);
 
 
             }
@@ -124,7 +124,7 @@ public class AutoStudySkill : MonoBehaviour
 
     public void UseIteam(int skillid)
     {
-        num++;
+        usedBookCount++;
         // The last copy is removed from the dictionary so that count never reaches 0 in it.
         if (DF.bpItemDataDic[skillid].count == 1)
         {
@@ -147,20 +147,20 @@ public class AutoStudySkill : MonoBehaviour
         }
     }
 
-    public void IsStudy(List<int> sks, int trID, int skillid)
+    public void IsStudy(List<int> newSkills, int trID, int skillid)
     {
-        if (sks != null)
+        if (newSkills != null)
         {
             List<ATM.TowerSkills> skills = DF.playerData.skills;
             // An unchanged skill count means no new skill; a longer list stops auto-study and
             // shows the new total.
-            if (skills[trID].skills.Count == sks.Count)
+            if (skills[trID].skills.Count == newSkills.Count)
             {
-                GameManager.Instance.ShowHUD(Singleton<TextDataManger>.Instance.LocalLanguageDesc(295) + num + Singleton<TextDataManger>.Instance.LocalLanguageDesc(386));
+                GameManager.Instance.ShowHUD(Singleton<TextDataManger>.Instance.LocalLanguageDesc(295) + usedBookCount + Singleton<TextDataManger>.Instance.LocalLanguageDesc(386));
             }
-            else if (skills[trID].skills.Count < sks.Count)
+            else if (skills[trID].skills.Count < newSkills.Count)
             {
-                GameManager.Instance.OpenMessageBox(Singleton<TextDataManger>.Instance.LocalLanguageDesc(358) + num + Singleton<TextDataManger>.Instance.LocalLanguageDesc(357) + " <color=orange> "+sks.Count+"</color> " + Singleton<TextDataManger>.Instance.LocalLanguageDesc(359)+"  <color=#9B30FFff>" + GameData.GetIteamName(skillid) + "</color> ", (int)MessageBoxType.类型切换边栏, 1, "普通弹窗");
+                GameManager.Instance.OpenMessageBox(Singleton<TextDataManger>.Instance.LocalLanguageDesc(358) + usedBookCount + Singleton<TextDataManger>.Instance.LocalLanguageDesc(357) + " <color=orange> "+newSkills.Count+"</color> " + Singleton<TextDataManger>.Instance.LocalLanguageDesc(359)+"  <color=#9B30FFff>" + GameData.GetIteamName(skillid) + "</color> ", (int)MessageBoxType.类型切换边栏, 1, "普通弹窗");
                 DF.isAutoStudy = false;
                 if (StudySkillPanel.instance != null)
                 {
@@ -170,7 +170,7 @@ public class AutoStudySkill : MonoBehaviour
             }
             // The server list replaces the tower's skills, and derived stats are rebuilt
             // afterwards.
-            DF.playerData.skills[trID].skills = sks;
+            DF.playerData.skills[trID].skills = newSkills;
      
             DF.pDt = GameData.LoadingPDtByTCP(DF.playerData,10);
 
