@@ -43,10 +43,10 @@ public class BackpackSysteam : MonoBehaviour
         foreach (var item in DF.bpItemDataDic.Values)
         {
             int id = item.iteamID;
-            GameObject obj = Instantiate(iteamObj, content);
-            obj.transform.Find("Icon").GetComponent<Image>().sprite = ResManger.instance.LoadSprite(GameData.GetIteamIcon(id));
-            obj.transform.Find("Text").GetComponent<Text>().text = GameData.GetIteamName(id) + " x" + item.count;
-            obj.GetComponent<Button>().onClick.AddListener(() => GameManager.Instance.CheckSkillBookNetType(id, selectAp));
+            GameObject itemEntry = Instantiate(iteamObj, content);
+            itemEntry.transform.Find("Icon").GetComponent<Image>().sprite = ResManger.instance.LoadSprite(GameData.GetIteamIcon(id));
+            itemEntry.transform.Find("Text").GetComponent<Text>().text = GameData.GetIteamName(id) + " x" + item.count;
+            itemEntry.GetComponent<Button>().onClick.AddListener(() => GameManager.Instance.CheckSkillBookNetType(id, selectAp));
         }
     }
 }

@@ -49,23 +49,23 @@ public class ChatPanel : MonoBehaviour
         chatNode.gameObject.SetActive(false);
     }
 
-    public void WorldMessageHandle(string str)
+    public void WorldMessageHandle(string message)
     {
-        AddLine(worldLines, worldText, str);
+        AddLine(worldLines, worldText, message);
     }
 
-    public void SystemMessageHandle(string str)
+    public void SystemMessageHandle(string message)
     {
-        AddLine(systemLines, systemText, str);
+        AddLine(systemLines, systemText, message);
     }
 
-    private void AddLine(List<string> lines, Text text, string str)
+    private void AddLine(List<string> lines, Text target, string message)
     {
-        lines.Add(str);
+        lines.Add(message);
         if (lines.Count > maxLines)
         {
             lines.RemoveAt(0);
         }
-        text.text = string.Join("\n", lines);
+        target.text = string.Join("\n", lines);
     }
 }

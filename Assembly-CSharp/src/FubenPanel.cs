@@ -52,41 +52,41 @@ public class FubenPanel : MonoBehaviour
         }
 
         // Slots are indexed by position. A slot set to none counts as already placed.
-        FubenIcon[] list = { FubenIcon.心魔之路 , FubenIcon.藏经阁 , FubenIcon.绿圈  ,FubenIcon.鹿大师};
+        FubenIcon[] slots = { FubenIcon.心魔之路 , FubenIcon.藏经阁 , FubenIcon.绿圈  ,FubenIcon.鹿大师};
         List<FubenIcon> resultList = new List<FubenIcon>();
         // One pass per stage. Each pass moves exactly one remaining stage into resultList: the
         // first unlocked one, or else the first left. Example: at VipLv 3 with DataBoNum 12 the
         // order is 心魔之路, 藏经阁, 绿圈, 鹿大师. At VipLv 0 with DataBoNum 15 it is 绿圈, 鹿大师, 心魔之路, 藏经阁.
-        foreach (var item in list)
+        foreach (var item in slots)
         {
-            if (DF.VipLv >= 2 && list[0] != FubenIcon.none)
+            if (DF.VipLv >= 2 && slots[0] != FubenIcon.none)
             {
-                resultList.Add(list[0]);
-                list[0] = FubenIcon.none;
+                resultList.Add(slots[0]);
+                slots[0] = FubenIcon.none;
             }
-            else if (DF.VipLv >= 3 && list[1] != FubenIcon.none)
+            else if (DF.VipLv >= 3 && slots[1] != FubenIcon.none)
             {
-                resultList.Add(list[1]);
-                list[1]=FubenIcon.none;
+                resultList.Add(slots[1]);
+                slots[1]=FubenIcon.none;
             }
-            else if (DF.playerData.DataBoNum >= 10 && list[2] != FubenIcon.none)
+            else if (DF.playerData.DataBoNum >= 10 && slots[2] != FubenIcon.none)
             {
-                resultList.Add(list[2]);
-                list[2] = FubenIcon.none;
+                resultList.Add(slots[2]);
+                slots[2] = FubenIcon.none;
             }
-            else if (DF.playerData.DataBoNum >= 15 && list[3] != FubenIcon.none)
+            else if (DF.playerData.DataBoNum >= 15 && slots[3] != FubenIcon.none)
             {
-                resultList.Add(list[3]);
-                list[3] = FubenIcon.none;
+                resultList.Add(slots[3]);
+                slots[3] = FubenIcon.none;
             }
             else
             {
-                for (int i = 0; i < list.Length; i++)
+                for (int i = 0; i < slots.Length; i++)
                 {
-                    if (list[i] != FubenIcon.none)
+                    if (slots[i] != FubenIcon.none)
                     {
-                        resultList.Add(list[i]);
-                        list[i] = FubenIcon.none;
+                        resultList.Add(slots[i]);
+                        slots[i] = FubenIcon.none;
                         break;
                     }
                 }
@@ -113,11 +113,11 @@ public class FubenPanel : MonoBehaviour
         }
     }
 
-    void AddFubenIcon(GameObject demo)
+    void AddFubenIcon(GameObject prefab)
     {
         // The copy keeps its prefab scale and rotation under IconNode unless they are reset after
         // parenting.
-        GameObject go = GameObject.Instantiate(demo, IconNode);
+        GameObject go = GameObject.Instantiate(prefab, IconNode);
         go.transform.SetParent(IconNode);
         go.transform.localScale = new Vector3(1, 1, 1);
         go.transform.localRotation = Quaternion.identity;

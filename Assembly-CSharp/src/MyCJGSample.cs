@@ -38,9 +38,9 @@ public class MyCJGSample : MonoBehaviour
             return;
         }
         DF.playerData.Diamond = res;
-        var list = new List<int>(books);
-        GameManager.Instance.BackPackAddIteamList(list);
-        GameManager.Instance.AwardIteam(5, 0, 0, list, false);
+        var bookList = new List<int>(books);
+        GameManager.Instance.BackPackAddIteamList(bookList);
+        GameManager.Instance.AwardIteam(5, 0, 0, bookList, false);
         GameManager.Instance.GetcjgLeftNum();
     }
 }

@@ -90,7 +90,7 @@ public class ScrUILeftPanle : MonoBehaviour
     public void 刷新剩余敌人数量()
     {
         var manage = ScrEnemyManageCC.Instance;
-        int num = manage.每波敌人数量.Count > 0 ? manage.每波敌人数量[manage.每波敌人数量.Count - 1] - manage.驱动发波_敌人累计死亡数 : 0;
-        剩余敌人数量Text.text = Mathf.Max(num, 0) + "";
+        int 剩余数量 = manage.每波敌人数量.Count > 0 ? manage.每波敌人数量[manage.每波敌人数量.Count - 1] - manage.驱动发波_敌人累计死亡数 : 0;
+        剩余敌人数量Text.text = Mathf.Max(剩余数量, 0) + "";
     }
 }

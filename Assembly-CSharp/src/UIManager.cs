@@ -34,11 +34,11 @@ public class UIManager : MonoBehaviour
 
     public void OpenUICloseOthers(EnumUIType type)
     {
-        foreach (var item in new List<EnumUIType>(panels.Keys))
+        foreach (var openType in new List<EnumUIType>(panels.Keys))
         {
-            if (item != type)
+            if (openType != type)
             {
-                CloseUI(item);
+                CloseUI(openType);
             }
         }
         OpenUI(type);
@@ -55,9 +55,9 @@ public class UIManager : MonoBehaviour
 
     public void CloseUIAll()
     {
-        foreach (var item in panels.Values)
+        foreach (var panel in panels.Values)
         {
-            Destroy(item);
+            Destroy(panel);
         }
         panels.Clear();
     }
