@@ -656,18 +656,18 @@ public class GameManager : MonoBehaviour
     /// 打开公告栏
     /// </summary>
     /// <param name="message"></param>
-    public void OpenMessageBox(string str, int fontSize, float scale = 1f, string type = "普通弹窗", object payload = null)
+    public void OpenMessageBox(string message, int fontSize, float scale = 1f, string type = "普通弹窗", object payload = null)
     {
-        if (string.IsNullOrEmpty(str))
+        if (string.IsNullOrEmpty(message))
         {
             return;
         }
         //根据信息量调整文本框
-        if (str.Length <= 90)
+        if (message.Length <= 90)
         {
             noticeboardText_smo.SetActive(false);
             Text messageText = noticeboardText_big.transform.GetComponent<Text>();
-            messageText.text = str;
+            messageText.text = message;
             messageText.fontSize = fontSize;
             noticeboardText_big.SetActive(true);
         }
@@ -675,7 +675,7 @@ public class GameManager : MonoBehaviour
         {
             noticeboardText_big.SetActive(false);
             Text messageText = noticeboardText_smo.transform.GetComponent<Text>();
-            messageText.text = str;
+            messageText.text = message;
             messageText.fontSize = fontSize;
             noticeboardText_smo.SetActive(true);
         }
@@ -1028,9 +1028,9 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public void OpenMessageBox(string str, string type = "普通弹窗")
+    public void OpenMessageBox(string message, string type = "普通弹窗")
     {
-        if (string.IsNullOrEmpty(str))
+        if (string.IsNullOrEmpty(message))
         {
             return;
         }
@@ -1039,7 +1039,7 @@ public class GameManager : MonoBehaviour
         noticeboard.gameObject.SetActive(true);
         noticeboardText_smo.SetActive(false);
         Text messageText = noticeboardText_big.transform.GetComponent<Text>();
-        messageText.text = str;
+        messageText.text = message;
         messageText.fontSize = 50;
         noticeboardText_big.SetActive(true);
 
