@@ -189,12 +189,12 @@ public class ScrEnemy_1CC : MonoBehaviour
 			敌人Name = "排炮车";
 			break;
 		default:
-			Debug.LogError((object)("敌人Name : " + 敌人Name));
+			Debug.LogError("敌人Name : " + 敌人Name);
 			break;
 		}
 		Hpcur = HpMax;
 		GetAtkCD(AtkSP);
-		EnemyAnimator = ((Component)this).transform.GetComponent<Animator>();
+		EnemyAnimator = this.transform.GetComponent<Animator>();
 		for (int i = 0; i < 4; i++)
 		{
 			ls_yinyue_民兵Hit_z.Add("民兵Hit_" + i);
@@ -248,31 +248,31 @@ public class ScrEnemy_1CC : MonoBehaviour
 
 	private void Start()
 	{
-		if ((Object)(object)eff_Birth != (Object)null && DF.Eff_阀)
+		if (eff_Birth != null && DF.Eff_阀)
 		{
 			eff_Birth.SetActive(true);
 		}
 		根据层数返回应该打的目标(DF.playerData.DataBoNum);
-		if (((Component)this).transform.position.x <= 0f && ((Component)this).transform.position.z >= 0f)
+		if (this.transform.position.x <= 0f && this.transform.position.z >= 0f)
 		{
 			距离最近的TrID = 0;
 		}
-		else if (((Component)this).transform.position.x >= 0f && ((Component)this).transform.position.z <= 0f)
+		else if (this.transform.position.x >= 0f && this.transform.position.z <= 0f)
 		{
 			距离最近的TrID = 1;
 		}
-		else if (((Component)this).transform.position.x >= 0f && ((Component)this).transform.position.z >= 0f)
+		else if (this.transform.position.x >= 0f && this.transform.position.z >= 0f)
 		{
 			距离最近的TrID = 2;
 		}
-		else if (((Component)this).transform.position.x <= 0f && ((Component)this).transform.position.z <= 0f)
+		else if (this.transform.position.x <= 0f && this.transform.position.z <= 0f)
 		{
 			距离最近的TrID = 3;
 		}
-		((Component)this).transform.LookAt(new Vector3(0f, 0f, 0f));
-		ls_key = "Enemy_CD" + ((Object)((Component)this).gameObject).name;
-		((MonoBehaviour)this).Invoke("Enemy移动前停顿1秒", Utils.GetR(0.5f, 1f));
-		if ((Object)(object)ScrEnemyManageCC.Instance != (Object)null)
+		this.transform.LookAt(new Vector3(0f, 0f, 0f));
+		ls_key = "Enemy_CD" + this.gameObject.name;
+		this.Invoke("Enemy移动前停顿1秒", Utils.GetR(0.5f, 1f));
+		if (ScrEnemyManageCC.Instance != null)
 		{
 			当前副本类型 = ScrEnemyManageCC.Instance.当前刷波类型;
 		}
@@ -297,12 +297,12 @@ public class ScrEnemy_1CC : MonoBehaviour
 					break;
 				}
 			}
-			SkinnedMeshRenderer[] skinnedRenderers = ((Component)this).GetComponentsInChildren<SkinnedMeshRenderer>(true);
+			SkinnedMeshRenderer[] skinnedRenderers = this.GetComponentsInChildren<SkinnedMeshRenderer>(true);
 			foreach (SkinnedMeshRenderer skinnedRenderer in skinnedRenderers)
 			{
-				if (((Component)skinnedRenderer).gameObject.activeInHierarchy)
+				if (skinnedRenderer.gameObject.activeInHierarchy)
 				{
-					((Renderer)skinnedRenderer).material.mainTexture = (Texture)(object)texture;
+					skinnedRenderer.material.mainTexture = texture;
 				}
 			}
 		}
@@ -310,28 +310,28 @@ public class ScrEnemy_1CC : MonoBehaviour
 		{
 			if (敌人类型ID == 1)
 			{
-				((Component)this).transform.localScale *= 1.1f;
+				this.transform.localScale *= 1.1f;
 			}
 			else if (敌人类型ID == 2)
 			{
-				((Component)this).transform.localScale *= 1.7f;
+				this.transform.localScale *= 1.7f;
 			}
 			else
 			{
-				((Component)this).transform.localScale *= 1.3f;
+				this.transform.localScale *= 1.3f;
 			}
 		}
 		else if (敌人类型ID == 1)
 		{
-			((Component)this).transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
+			this.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
 		}
 		else if (敌人类型ID == 2)
 		{
-			((Component)this).transform.localScale = new Vector3(1.7f, 1.7f, 1.7f);
+			this.transform.localScale = new Vector3(1.7f, 1.7f, 1.7f);
 		}
 		else
 		{
-			((Component)this).transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
+			this.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
 		}
 	}
 
@@ -359,7 +359,7 @@ public class ScrEnemy_1CC : MonoBehaviour
 		}
 		for (int i = 0; i < ScrTrManageCC.Instance.Tr_z.Length; i++)
 		{
-			DistanceHeroZ.Add(Vector3.Distance(((Component)this).transform.position, ((Component)ScrTrManageCC.Instance.Tr_z[i]).transform.position));
+			DistanceHeroZ.Add(Vector3.Distance(this.transform.position, ScrTrManageCC.Instance.Tr_z[i].transform.position));
 		}
 		准备打的TrId = Utils.GetMinID(DistanceHeroZ);
 	}
@@ -385,7 +385,7 @@ public class ScrEnemy_1CC : MonoBehaviour
 		if (c说话内容 != null)
 		{
 			UIManageCC.Instance.MsgShowFloatingText(气泡, MsgBox.think, c说话内容, GetColorByTrId(Utils.GetR(0, 4)));
-			((MonoBehaviour)this).Invoke("将说话阀设置为fase", 3.5f);
+			this.Invoke("将说话阀设置为fase", 3.5f);
 			return;
 		}
 		string speech = "";
@@ -643,7 +643,7 @@ public class ScrEnemy_1CC : MonoBehaviour
 		{
 			UIManageCC.Instance.MsgShowFloatingText(气泡, MsgBox.think, speech, new Color(1f, 1f, 1f), Utils.GetR(0.3f, 0.35f), showSeconds);
 		}
-		((MonoBehaviour)this).Invoke("将说话阀设置为fase", showSeconds);
+		this.Invoke("将说话阀设置为fase", showSeconds);
 	}
 
 	private void Update()
@@ -666,7 +666,7 @@ public class ScrEnemy_1CC : MonoBehaviour
 				sinkFactor = 5;
 			}
 			Vector3 sinkStep = new Vector3(0f, -0.005f, 0f) * 火化下沉加速度 * Time.deltaTime * 6f * sinkFactor;
-			((Component)this).transform.Translate(sinkStep, Space.World);
+			this.transform.Translate(sinkStep, Space.World);
 			return;
 		}
 		// An enemy whose stored wave type is 0 schedules its own death once the manager has
@@ -674,7 +674,7 @@ public class ScrEnemy_1CC : MonoBehaviour
 		// out.
 		if (副本类型 == 0 && ScrEnemyManageCC.Instance.当前刷波类型 != 0 && !IsInvoking("使这个敌人自杀"))
 		{
-			((MonoBehaviour)this).Invoke("使这个敌人自杀", Utils.GetR(0f, 4f));
+			this.Invoke("使这个敌人自杀", Utils.GetR(0f, 4f));
 		}
 		if (eff_Birth开启阀)
 		{
@@ -684,7 +684,7 @@ public class ScrEnemy_1CC : MonoBehaviour
 		// If the current target tower has no health left, this call also teleports the enemy
 		// beside a living tower, so the distance check below must come after it.
 		准备打的TrId = Get准备打的TrId寻找可攻击塔业务逻辑_包含位移(准备打的TrId);
-		if (Vector3.Distance(((Component)this).transform.position, ((Component)ScrTrManageCC.Instance.Tr_z[准备打的TrId]).transform.position) >= AtkRG)
+		if (Vector3.Distance(this.transform.position, ScrTrManageCC.Instance.Tr_z[准备打的TrId].transform.position) >= AtkRG)
 		{
 			允许行走阀 = true;
 			EnemyAnimator.SetBool("run", true);
@@ -707,8 +707,8 @@ public class ScrEnemy_1CC : MonoBehaviour
 			EnemyAnimator.speed = AtkSP * 1.3f;
 			if (DF.HZ_音效开关)
 			{
-				((MonoBehaviour)this).Invoke("播放兵种随机音乐_组合版", 0.3f / EnemyAnimator.speed);
-				((MonoBehaviour)this).Invoke("将动画速度设为默认速度", 1f / AtkSP);
+				this.Invoke("播放兵种随机音乐_组合版", 0.3f / EnemyAnimator.speed);
+				this.Invoke("将动画速度设为默认速度", 1f / AtkSP);
 			}
 			// Type 2 does not hit at once: 排炮车 runs 4.6 seconds later and damages all four towers
 			// together.
@@ -717,11 +717,11 @@ public class ScrEnemy_1CC : MonoBehaviour
 				if (DF.Eff_飙血特效)
 				{
 					GameObject bullet = Object.Instantiate<GameObject>(eff_dapao_bullet);
-					bullet.transform.SetParent(((Component)GameController.Instance.eff_center).transform);
+					bullet.transform.SetParent(GameController.Instance.eff_center.transform);
 					bullet.transform.position = new Vector3(eff_L.position.x, eff_L.position.y + 1f, eff_L.position.z);
-					((Object)bullet).name = ((Object)((Component)this).transform).name;
+					bullet.name = this.transform.name;
 				}
-				((MonoBehaviour)this).Invoke("排炮车", 4.6f);
+				this.Invoke("排炮车", 4.6f);
 			}
 			else if (敌人类型名 == "法师")
 			{
@@ -776,14 +776,14 @@ public class ScrEnemy_1CC : MonoBehaviour
 				{
 					DF.playerData.HpCur[ls_准备打的TrId] = DF.pDt.DataTrHpMax[ls_准备打的TrId];
 				}
-				UIManageCC.Instance.飙血ShowFloatingText(((Component)ScrTrManageCC.Instance.Tr_z[ls_准备打的TrId]).transform.position, "吸收+" + (int)(Atk[ls_准备打的TrId] * sKLZ2 + (float)Utils.GetR(1, 5)), new Color(34f / 255f, 159f / 255f, 34f / 255f), 1.5f, true);
+				UIManageCC.Instance.飙血ShowFloatingText(ScrTrManageCC.Instance.Tr_z[ls_准备打的TrId].transform.position, "吸收+" + (int)(Atk[ls_准备打的TrId] * sKLZ2 + (float)Utils.GetR(1, 5)), new Color(34f / 255f, 159f / 255f, 34f / 255f), 1.5f, true);
 			}
 		}
 		if (Utils.YFHaveSkId(17021, skills) && Utils.GetYFbyBl(Utils.某技能每个等级系数之合(17021, skills, new float[3] { 0.05766f, 0.2111f, 0.37555f })))
 		{
-			Utils.GetTimeDicByKey("TowerCC_CD" + ((Object)ScrTrManageCC.Instance.Tr_z[ls_准备打的TrId]).name, 0.001f, "反击");
-			UIManageCC.Instance.飙血ShowFloatingText(((Component)ScrTrManageCC.Instance.Tr_z[ls_准备打的TrId]).transform.position, "反击+", new Color(255f, 155f, 0f), 1.9f, false);
-			UIManageCC.Instance.飙血ShowFloatingText(((Component)this).transform.position, "反击+", new Color(255f, 155f, 0f), 1.9f, false);
+			Utils.GetTimeDicByKey("TowerCC_CD" + ScrTrManageCC.Instance.Tr_z[ls_准备打的TrId].name, 0.001f, "反击");
+			UIManageCC.Instance.飙血ShowFloatingText(ScrTrManageCC.Instance.Tr_z[ls_准备打的TrId].transform.position, "反击+", new Color(255f, 155f, 0f), 1.9f, false);
+			UIManageCC.Instance.飙血ShowFloatingText(this.transform.position, "反击+", new Color(255f, 155f, 0f), 1.9f, false);
 		}
 	}
 
@@ -812,13 +812,13 @@ public class ScrEnemy_1CC : MonoBehaviour
 			trId = aliveTrIds[Utils.GetR(0, aliveTrIds.Count)];
 			距离最近的TrID = trId;
 		}
-		((Component)this).transform.position = ScrTrManageCC.Instance.塔的周围兵点[trId].position + new Vector3(Utils.GetR(-4f, 4f), 0f, Utils.GetR(-4f, 4f));
-		if ((Object)(object)eff_Birth != (Object)null && DF.Eff_阀)
+		this.transform.position = ScrTrManageCC.Instance.塔的周围兵点[trId].position + new Vector3(Utils.GetR(-4f, 4f), 0f, Utils.GetR(-4f, 4f));
+		if (eff_Birth != null && DF.Eff_阀)
 		{
 			eff_Birth.SetActive(true);
 		}
 		eff_Birth开启阀 = true;
-		((Component)this).transform.LookAt(((Component)ScrTrManageCC.Instance.Tr_z[trId]).transform);
+		this.transform.LookAt(ScrTrManageCC.Instance.Tr_z[trId].transform);
 		return trId;
 	}
 
@@ -858,9 +858,9 @@ public class ScrEnemy_1CC : MonoBehaviour
 
 	private bool GetEffBirth开启阀_处理特效开关(bool 特效开关)
 	{
-		if (!特效开关 || Utils.GetTimeDicByKey(((Object)((Component)this).transform).name + "出生特效关闭时间", 1.5f, "倒计时") <= 0f)
+		if (!特效开关 || Utils.GetTimeDicByKey(this.transform.name + "出生特效关闭时间", 1.5f, "倒计时") <= 0f)
 		{
-			if ((Object)(object)eff_Birth != (Object)null)
+			if (eff_Birth != null)
 			{
 				eff_Birth.SetActive(false);
 			}
@@ -934,7 +934,7 @@ public class ScrEnemy_1CC : MonoBehaviour
 
 	public void 打印攻击()
 	{
-		Debug.Log((object)("time = " + Time.time + " 攻击"));
+		Debug.Log("time = " + Time.time + " 攻击");
 	}
 
 	private void FixedUpdate()
@@ -974,8 +974,8 @@ public class ScrEnemy_1CC : MonoBehaviour
 		}
 		// Moves straight toward the target tower at MoveSP units per second, whether or not the
 		// Update check has placed it inside attack range.
-		Vector3 step = (((Component)ScrTrManageCC.Instance.Tr_z[准备打的TrId]).transform.position - ((Component)this).transform.position).normalized * MoveSP * Time.deltaTime;
-		((Component)this).transform.Translate(step, Space.World);
+		Vector3 step = (ScrTrManageCC.Instance.Tr_z[准备打的TrId].transform.position - this.transform.position).normalized * MoveSP * Time.deltaTime;
+		this.transform.Translate(step, Space.World);
 	}
 
 	private void 将动画速度设为默认速度()
@@ -989,7 +989,7 @@ public class ScrEnemy_1CC : MonoBehaviour
 		{
 			AudioManager.Instance.PlayAudioEffect("etfx_explosion_rocket", 0.3f, 0.8f);
 			GameObject fire = Object.Instantiate<GameObject>(eff_dapao_Fire);
-			fire.transform.SetParent(((Component)GameController.Instance.eff_center).transform);
+			fire.transform.SetParent(GameController.Instance.eff_center.transform);
 		}
 		GameData.AddHpCur(0, -(int)Atk[0]);
 		GameData.AddHpCur(1, -(int)Atk[1]);
@@ -1231,7 +1231,7 @@ public class ScrEnemy_1CC : MonoBehaviour
 		}
 		承受伤百分比_给中毒用的 = damageTakenRate;
 		Hpcur -= damage * damageTakenRate;
-		if (摄像机目前是否在我的身上 && (Object)(object)ScrUILeftPanle.Instance.小兵头像Group != (Object)null && (Object)(object)ScrUILeftPanle.Instance.小兵_红 != (Object)null)
+		if (摄像机目前是否在我的身上 && ScrUILeftPanle.Instance.小兵头像Group != null && ScrUILeftPanle.Instance.小兵_红 != null)
 		{
 			Object.Instantiate<GameObject>(UIManageCC.Instance.屏幕飙血obj).transform.SetParent(UIManageCC.Instance.CanvasGameo.transform, false);
 			float hpRatio = Hpcur / HpMax;
@@ -1259,7 +1259,7 @@ public class ScrEnemy_1CC : MonoBehaviour
 		}
 		if (Hpcur < HpMax && Hpcur > 0f)
 		{
-			((Component)HpGroup_).gameObject.SetActive(true);
+			HpGroup_.gameObject.SetActive(true);
 		}
 		// The 0.0001 keeps the bar's x scale above zero when HP reaches zero.
 		Hp_.localScale = new Vector3(Hpcur / HpMax + 0.0001f, 0.08f, 0.08f);
@@ -1268,31 +1268,31 @@ public class ScrEnemy_1CC : MonoBehaviour
 			switch (ls_类型)
 			{
 			case 17081:
-				UIManageCC.Instance.飙血ShowFloatingText(((Component)this).transform.position, Singleton<TextDataManger>.Instance.LocalLanguageDesc(850) + (int)damage, new Color(99f, 0f, 0f), 1f, false);
+				UIManageCC.Instance.飙血ShowFloatingText(this.transform.position, Singleton<TextDataManger>.Instance.LocalLanguageDesc(850) + (int)damage, new Color(99f, 0f, 0f), 1f, false);
 				break;
 			case 20001:
-				UIManageCC.Instance.飙血ShowFloatingText(((Component)this).transform.position, Singleton<TextDataManger>.Instance.LocalLanguageDesc(851) + (int)damage, new Color(99f, 99f, 0f), 1f, false);
+				UIManageCC.Instance.飙血ShowFloatingText(this.transform.position, Singleton<TextDataManger>.Instance.LocalLanguageDesc(851) + (int)damage, new Color(99f, 99f, 0f), 1f, false);
 				break;
 			default:
-				UIManageCC.Instance.飙血ShowFloatingText(((Component)this).transform.position, Utils.将数字转化kmb进((long)damage), GetColorByTrId(cTrId), Get飙血的bl(damage, cTrId), false);
+				UIManageCC.Instance.飙血ShowFloatingText(this.transform.position, Utils.将数字转化kmb进((long)damage), GetColorByTrId(cTrId), Get飙血的bl(damage, cTrId), false);
 				break;
 			}
-			if (DF.Eff_飙血特效 && cTrId >= 0 && cTrId <= 3 && (Object)(object)hit_eff[cTrId] != (Object)null)
+			if (DF.Eff_飙血特效 && cTrId >= 0 && cTrId <= 3 && hit_eff[cTrId] != null)
 			{
 				Transform hitEff = Object.Instantiate<GameObject>(hit_eff[cTrId]).transform;
-				hitEff.SetParent(((Component)this).transform);
-				((Component)hitEff).transform.localPosition = new Vector3(0f, 1.1f, 0f);
+				hitEff.SetParent(this.transform);
+				hitEff.transform.localPosition = new Vector3(0f, 1.1f, 0f);
 			}
 		}
 		if (ls_类型 == 9)
 		{
 			if (Hpcur <= 0f)
 			{
-				((MonoBehaviour)this).StartCoroutine(小兵后退(击退递减距离值 * 10f, 20));
+				this.StartCoroutine(小兵后退(击退递减距离值 * 10f, 20));
 			}
 			else
 			{
-				((MonoBehaviour)this).StartCoroutine(小兵后退(击退递减距离值, 10));
+				this.StartCoroutine(小兵后退(击退递减距离值, 10));
 			}
 			// Every knockback shrinks the next one by about 0.03, and it never drops below
 			// 0.0292121.
@@ -1306,9 +1306,9 @@ public class ScrEnemy_1CC : MonoBehaviour
 			}
 			if (DF.Eff_飙血特效)
 			{
-				if (!((Component)Eff_第六塔的hit).gameObject.activeInHierarchy)
+				if (!Eff_第六塔的hit.gameObject.activeInHierarchy)
 				{
-					((Component)Eff_第六塔的hit).gameObject.SetActive(true);
+					Eff_第六塔的hit.gameObject.SetActive(true);
 				}
 				else
 				{
@@ -1320,11 +1320,11 @@ public class ScrEnemy_1CC : MonoBehaviour
 		// then runs the cremation flow.
 		if (Hpcur <= 0f)
 		{
-			((Component)HpGroup_).gameObject.SetActive(false);
-			BoxCollider boxCollider = ((Component)((Component)this).transform).GetComponent<BoxCollider>();
-			if ((Object)(object)boxCollider != (Object)null)
+			HpGroup_.gameObject.SetActive(false);
+			BoxCollider boxCollider = this.transform.GetComponent<BoxCollider>();
+			if (boxCollider != null)
 			{
-				((Collider)boxCollider).enabled = false;
+				boxCollider.enabled = false;
 			}
 			AudioManager.Instance.PlayAudioDieEffect(敌人类型ID);
 			ScrEnemyManageCC.Instance.执行某人的火葬流程(this, cTrId);
@@ -1337,14 +1337,14 @@ public class ScrEnemy_1CC : MonoBehaviour
 
 	private IEnumerator 小兵后退(float cMovement, int c倍数)
 	{
-		Vector3 toTower = (((Component)ScrTrManageCC.Instance.Tr_z[准备打的TrId]).transform.position - ((Component)this).transform.position).normalized;
+		Vector3 toTower = (ScrTrManageCC.Instance.Tr_z[准备打的TrId].transform.position - this.transform.position).normalized;
 		Vector3 movement = toTower * MoveSP * cMovement * 2f;
 		// Each step is smaller than the one before: the divisor is (10i+10)*1.5 for i = 0, 2, 4
 		// and so on, so steps are 1/15, 1/45, 1/75 of the movement, for c倍数/2 steps.
 		for (int i = 0; i < c倍数; i += 2)
 		{
-			((Component)this).transform.Translate(-movement / ((10 * i + 10) * 1.5f), Space.World);
-			yield return (object)new WaitForSeconds(0.005f);
+			this.transform.Translate(-movement / ((10 * i + 10) * 1.5f), Space.World);
+			yield return new WaitForSeconds(0.005f);
 		}
 	}
 
@@ -1361,10 +1361,10 @@ public class ScrEnemy_1CC : MonoBehaviour
 		}
 		if (Hpcur < HpMax && Hpcur > 0f)
 		{
-			((Component)HpGroup_).gameObject.SetActive(true);
+			HpGroup_.gameObject.SetActive(true);
 		}
 		Hp_.localScale = new Vector3(Hpcur / HpMax, 0.1f, 0.1f);
-		UIManageCC.Instance.飙血ShowFloatingText(((Component)this).transform.position, "☠" + Utils.将数字转化kmb进((long)cAtk), new Color(255f, 0f, 255f), 1.5f, false);
+		UIManageCC.Instance.飙血ShowFloatingText(this.transform.position, "☠" + Utils.将数字转化kmb进((long)cAtk), new Color(255f, 0f, 255f), 1.5f, false);
 		// Poison can never kill: if HP reaches zero, it is set back to 1.
 		if (Hpcur <= 0f)
 		{
@@ -1486,7 +1486,7 @@ public class ScrEnemy_1CC : MonoBehaviour
 		ScrUILeftPanle.Instance.小兵头像Group.SetActive(false);
 		if (ScrEnemyManageCC.Instance.AllEnemys.Count >= 1)
 		{
-			Debug.Log((object)"切换摄像机  打开");
+			Debug.Log("切换摄像机  打开");
 			int divisor = 1;
 			if (ScrEnemyManageCC.Instance.AllEnemys.Count >= 2)
 			{
@@ -1496,7 +1496,7 @@ public class ScrEnemy_1CC : MonoBehaviour
 			// the middle of the list, index Count/2 - 1.
 			ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / divisor - 1].camera_obj.SetActive(true);
 			ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / divisor - 1].摄像机目前是否在我的身上 = true;
-			if (ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / divisor - 1].摄像机目前是否在我的身上 && (Object)(object)ScrUILeftPanle.Instance.小兵头像Group != (Object)null && (Object)(object)ScrUILeftPanle.Instance.小兵_红 != (Object)null)
+			if (ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / divisor - 1].摄像机目前是否在我的身上 && ScrUILeftPanle.Instance.小兵头像Group != null && ScrUILeftPanle.Instance.小兵_红 != null)
 			{
 				float hpRatio = ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / divisor - 1].Hpcur / ScrEnemyManageCC.Instance.AllEnemys[ScrEnemyManageCC.Instance.AllEnemys.Count / divisor - 1].HpMax;
 				if (hpRatio < 0f || hpRatio > 1f)
@@ -1564,16 +1564,16 @@ public class ScrEnemy_1CC : MonoBehaviour
 		{
 			箭插在身上装死用的.SetActive(true);
 		}
-		if (DF.Eff_飙血特效 && 当前副本类型 != 2 && DF.Eff_飙血特效 && cTrID >= 0 && cTrID <= 3 && (Object)(object)hit_eff_死亡[cTrID] != (Object)null)
+		if (DF.Eff_飙血特效 && 当前副本类型 != 2 && DF.Eff_飙血特效 && cTrID >= 0 && cTrID <= 3 && hit_eff_死亡[cTrID] != null)
 		{
 			Transform deathEff = Object.Instantiate<GameObject>(hit_eff_死亡[cTrID]).transform;
-			deathEff.SetParent(((Component)this).transform);
-			((Component)deathEff).transform.localPosition = new Vector3(0f, 0.6f, 0f);
+			deathEff.SetParent(this.transform);
+			deathEff.transform.localPosition = new Vector3(0f, 0.6f, 0f);
 			float effScale = Utils.GetR(0.5f, 0.9f);
-			((Component)deathEff).transform.localScale = new Vector3(effScale, effScale, effScale);
+			deathEff.transform.localScale = new Vector3(effScale, effScale, effScale);
 		}
 		float soundDelay = Utils.GetR(0f, 1f);
-		((MonoBehaviour)this).Invoke("Invoke_死亡声音", soundDelay);
+		this.Invoke("Invoke_死亡声音", soundDelay);
 		if (soundDelay >= 0.5f && 敌人类型名 != "大炮" && 敌人类型ID != 2)
 		{
 			EnemyAnimator.SetTrigger("dead");
@@ -1595,11 +1595,11 @@ public class ScrEnemy_1CC : MonoBehaviour
 		尸体火化开启阀 = true;
 		// For wave types 2 and 3, or kills not made by a tower, the body is removed after at most
 		// 0.7 seconds with no sinking death animation.
-		if ((Object)ScrEnemyManageCC.Instance != (Object)null && (ScrEnemyManageCC.Instance.当前刷波类型 == 2 || ScrEnemyManageCC.Instance.当前刷波类型 == 3 || cTrID >= 10 || cTrID < 0))
+		if (ScrEnemyManageCC.Instance != null && (ScrEnemyManageCC.Instance.当前刷波类型 == 2 || ScrEnemyManageCC.Instance.当前刷波类型 == 3 || cTrID >= 10 || cTrID < 0))
 		{
 			float removeDelay = Utils.GetR(0f, 0.5f);
-			((MonoBehaviour)this).Invoke("切换摄像机相关流程", removeDelay);
-			((MonoBehaviour)this).Invoke("Invoke_尸体火化开启阀", removeDelay + 0.2f);
+			this.Invoke("切换摄像机相关流程", removeDelay);
+			this.Invoke("Invoke_尸体火化开启阀", removeDelay + 0.2f);
 			return;
 		}
 		火化死亡动画的播放速度 = Utils.GetR(0.5f, 1.1f);
@@ -1611,8 +1611,8 @@ public class ScrEnemy_1CC : MonoBehaviour
 		{
 			cameraDelay = 1f;
 		}
-		((MonoBehaviour)this).Invoke("切换摄像机相关流程", cameraDelay);
-		((MonoBehaviour)this).Invoke("Invoke_尸体火化开启阀", 3f / 火化死亡动画的播放速度 + 0.1f);
+		this.Invoke("切换摄像机相关流程", cameraDelay);
+		this.Invoke("Invoke_尸体火化开启阀", 3f / 火化死亡动画的播放速度 + 0.1f);
 		if (Utils.GetYFbyBl(0.1f))
 		{
 			DF.playerData.DataGold += DF.playerData.DataBoNum;
@@ -1632,8 +1632,8 @@ public class ScrEnemy_1CC : MonoBehaviour
 		}
 		// The cooldown key is removed along with the object so a new enemy reusing the same name
 		// does not inherit its timer.
-		Object.Destroy((Object)(object)((Component)this).gameObject);
-		string cdKey = "Enemy_CD" + ((Object)((Component)this).gameObject).name;
+		Object.Destroy(this.gameObject);
+		string cdKey = "Enemy_CD" + this.gameObject.name;
 		if (Utils.TimeDic.ContainsKey(cdKey))
 		{
 			Utils.TimeDic.Remove(cdKey);
