@@ -1204,10 +1204,10 @@ public class ScrEnemy_1CC : MonoBehaviour
 			damage = (float)DF.pDt.DataTrAtt[cTrId];
 			// If the stored attack minus its boost is at least 10 below the live attack value, the
 			// attack is treated as tampered and the game is frozen for 10 seconds.
-			if ((double)DF.pDt.DataTrAtt_yg[cTrId] - DF.pDt.Att_ygPwNum[cTrId] - DF.pDt.DataTrAtt[cTrId] <= -10.0)
+			if (DF.pDt.DataTrAtt_yg[cTrId] - DF.pDt.Att_ygPwNum[cTrId] - DF.pDt.DataTrAtt[cTrId] <= -10.0)
 			{
-				Debug.LogWarning((object)("Att_yg =" + DF.pDt.DataTrAtt_yg[cTrId] + " ygPwNum=" + DF.pDt.Att_ygPwNum[cTrId] + "  DF.pDt.DataTrAtt[cTrId]=" + DF.pDt.DataTrAtt[cTrId]));
-				Debug.LogError((object)"外挂处理 = 1");
+				Debug.LogWarning("Att_yg =" + DF.pDt.DataTrAtt_yg[cTrId] + " ygPwNum=" + DF.pDt.Att_ygPwNum[cTrId] + "  DF.pDt.DataTrAtt[cTrId]=" + DF.pDt.DataTrAtt[cTrId]);
+				Debug.LogError("外挂处理 = 1");
 				GameManager.Instance.FreezeAC(10f);
 			}
 		}
