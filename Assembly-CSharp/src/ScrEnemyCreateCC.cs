@@ -654,15 +654,7 @@ public class ScrEnemyCreateCC : MonoBehaviour
 		int enemyCount = this.enemyManage.AllEnemys.Count;
 		this.enemyManage.AllEnemys[enemyCount - 1].SetEnemyBrith_组合(cId, c副本类型, c兵种类型, cHP * ls_boss环节根据时间产生的强度, cAtk, cMoveSP, cAtkSP, cAtkRG, c组装零件组);
 		// The middle part uses the 层数 field, which this class never changes from 1.
-		this.enemyManage.AllEnemys[enemyCount - 1].name = string.Concat(new object[]
-		{
-			"enemy_",
-			c组装零件组[1],
-			"_",
-			this.层数,
-			"_",
-			cId
-		});
+		this.enemyManage.AllEnemys[enemyCount - 1].name = "enemy_" + c组装零件组[1] + "_" + this.层数 + "_" + cId;
 		// When the monster view has no target, the camera goes to the middle enemy: count/2-1. A
 		// single enemy gives index 0.
 		if (DF.摄像机是否处于怪物视角 && DF.摄像机处于几号怪物 == -1)
