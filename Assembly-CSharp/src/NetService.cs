@@ -65,14 +65,14 @@ public class NetService : MonoBehaviour
     }
 
     //将请求添加到队列
-    public static readonly string obj = "lock";
+    public static readonly string queueLock = "lock";
     /// <summary>
     /// Called from the receive thread; the lock keeps Enqueue from racing the main thread's
     /// Dequeue.
     /// </summary>
     public void AddNetPkg(GameMsg msg)
     {
-        lock (obj)
+        lock (queueLock)
         {
             messageQueue.Enqueue(msg);
         }
@@ -86,7 +86,7 @@ public class NetService : MonoBehaviour
         // the next frame.
         if (messageQueue.Count > 0)
         {
-            lock (obj)
+            lock (queueLock)
             {
                 GameMsg msg = messageQueue.Dequeue();
                 // ProcessMessage runs while the lock is held, so the receive thread blocks in
