@@ -71,7 +71,7 @@ public class OnLineUI : MonoBehaviour {
         if (onlineCount <= 0)
             onlineCount = 1;
 
-        onLineText.text = Singleton<TextDataManger>.Instance.LocalLanguageDesc (165) + "=" + (int) onlineCount;
+        onLineText.text = Singleton<TextDataManger>.Instance.LocalLanguageDesc (165) + "=" + onlineCount;
     }
 
 }
